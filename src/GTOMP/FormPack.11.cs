@@ -1,0 +1,443 @@
+using JaltaNex;
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using System.IO;
+using System.IO.Ports;
+using static JaltaNex.GTModule;
+using static JaltaNex.GTModule.imageFormat;
+using System.Management;
+using static QuaretiaUSBCOM.CommunicationPort;
+using System.Threading;
+using System.Threading.Tasks;
+namespace GTOMP
+{
+    public partial class FormPack : Form
+    {
+        static string[] comPorts = new string[] { };
+        /// <summary>
+        /// Asks a running module preview to stop, then polls every 10 ms until the port is
+        /// disposed. It only waits while a port is open and the read-out panel is hidden.
+        /// </summary>
+        async void textBoxImageInfoInit()
+        {
+            if (previewCom != null && !previewCom.disposed && previewCom.IsOpen && !previewCom.disposing && !groupBoxReadOut.Visible)
+            {
+                lock (thisLock)
+                {
+                    previewBreakRequest = true;
+                }
+                await Task.Run(() =>
+                   {
+                       while (previewCom != null && !previewCom.disposed && !previewCom.disposing)
+                       {
+                           Thread.Sleep(10);
+                       }
+                       return 0;
+                   });
+            }
+        }
+        private async void treeView1_AfterSelect(object sender, TreeViewEventArgs e)
+        {
+            textBoxImageInfo.Enabled = false;
+            string comboBox1_Text = comboBox1.Text;
+            imageFormat format = ((Folder)treeView1.SelectedNode.Parent.Tag).imageFormat;
+            if (format == none) format = NativeFormat;
+            imageFormatDic[format].Checked = true;
+            checkBoxDither.Checked = (format & dither) == dither;
+            // Blank 480x272 placeholder shown while the real preview is built.
+            if (!isPicBoxPreviewUpToDate) pictureBoxPreview.Image = new Bitmap(480, 272);
+            Bitmap bitmap;
+            try
+            {
+                // A name that starts with one backslash is relative to the save file's folder; a
+                // UNC name (two backslashes) or any other name is used as a full path.
+                if (!treeView1.SelectedNode.Name.StartsWith(@"\\") && treeView1.SelectedNode.Name.StartsWith(@"\"))
+                { // if file body is in /files folder
+                    string fileName = Path.GetDirectoryName(saveFileName) + treeView1.SelectedNode.Name;
+                    bitmap = new Bitmap(fileName);
+                }
+                else
+                { // if file body is custom and outside /files folder
+                    bitmap = new Bitmap(treeView1.SelectedNode.Name);
+                }
+            }
+            catch
+            {
+                bitmap = new Bitmap(GT.X, GT.Y);
+                Graphics g = Graphics.FromImage(bitmap);
+                if (japaneseToolStripMenuItem.Checked)
+                {
+                    g.DrawImage(Properties.Resources.FileNotFound_j, 0, 0, GT.X, GT.Y);
+                }
+                else
+                {
+                    g.DrawImage(Properties.Resources.FileNotFound, 0, 0, GT.X, GT.Y);
+                }
+                g.Dispose();
+            }
+            Size imageOriginalSize = new Size(bitmap.Width, bitmap.Height);
+            pictureBoxPreview.Visible = true;
+            textBoxPreview.Visible = false;
+            if (!isPicBoxPreviewUpToDate)
+            {
+                // Fits the preview box inside previewW x previewH while keeping the aspect ratio.
+                // Example: with a 480x272 box and a 1000x1000 image, 1000*272/480=566 < 1000, so
+                // the height is 272 and the width is 272.
+                if (bitmap.Width * previewH / previewW < bitmap.Height)
+                {
+                    pictureBoxPreview.Height = previewH;
+                    pictureBoxPreview.Width = previewH * bitmap.Width / bitmap.Height;
+                }
+                else
+                {
+                    pictureBoxPreview.Width = previewW;
+                    pictureBoxPreview.Height = previewW * bitmap.Height / bitmap.Width;
+                }
+                if (imageSize.Width > 0 && imageSize.Height > 0)
+                {
+                    // imageSize is applied only when both sides are positive; otherwise the source
+                    // size is kept.
+                    bitmap = new Bitmap(bitmap, imageSize);
+                }
+            }
+            int ticket;
+            lock (thisLock)
+            {
+                // The ticket identifies the newest selection; later checks compare against
+                // previewTicketNumber to drop stale results.
+                ticket = ++previewTicketNumber;
+            }
+            if (isPicBoxPreviewUpToDate)
+            {
+                // When the preview is current, the displayed image is reused and the conversion
+                // steps in previewPicture2 are skipped.
+                bitmap = new Bitmap(pictureBoxPreview.Image);
+            }
+            else
+            {
+                pictureBoxPreview.Image = new Bitmap(bitmap, pictureBoxPreview.Image.Size);
+            }
+            breakPreviewAsync();
+            Refresh();
+            Cursor = Cursors.WaitCursor;
+            try
+            {
+                bitmap = await previewPicture3(ticket, bitmap, format, comboBox1_Text);
+            }
+            catch { }
+            Cursor = Cursors.Default;
+            pictureBoxPreview.Cursor = Cursors.Default;
+            // The result is shown only if no newer selection or abort happened meanwhile.
+            if (bitmap != null && ticket == previewTicketNumber && previewBreakRequest == false)
+            {
+                if (bitmap.Width * previewH / previewW < bitmap.Height)
+                {
+                    pictureBoxPreview.Height = previewH;
+                    pictureBoxPreview.Width = previewH * bitmap.Width / bitmap.Height;
+                }
+                else
+                {
+                    pictureBoxPreview.Width = previewW;
+                    pictureBoxPreview.Height = previewW * bitmap.Height / bitmap.Width;
+                }
+                pictureBoxPreview.Image = bitmap;
+                string s = "";
+                s += "Original Image Size\r\n" + imageOriginalSize.Width.ToString() + " x " + imageOriginalSize.Height.ToString() + "\r\n";
+                if (japaneseToolStripMenuItem.Checked)
+                    s += "　　↓\r\n";
+                else
+                    s += "      v\r\n      v\r\n";
+                if (!isPicBoxPreviewUpToDate)
+                    textBoxImageInfo.Text = s + previewText;
+            }
+            textBoxImageInfo.Enabled = true;
+            // Set only by the newest selection, so an outdated run cannot mark the preview
+            // current.
+            if (ticket == previewTicketNumber) isPicBoxPreviewUpToDate = true;
+        }
+        private async Task<Bitmap> previewPicture3(int MyTicket, Bitmap bmp, imageFormat format, string comboBox1_Text)
+        {
+            return await previewPicture2(MyTicket, bmp, format, comboBox1_Text);
+        }
+        public async Task<Bitmap> previewPicture2(int MyTicket, Bitmap bmp, imageFormat format, string comboBox1_Text)
+        {
+            string txt;
+            int w, h;
+            txt = "";
+            if (!isPicBoxPreviewUpToDate)
+            {
+                RotateFlipType rotateFlipType = RotateFlipType.RotateNoneFlipNone;
+                foreach (System.Drawing.Imaging.PropertyItem pi in bmp.PropertyItems)
+                {
+                    // 0x0112 is the EXIF Orientation tag. Values 3, 6 and 8 are mapped to
+                    // rotations; every other value, including 7, leaves the image as it is.
+                    if (pi.Id == 0x0112)
+                    {
+                        switch (pi.Value[0])
+                        {
+                            case 7: break;
+                            case 3: rotateFlipType = RotateFlipType.Rotate180FlipNone; break;
+                            case 6: rotateFlipType = RotateFlipType.Rotate90FlipNone; break;
+                            case 8: rotateFlipType = RotateFlipType.Rotate270FlipNone; break;
+                        }
+                    }
+                }
+                bmp.RotateFlip(rotateFlipType);
+                // The pitch ratio is Y over X. float.Parse throws on empty or non-numeric text.
+                bmpConvert(ref bmp, float.Parse(textBoxPitchY.Text) / float.Parse(textBoxPitchX.Text), comboBoxCompensate.SelectedIndex, format, out w, out h);
+            }
+            await Task.Delay(1);
+            // Each await lets a newer selection take over. A stale ticket or a break request
+            // returns early, and clearing previewBreakRequest here lets the next preview run.
+            if (MyTicket != previewTicketNumber) return bmp;
+            if (previewBreakRequest)
+            {
+                bool isLocked = false;
+                try
+                {
+                    Monitor.Enter(this, ref isLocked);
+                    previewBreakRequest = false;
+                }
+                finally
+                {
+                    if (isLocked) Monitor.Exit(this);
+                }
+                return bmp;
+            }
+            if (!isPicBoxPreviewUpToDate)
+            {
+                txt += "Compensated Size\r\n" + bmp.Width.ToString() + " x " + bmp.Height.ToString();
+                previewText = txt;
+            }
+
+            await Task.Delay(1);
+            if (MyTicket != previewTicketNumber) return bmp;
+            if (previewBreakRequest)
+            {
+                bool isLocked = false;
+                try
+                {
+                    Monitor.Enter(this, ref isLocked);
+                    previewBreakRequest = false;
+                }
+                finally
+                {
+                    if (isLocked) Monitor.Exit(this);
+                }
+                return bmp;
+            }
+
+            // The module gets the compensated image before frame trimming; the returned bmp is the
+            // trimmed one.
+            Bitmap bmpOrg = new Bitmap(bmp);
+            if (!isPicBoxPreviewUpToDate) bmpTrimFrame(ref bmp);
+            await Task.Delay(1);
+            if (MyTicket != previewTicketNumber) return bmp;
+            if (previewBreakRequest)
+            {
+                bool isLocked = false;
+                try
+                {
+                    Monitor.Enter(this, ref isLocked);
+                    previewBreakRequest = false;
+                }
+                finally
+                {
+                    if (isLocked) Monitor.Exit(this);
+                }
+                return bmp;
+            }
+
+            if (checkBoxOnModule.Checked && comportTest())
+            {
+                // An empty port name skips sending but still returns the converted image.
+                if (comboBox1_Text.Trim() == "") return bmp;
+                var portName = comPortNumber(comboBox1_Text);
+                if (previewCom == null || previewCom.disposed || previewCom.disposing)
+                {
+                    int baudrate;
+                    // If the baud rate text is not a number, 38400 is used.
+                    if (!int.TryParse(comboBoxBPS.Text, out baudrate)) baudrate = 38400;
+                    previewCom = new QuaretiaUSBCOM.CommunicationPort(portName, baudrate, Parity.None);
+                }
+                if (!previewCom.IsOpen) previewCom.Open();
+                if (previewCom.IsOpen)
+                {
+                    if (checkBoxOnModule.Checked) { buttonAbort.Visible = true; Refresh(); }
+                    int GTColumns = GT.X;
+                    // The stream is clipped to the module size, so a larger image only shows its
+                    // top-left part.
+                    int bmpTotalColumns = Math.Min(bmpOrg.Width, GT.X);
+                    int bmpTotalRows = Math.Min(bmpOrg.Height, GT.Y);
+                    // Columns are sent in strips whose width is a multiple of 8. Example: GT.X of
+                    // 480 gives (480/200/8+1)*8 = 8; a width of 1600 or more gives 16.
+                    int block = (GTColumns / 200 / 8 + 1) * 8;
+                    int rc;
+                    byte[] ret;
+                    previewCom.Write(GT.ClearScreen(out rc), 0, rc);
+                    for (int column = 0; column < bmpTotalColumns; column += block)
+                    {
+                        if (checkBoxOnModule.Checked)
+                        {
+                            await Task.Delay(1);
+                        }
+                        // This check is repeated for every strip so that Abort or a new selection
+                        // stops sending partway through.
+                        if (MyTicket == previewTicketNumber && previewBreakRequest == false)
+                        {
+                            // The last strip may be narrower than block when the image width is
+                            // not a multiple of it.
+                            int blockUnit = Math.Min(block, bmpTotalColumns - column);
+                            previewCom.Write(GT.cursorSet(column, 0, out rc), 0, rc);
+                            previewCom.Write(GT.RealtimeBitImageDsiplay(blockUnit, bmpTotalRows, out rc), 0, rc);
+                            int pos;
+                            switch (GT.colorDepth)
+                            {
+                                case 16:
+                                    {
+                                        ret = new byte[blockUnit * bmpTotalRows * 2 + 1];
+                                        // ret[0] is overwritten by the first pixel byte because
+                                        // pos starts at 0, and the write sends only pos bytes, so
+                                        // the extra slot is never sent.
+                                        ret[0] = 0x91;
+                                        pos = 0;
+                                        for (int y = 0; y < bmpTotalRows; y++)
+                                            for (int x = column; x < column + blockUnit; x++)
+                                            {
+                                                // RGB565 packed into two bytes: first byte holds
+                                                // blue's top five bits in bits 6..2 and green's top
+                                                // two bits in bits 1..0; bit 7 is set when the low
+                                                // three bits of R, G and B sum to 12 or more.
+                                                // Example: a pixel 0xFF,0xFF,0xFF gives
+                                                // 0x7C|0x03|0x80 = 0xFF.
+                                                ret[pos++] = (byte)
+                                                 (((bmpOrg.GetPixel(x, y).B & 0xf8) >> 1
+                                                 | (bmpOrg.GetPixel(x, y).G & 0xc0) >> 6)
+                                                 | ((bmpOrg.GetPixel(x, y).R & 0x7) + (bmpOrg.GetPixel(x, y).G & 0x7) + (bmpOrg.GetPixel(x, y).B & 0x7) >= 12 ? 0x80 : 0));
+                                                // Second byte holds green's middle three bits in
+                                                // bits 7..5 and red's top five bits in bits 4..0.
+                                                ret[pos++] = (byte)
+                                                ((bmpOrg.GetPixel(x, y).G & 0x38) << 2
+                                                 | (bmpOrg.GetPixel(x, y).R & 0xf8) >> 3);
+                                            }
+                                        previewCom.Write(ret, 0, pos);
+                                        break;
+                                    }
+                                case 24:
+                                    {
+                                        ret = new byte[blockUnit * bmpTotalRows * 3 + 1];
+                                        // As in the 16-bit case, ret[0] is replaced by the first
+                                        // blue byte, and only pos bytes are sent.
+                                        ret[0] = 0x98;
+                                        pos = 0;
+                                        for (int y = 0; y < bmpTotalRows; y++)
+                                            for (int x = column; x < column + blockUnit; x++)
+                                            {
+                                                ret[pos++] = bmpOrg.GetPixel(x, y).B;
+                                                ret[pos++] = bmpOrg.GetPixel(x, y).G;
+                                                ret[pos++] = bmpOrg.GetPixel(x, y).R;
+                                            }
+                                        previewCom.Write(ret, 0, pos);
+                                        break;
+                                    }
+                            }
+                        }
+                    }
+                    previewCom.Write(GT.cursorSet(0, 0, out rc), 0, rc);
+                }
+                // Only the newest preview closes the port. An older one leaves it open for the
+                // request that replaced it.
+                if (MyTicket == previewTicketNumber)
+                {
+                    previewCom.Close();
+                    previewCom.Dispose();
+                }
+                buttonAbort.Visible = false;
+            }
+            await Task.Delay(1);
+            // Any interruption is reported in the info text as an aborted preview.
+            if (MyTicket != previewTicketNumber || previewBreakRequest == true)
+            {
+                previewText = "Abort Preview\r\n" + txt;
+                return bmp;
+            }
+            previewText = txt;
+            return bmp;
+        }
+    }
+    /// <summary>
+    /// Simple modal text-entry dialog; the caller reads textBox1 after OK closes it.
+    /// </summary>
+    public class GetString : Form
+    {
+        private System.ComponentModel.IContainer components;
+        private Button button1;
+        public TextBox textBox1;
+
+        public GetString()
+        {
+            InitializeComponent();
+        }
+        private void button1_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        private void GetString_Activated(object sender, EventArgs e)
+        {
+            // Puts focus on the text box every time the dialog activates, so typing can start at
+            // once.
+            textBox1.Focus();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(GetString));
+            this.button1 = new System.Windows.Forms.Button();
+            this.textBox1 = new System.Windows.Forms.TextBox();
+            this.SuspendLayout();
+            // 
+            // button1
+            // 
+            this.button1.Location = new System.Drawing.Point(159, 116);
+            this.button1.Name = "button1";
+            this.button1.Size = new System.Drawing.Size(112, 36);
+            this.button1.TabIndex = 0;
+            this.button1.Text = "OK";
+            this.button1.UseVisualStyleBackColor = true;
+            this.button1.Click += new System.EventHandler(this.button1_Click);
+            // 
+            // textBox1
+            // 
+            this.textBox1.Location = new System.Drawing.Point(15, 13);
+            this.textBox1.Multiline = true;
+            this.textBox1.Name = "textBox1";
+            this.textBox1.Size = new System.Drawing.Size(255, 92);
+            this.textBox1.TabIndex = 1;
+            // 
+            // GetString
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(284, 164);
+            this.Controls.Add(this.textBox1);
+            this.Controls.Add(this.button1);
+            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
+            this.Name = "GetString";
+            this.Text = "GTO / Enter string.";
+            this.Activated += new System.EventHandler(this.GetString_Activated);
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+    }
+}
