@@ -19,7 +19,7 @@ namespace GTOMP
         /// Asks a running module preview to stop, then polls every 10 ms until the port is
         /// disposed. It only waits while a port is open and the read-out panel is hidden.
         /// </summary>
-        async void textBoxImageInfoInit()
+        async void breakPreviewAsync()
         {
             if (previewCom != null && !previewCom.disposed && previewCom.IsOpen && !previewCom.disposing && !groupBoxReadOut.Visible)
             {
@@ -37,14 +37,14 @@ namespace GTOMP
                    });
             }
         }
-        private async void treeView1_AfterSelect(object sender, TreeViewEventArgs e)
+        private async void previewPictureAsync()
         {
             textBoxImageInfo.Enabled = false;
             string comboBox1_Text = comboBox1.Text;
             imageFormat format = ((Folder)treeView1.SelectedNode.Parent.Tag).imageFormat;
-            if (format == none) format = NativeFormat;
+            if (format == UseDefalt) format = NativeFormat;
             imageFormatDic[format].Checked = true;
-            checkBoxDither.Checked = (format & dither) == dither;
+            checkBoxDither.Checked = (format & Dither) == Dither;
             // Blank 480x272 placeholder shown while the real preview is built.
             if (!isPicBoxPreviewUpToDate) pictureBoxPreview.Image = new Bitmap(480, 272);
             Bitmap bitmap;

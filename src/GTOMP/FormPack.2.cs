@@ -1,4 +1,3 @@
-using DeviceDB;
 using System;
 using System.Collections;
 using System.Drawing;

@@ -986,6 +986,7 @@ namespace JaltaNex
             Color16HSDither = 0x291,
             Color6bitPackedDither = 0x386,
             Color12bitPackedDither = 0x38C,
+            Dither = 0x200,
         }
 
         public enum lineBoxMode : int
