@@ -369,9 +369,9 @@ namespace GTOMP
 			this.txtCmd.Placeholder = "' Enter Hex codes or Right click here.\r\n";
 			this.txtCmd.Text = "";
 			string directoryName = Assembly.GetExecutingAssembly().Location;
-			directoryName = directoryName.Substring(0, directoryName.LastIndexOf("\\") + 1);
+			directoryName = directoryName.Substring(0, directoryName.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 			this.saveFileName = directoryName + "tree.nor";
-			string path = directoryName + "configTemp.txt";
+			string path = directoryName + "config.txt";
 			string text = "";
 			int iC;
 
@@ -393,6 +393,7 @@ namespace GTOMP
 							case "port=":
 								break;
 							case "japanese=":
+								this.StartLanguage = text2.Substring(10).Trim().ToLower() == "true" ? "Japanese" : "English";
 								if (text2.Substring(10).Trim().ToLower() == "true")
 								{
 									this.japaneseToolStripMenuItem.Checked = true;

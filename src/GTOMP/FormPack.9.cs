@@ -18,7 +18,7 @@ namespace GTOMP
             ignoreMissingFile = false;
 
             //save current setting
-            filepath = filepath.Substring(0, filepath.LastIndexOf("\\") + 1);
+            filepath = filepath.Substring(0, filepath.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1);
             string filename = filepath + "configTemp.txt";
             // Settings go to a temp file first and replace config.txt only after the writer is
             // closed, so a crash while writing leaves the previous config.txt intact.
@@ -359,6 +359,7 @@ namespace GTOMP
                 // Unchecking the current item does nothing, so the language only changes when the
                 // other one is checked.
                 englishToolStripMenuItem.Checked = false;
+                StartLanguage = "Japanese";
                 chengeLang_JPN();
             }
         }
@@ -370,6 +371,7 @@ namespace GTOMP
             if (englishToolStripMenuItem.Checked)
             {
                 japaneseToolStripMenuItem.Checked = false;
+                StartLanguage = "English";
                 changeLang_ENG();
             }
         }

@@ -1,0 +1,35 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Xunit;
+
+namespace GTOMP.Tests
+{
+    public class DitherTests
+    {
+        // Job 24: the dither tool converts a grey picture to pure black and white.
+        [Fact]
+        public void ConvertToMonoLeavesOnlyBlackAndWhite()
+        {
+            using (var form = new Dither1())
+            {
+                var grey = new Bitmap(16, 16);
+                using (var g = Graphics.FromImage(grey)) g.Clear(Color.FromArgb(128, 128, 128));
+                Priv.Get<PictureBox>(form, "pictureBox1").Image = grey;
+                Priv.Get<RadioButton>(form, "radioButtonMono").Checked = true;
+                Priv.Call(form, "buttonConvert_Click", form, EventArgs.Empty);
+                var result = (Bitmap)Priv.Get<PictureBox>(form, "pictureBox2").Image;
+                int black = 0, white = 0;
+                for (int y = 0; y < 16; y++)
+                    for (int x = 1; x < 16; x++)
+                    {
+                        int v = result.GetPixel(x, y).ToArgb();
+                        if (v == Color.Black.ToArgb()) black++;
+                        else if (v == Color.White.ToArgb()) white++;
+                    }
+                Assert.Equal(15 * 16, black + white);
+                Assert.True(black > 0 && white > 0);
+            }
+        }
+    }
+}
