@@ -7,6 +7,19 @@ using Xunit;
 namespace GTOMP.Tests
 {
     /// <summary>
+    /// Opens the packer window as the program does: the constructor, then the Load handler.
+    /// </summary>
+    static class Packer
+    {
+        public static FormPack Open()
+        {
+            var form = new FormPack("English");
+            Priv.Call(form, "Form1_Load", form, EventArgs.Empty);
+            return form;
+        }
+    }
+
+    /// <summary>
     /// Reaches the private members that the program's own handlers use.
     /// </summary>
     static class Priv
