@@ -79,14 +79,14 @@ namespace GTPacker
                                     if (_valbase == Base.Hexadecimal)
                                     {
                                         _val = line.Substring(line.IndexOf("=") + 1).ToLower();
-                                        _val2 = int.Parse(_val.Substring(0, _val.IndexOf(":"))); //start
-                                        i2 = int.Parse(line.Substring(line.IndexOf(":") + 1));//end
+                                        _val2 = Convert.ToInt32((_val.Substring(0, _val.IndexOf(":"))).ToLower(), 16); //start
+                                        i2 = Convert.ToInt32((line.Substring(line.IndexOf(":") + 1)).ToLower(), 16);//end
                                     }
                                     else
                                     {   //10 VAL=1:3
                                         _val = line.Substring(line.IndexOf("=") + 1).ToLower();
-                                        _val2 = Convert.ToInt32((_val.Substring(0, _val.IndexOf(":"))).ToLower(), 16); //start
-                                        i2 = Convert.ToInt32((line.Substring(line.IndexOf(":") + 1)).ToLower(), 16);//end
+                                        _val2 = int.Parse(_val.Substring(0, _val.IndexOf(":"))); //start
+                                        i2 = int.Parse(line.Substring(line.IndexOf(":") + 1));//end
                                     }
                                     // Adds one entry with empty descriptions for every value from
                                     // start to end inclusive. For example, 2:4 adds 2, 3 and 4. If
@@ -101,11 +101,11 @@ namespace GTPacker
                                 {   // VAL = 1
                                     if (_valbase == Base.Hexadecimal)
                                     {
-                                        _val2 = int.Parse(line.Substring(line.IndexOf("=") + 1));
+                                        _val2 = Convert.ToInt32((line.Substring(line.IndexOf("=") + 1)).ToLower().Trim(), 16); //start
                                     }
                                     else
                                     {
-                                        _val2 = Convert.ToInt32((line.Substring(line.IndexOf("=") + 1)).ToLower().Trim(), 16); //start
+                                        _val2 = int.Parse(line.Substring(line.IndexOf("=") + 1));
                                     }
                                 }
                             }
