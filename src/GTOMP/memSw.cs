@@ -176,7 +176,11 @@ namespace GTOMP
             }
             catch
             {
+            }
+            if (!com.IsOpen)
+            {
                 MessageBox.Show("Fail to open comport.");
+                com.Dispose();
                 return;
             }
             foreach (byte[] command in commands())
