@@ -165,7 +165,7 @@ namespace GTOMP
                         else
                         {
                             // not GT-OLED Memory
-                            String filename = dragpath.Substring(dragpath.LastIndexOf("\\") + 1);
+                            String filename = System.IO.Path.GetFileName(dragpath);
                             System.Windows.Forms.MessageBox.Show("\".txt\" file can be added to Memory only:" + filename);
                         }
                     }
@@ -184,7 +184,7 @@ namespace GTOMP
                         else
                         {
                             // not GT-OLED Memory
-                            String filename = dragpath.Substring(dragpath.LastIndexOf("\\") + 1);
+                            String filename = System.IO.Path.GetFileName(dragpath);
                             System.Windows.Forms.MessageBox.Show("\".dat\" file can be added to Macro memory only:" + filename);
                         }
                     }
@@ -210,7 +210,7 @@ namespace GTOMP
                         else
                         {
                             // not GT-OLED FlashRom
-                            String filename = dragpath.Substring(dragpath.LastIndexOf("\\") + 1);
+                            String filename = System.IO.Path.GetFileName(dragpath);
                             System.Windows.Forms.MessageBox.Show("Font file can be added to FROM2 only:" + filename);
                         }
                     }
@@ -237,7 +237,7 @@ namespace GTOMP
                         }
                         catch
                         {
-                            String filename = dragpath.Substring(dragpath.LastIndexOf("\\") + 1);
+                            String filename = System.IO.Path.GetFileName(dragpath);
                             System.Windows.Forms.MessageBox.Show("Not an Image File:" + filename);
                         }
                     }

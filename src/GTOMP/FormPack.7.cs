@@ -797,19 +797,19 @@ namespace GTOMP
 					bmp.SetPixel(j, i, Color.FromArgb(255, j, i, 0));
 				}
 			}
-			bmp.Save(System.Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory) + "\\testRG.bmp", System.Drawing.Imaging.ImageFormat.Bmp);
+			bmp.Save(System.Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory) + Path.DirectorySeparatorChar + "testRG.bmp", System.Drawing.Imaging.ImageFormat.Bmp);
 			for (int j = 0; j < 256; j++) {
 				for (int i = 0; i < 256; i++) {
 					bmp.SetPixel(j, i, Color.FromArgb(255, 0, j, i));
 				}
 			}
-			bmp.Save(System.Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory) + "\\testGB.bmp", System.Drawing.Imaging.ImageFormat.Bmp);
+			bmp.Save(System.Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory) + Path.DirectorySeparatorChar + "testGB.bmp", System.Drawing.Imaging.ImageFormat.Bmp);
 			for (int j = 0; j < 256; j++) {
 				for (int i = 0; i < 256; i++) {
 					bmp.SetPixel(j, i, Color.FromArgb(255, j, 0, i));
 				}
 			}
-			bmp.Save(System.Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory) + "\\testRB.bmp", System.Drawing.Imaging.ImageFormat.Bmp);
+			bmp.Save(System.Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory) + Path.DirectorySeparatorChar + "testRB.bmp", System.Drawing.Imaging.ImageFormat.Bmp);
 			for (int j = 0; j < 256; j++) {
 				for (int i = 0; i < 256; i++) {
 					// Red is twice the smaller coordinate, capped at 255. Green appears only in
@@ -818,7 +818,7 @@ namespace GTOMP
 					bmp.SetPixel(j, i, Color.FromArgb(255, Math.Min(255, Math.Min(j, i) * 2), Math.Max(0, i * 2 - 256), Math.Max(j * 2 - 256, 0)));
 				}
 			}
-			bmp.Save(System.Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory) + "\\testRGB.bmp", System.Drawing.Imaging.ImageFormat.Bmp);
+			bmp.Save(System.Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory) + Path.DirectorySeparatorChar + "testRGB.bmp", System.Drawing.Imaging.ImageFormat.Bmp);
 			bmp.Dispose();
 			if (englishToolStripMenuItem.Checked) {
 				MessageBox.Show("Sample image files are ready for you on your desktop.", "GT Packer", MessageBoxButtons.OK);

@@ -732,7 +732,7 @@ namespace GTOMP
                 string destPath;
                 // If the tree has never been saved, the collected tree file is named tree.nor.
                 if (System.IO.File.Exists(saveFileName))
-                    destPath = fbd.SelectedPath + saveFileName.Substring(saveFileName.LastIndexOf("\\"));
+                    destPath = fbd.SelectedPath + saveFileName.Substring(saveFileName.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
                 else
                     destPath = fbd.SelectedPath + "\\tree.nor";
 
@@ -807,7 +807,7 @@ namespace GTOMP
                 {
                     // Project-relative names are resolved against the folder of the current tree
                     // file.
-                    string filepath = saveFileName.Substring(0, saveFileName.LastIndexOf("\\")) + tn.Name;
+                    string filepath = saveFileName.Substring(0, saveFileName.LastIndexOf(System.IO.Path.DirectorySeparatorChar)) + tn.Name;
                     if (System.IO.File.Exists(filepath))
                     {
                         tn.Name = @"\" + fpath + ext;

@@ -430,7 +430,7 @@ namespace GTOMP
                 // leaves a copy.
                 if ((e.Effect & DragDropEffects.Move) == DragDropEffects.Move)
                 {
-                    tv.Nodes.Remove(srcNode);
+                    srcNode.Remove();
                     treeChanged = true;
                 }
             }

@@ -234,11 +234,10 @@ namespace JaltaNex
                     return imageFormat.Color16Dither;
                 case "Color16HSDither":
                     return imageFormat.Color16HSDither;
-                // Both packed-dither names map to their packed formats without the dither flag.
                 case "Color6bitPackedDither":
-                    return imageFormat.Color6bitPacked;
+                    return imageFormat.Color6bitPackedDither;
                 case "Color12bitPackedDither":
-                    return imageFormat.Color12bitPacked;
+                    return imageFormat.Color12bitPackedDither;
                 default:
                     return imageFormat.UseDefalt;
             }
