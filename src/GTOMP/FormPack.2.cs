@@ -533,7 +533,8 @@ namespace GTOMP
             // pack file; a UNC path with two backslashes is left as it is.
             if (!path.StartsWith(@"\\") && path.StartsWith(@"\"))
             {
-                path = Path.GetDirectoryName(this.saveFileName) + path;
+                // GetFullPath turns the backslashes into slashes under Mono, where libgdiplus opens the file.
+                path = Path.GetFullPath(Path.GetDirectoryName(this.saveFileName) + path);
             }
 
             // file not found
@@ -594,7 +595,9 @@ namespace GTOMP
                     {
                         Bitmap bmp32g = new Bitmap(bmp.Width, bmp.Height, PixelFormat.Format32bppArgb);
 
-                        bmp32g.SetResolution(bmp.HorizontalResolution, bmp.VerticalResolution);
+                        // libgdiplus reports 0 dpi for a BMP that holds none, and SetResolution refuses 0.
+                        if (bmp.HorizontalResolution > 0 && bmp.VerticalResolution > 0)
+                            bmp32g.SetResolution(bmp.HorizontalResolution, bmp.VerticalResolution);
 
                         Graphics gg = Graphics.FromImage(bmp32g);
                         gg.DrawImage(bmp, 0, 0);

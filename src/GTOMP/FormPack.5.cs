@@ -474,7 +474,7 @@ namespace GTOMP
                             {
                                 Map.Append("//  from " + ((int)usedMemList[i]).ToString("X") + "h to " +
                                            ((int)usedMemList[i + 1]).ToString("X") +
-                                           toString((int) usedMemList[i + 1] - (int) usedMemList[i] + 1, "D10") + "h\r\n");
+                                           "h " + toString((int) usedMemList[i + 1] - (int) usedMemList[i] + 1, "D10") + "bytes\r\n");
                                 openInfo += "  from " + ((int)usedMemList[i]).ToString("X") + "h to " +
                                             ((int)usedMemList[i + 1]).ToString("X") +
                                             "h    " + (((int)usedMemList[i + 1]) - ((int)usedMemList[i]) + 1).ToString() +
@@ -568,7 +568,7 @@ namespace GTOMP
                             sep.Add(":");
                             if (fileName.Substring(fileName.LastIndexOf(".") + 1).ToLower() == "dat")
                             {
-                                Map.Append("// MACRO Data    ").Append(fileName.Substring(fileName.LastIndexOf(@"\") + 1));
+                                Map.Append("// MACRO Data    ").Append(Path.GetFileName(fileName));
                                 if (File.Exists(fileName) == false)
                                 {
                                     Map.Append("\r\n** File not found. **\r\n");
@@ -654,12 +654,12 @@ namespace GTOMP
                                         fileStream.Write(bytearray, 0, bytearray.Length);
                                         totalSize += bytearray.Length;
 
-                                        Map.Append("// Touch Package ").Append(index.ToString()).Append(":").Append(fileName.Substring(fileName.LastIndexOf(@"\") + 1)).Append(
+                                        Map.Append("// Touch Package ").Append(index.ToString()).Append(":").Append(Path.GetFileName(fileName)).Append(
                                             "[").Append(product).Append("]");
                                     }
                                     else
                                     {
-                                        Map.Append("// Touch Package ").Append(" Invalid number").Append(fileName.Substring(fileName.LastIndexOf(@"\") + 1)).Append(
+                                        Map.Append("// Touch Package ").Append(" Invalid number").Append(Path.GetFileName(fileName)).Append(
                                             "[").Append(product).Append("]");
                                     }
                                 }
@@ -670,12 +670,12 @@ namespace GTOMP
                                     fileStream.Write(bytearray, 0, bytearray.Length);
                                     totalSize += bytearray.Length;
 
-                                    Map.Append("// Binary Data   ").Append(fileName.Substring(fileName.LastIndexOf(@"\") + 1));
+                                    Map.Append("// Binary Data   ").Append(Path.GetFileName(fileName));
                                 }
                             }
                             else if (fileName.Substring(fileName.LastIndexOf(".") + 1).ToLower() == "hex")
                             {
-                                Map.Append("// Hex Data      ").Append(fileName.Substring(fileName.LastIndexOf(@"\") + 1));
+                                Map.Append("// Hex Data      ").Append(Path.GetFileName(fileName));
                                 bool error = false;
 
                                 var sr = new StreamReader(fileName, Encoding.ASCII);
@@ -744,7 +744,7 @@ namespace GTOMP
                             else if ((fileName.Substring(fileName.LastIndexOf(".") + 1).ToLower() == "c") ||
                                      (fileName.Substring(fileName.LastIndexOf(".") + 1).ToLower() == "cpp"))
                             {
-                                Map.Append("// 0x00 Data     ").Append(fileName.Substring(fileName.LastIndexOf(@"\") + 1));
+                                Map.Append("// 0x00 Data     ").Append(Path.GetFileName(fileName));
                                 bool error = false;
                                 var sr = new StreamReader(fileName, Encoding.ASCII);
                                 try
@@ -808,7 +808,7 @@ namespace GTOMP
                                     MessageBox.Show("\"" + fileName.Substring(fileName.LastIndexOf(".") + 1).ToLower() +
                                                     "\" format is not supported.");
                                 }
-                                Map.Append("// Data          ").Append(fileName.Substring(fileName.LastIndexOf(@"\") + 1));
+                                Map.Append("// Data          ").Append(Path.GetFileName(fileName));
                                 Map.Append("//    No support");
                             }
 
