@@ -54,7 +54,7 @@ namespace GTOMP
                 // UNC name (two backslashes) or any other name is used as a full path.
                 if (!treeView1.SelectedNode.Name.StartsWith(@"\\") && treeView1.SelectedNode.Name.StartsWith(@"\"))
                 { // if file body is in /files folder
-                    string fileName = (Path.GetDirectoryName(saveFileName) + treeView1.SelectedNode.Name).Replace('\\', Path.DirectorySeparatorChar);
+                    string fileName = Path.GetFullPath(Path.GetDirectoryName(saveFileName) + treeView1.SelectedNode.Name);
                     bitmap = new Bitmap(fileName);
                 }
                 else

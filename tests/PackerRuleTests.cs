@@ -1,0 +1,60 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+using Fmt = JaltaNex.GTModule.imageFormat;
+
+namespace GTOMP.Tests
+{
+    public class PackerRuleTests
+    {
+        // addressValidate reads 0x.., &h.., ..h and decimal (one digit too); blank is "unset" (-1);
+        // anything else is refused. Cases are "text=address", or just "text" when refused.
+        [Fact]
+        public void AddressValidateReadsItsForms()
+        {
+            using (var form = new FormPack("English"))
+                foreach (string c in new[] { "0x1F=31", "&H1f=31", " 1fh =31", "31=31", "5=5", " =-1", "12x", "0xg", "-5", "h" })
+                {
+                    var args = new object[] { c.Split('=')[0], 0 };
+                    Assert.Equal(c.Contains("="), (bool)Priv.Call(form, "addressValidate", args));
+                    if (c.Contains("="))
+                        Assert.Equal(int.Parse(c.Split('=')[1]), (int)args[1]);
+                }
+        }
+
+        // getImageFormat reads back every format name a tree file holds, the packed dither ones
+        // included; an unknown name is UseDefalt.
+        [Fact]
+        public void GetImageFormatReadsEveryFormatName()
+        {
+            var gt = new JaltaNex.GTModule("GT800X480A-C903PA");
+            foreach (Fmt f in Enum.GetValues(typeof(Fmt)))
+                Assert.Equal(f == Fmt.Dither ? Fmt.UseDefalt : f, gt.getImageFormat(f.ToString()));
+            Assert.Equal(Fmt.UseDefalt, gt.getImageFormat("Color8"));
+        }
+
+        // loadTree places each line by its level: one deeper is a child, the same a sibling, a
+        // shallower one climbs back (3 to 1 here); a file without MACRO gets one; the roots'
+        // addresses fill the memory boxes.
+        [Fact]
+        public void LoadTreeClimbsBackByLevel()
+        {
+            string nor = Export.Folder() + "/t.nor";
+            File.WriteAllText(nor, "Ver0876\r\n0,5,NativeFormat,0,Image RAM,tnImageRAM,0,0,\r\n0,5,NativeFormat,4096,FROM2,tnFROM2,0,0,\r\n"
+                + "1,1,Color24,-1,A,A,0,0,\r\n2,1,Monochrome,16,B,B,8,4,\r\n3,2,NativeFormat,-1,p.png,/p.png,0,0,\r\n1,1,Color16,-1,C,C,0,0,\r\n"
+                + "0,5,NativeFormat,0,GPRAM,tnGPRAM,0,0,\r\n0,5,NativeFormat,32,GPFROM,tnGPFROM,0,0,\r\n");
+            using (var form = Packer.Open())
+            {
+                var tree = Pack.Tree(form);
+                Priv.Call(form, "loadTree", nor);
+                Assert.Equal(
+                    "0 Image RAM tnImageRAM/0 NativeFormat 0x0|\n" +
+                    "0 FROM2 tnFROM2/4096 NativeFormat 0x0|1 A /-1 Color24 0x0|2 B /16 Monochrome 8x4|3 p.png /p.png/-1 NativeFormat 0x0|1 C /-1 Color16 0x0|\n" +
+                    "0 GPRAM tnGPRAM/0 NativeFormat 0x0|\n0 GPFROM tnGPFROM/32 NativeFormat 0x0|\n0 MACRO tnMACRO/-1 NativeFormat 0x0|\n",
+                    Pack.Dump(tree.Nodes));
+                Assert.Equal("1000h 20h", Priv.Get<TextBox>(form, "textBoxAddressFROM2").Text + " " + Priv.Get<TextBox>(form, "textBoxAddressGPROM").Text);
+            }
+        }
+    }
+}
