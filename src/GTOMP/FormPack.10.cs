@@ -768,6 +768,7 @@ namespace GTOMP
             int len;
             // The memory switch write must be wrapped in entering and leaving user setup mode, in
             // this order.
+            com.Open();
             com.Write(GT.userSetupModeIn(out len), 0, len);
             com.Write(GT.memorySwSetting(sw, data, out len), 0, len);
             com.Write(GT.userSetupModeOut(out len), 0, len);
