@@ -523,6 +523,7 @@ namespace GTOMP
 			}
 			int point = 0;
 			if (str.Length > 0) {
+				str = str + "\r\n";
 				if (previewCom == null || previewCom.disposed || previewCom.disposing) {
 					string portName = QuaretiaUSBCOM.CommunicationPort.comPortNumber(comboBox1.Text);
 					int bpsrate;
@@ -557,11 +558,11 @@ namespace GTOMP
 							point++;
 							byte[] b = System.Text.Encoding.UTF8.GetBytes(tmpStr);
 							previewCom.Write(b, 0, b.Length);
-						} else if (str.Substring(point, 1) == "'" || str.Substring(point, 2) == "//" || str.Substring(point, 2) == "*") {
-							while (str.Substring(point, 2) != "\r\n" && point < str.Length - 2) {
+						} else if (str.Substring(point, 1) == "'" || str.Substring(point, 2) == "//" || str.Substring(point, 1) == "*") {
+							while (str.Substring(point, 1) != "\n" && point < str.Length - 2) {
 								point++;
 							}
-							point = point + 2;
+							point = point + 1;
 						} else if (str.Substring(point, 1) == " " || str.Substring(point, 1) == "\t" || str.Substring(point, 1) == ";" || str.Substring(point, 1) == "(" || str.Substring(point, 1) == ")" || str.Substring(point, 1) == "{" || str.Substring(point, 1) == "}" || str.Substring(point, 1) == "[" || str.Substring(point, 1) == "]" || str.Substring(point, 1) == ",") {
 							point++;
 						} else if (str.Substring(point, 1) == "\r" || str.Substring(point, 1) == "\n") {
