@@ -171,11 +171,11 @@ namespace GTOMP.Tests
                 link.Connect();
                 var tree = link.Get<TreeView>("treeView1");
                 link.Call("addNode", tree.Nodes["tnFROM2"], new[] { link.Picture(20, 10) });
-                tree.SelectedNode = tree.Nodes["tnFROM2"].LastNode;
-                link.Handle("treeView1_Click_1");
+                link.Get<CheckBox>("checkBoxOnModule").Checked = true;
                 Link.Pump();
                 link.Sent();
-                link.Get<CheckBox>("checkBoxOnModule").Checked = true;
+                tree.SelectedNode = tree.Nodes["tnFROM2"].LastNode;
+                link.Handle("treeView1_Click_1");
                 Link.Pump();
                 string sent = link.Sent();
                 foreach (var strip in new[] { "1F 24 00 00 00 00 1F 28 66 11 08 00 0A 00 90", "1F 24 08 00 00 00 1F 28 66 11 08 00 0A 00 90", "1F 24 10 00 00 00 1F 28 66 11 04 00 0A 00 90" })
