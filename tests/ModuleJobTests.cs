@@ -40,7 +40,7 @@ namespace GTOMP.Tests
                 link.Connect();
                 link.Call("addNode", link.Get<TreeView>("treeView1").Nodes["tnFROM2"], new[] { link.Picture(20, 10) });
                 link.Sent();
-                Modal.Answer(null, () => link.Handle("buttonWriteDisplay_Click"));
+                using (new User()) link.Handle("buttonWriteDisplay_Click");
                 byte[] image = File.ReadAllBytes(link.Get<string>("TempSaveFileName"));
                 Assert.True(image.Length > 400);
                 Assert.Equal(BitConverter.ToString(image).Replace("-", " "), link.Sent());
@@ -59,7 +59,7 @@ namespace GTOMP.Tests
                 string bin = Path.Combine(link.Dir, "image.bin");
                 File.WriteAllBytes(bin, new byte[] { 0x1F, 0x28, 0x65, 0x18, 0xAA });
                 File.WriteAllText(Path.ChangeExtension(bin, "txt"), "// map\r\n[0Ch ]\r\n");
-                Modal.Answer(bin, () => link.Handle("buttonFile2Disp_Click"));
+                using (new User { FileName = bin }) link.Handle("buttonFile2Disp_Click");
                 Assert.Equal("1F 28 65 18 AA", link.Sent());
                 Assert.Contains("[0Ch ]", link.Get<TextBox>("textBoxDebug").Text);
             }
@@ -195,7 +195,7 @@ namespace GTOMP.Tests
             {
                 link.Connect();
                 link.Sent();
-                Modal.Answer(null, () => link.Handle("romEraseToolStripMenuItem_Click"));
+                using (new User()) link.Handle("romEraseToolStripMenuItem_Click");
                 string[] pages = link.Sent().Split(new[] { "1F 28 65 18 " }, StringSplitOptions.RemoveEmptyEntries);
                 Assert.Equal(1792 + 16, pages.Length);
                 Assert.Equal("01 00 00 10 00 00 00 FF", pages[0].Trim());
@@ -297,54 +297,6 @@ namespace GTOMP.Tests
             Form.Dispose();
             display.Stop();
             Directory.Delete(Dir, true);
-        }
-    }
-
-    /// <summary>
-    /// Answers the modal boxes a handler opens: OK on a message box; on a file dialog the given
-    /// name and Open, after a pause (Mono's file dialog hangs when closed while it still draws
-    /// its thumbnails).
-    /// </summary>
-    static class Modal
-    {
-        public static void Answer(string fileName, Action action)
-        {
-            int ticks = 0;
-            var timer = new System.Windows.Forms.Timer { Interval = 300 };
-            timer.Tick += (s, e) =>
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
-                {
-                    List<Control> all = All(f).ToList();
-                    Button ok = all.OfType<Button>().FirstOrDefault(b => b.Text == "OK");
-                    if (ok != null)
-                        ok.PerformClick();
-                    else if (++ticks == 6)
-                    {
-                        all.OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = fileName;
-                        f.BeginInvoke((Action)all.OfType<Button>().First(b => b.Text == "Open").PerformClick);
-                    }
-                }
-            };
-            timer.Start();
-            try
-            {
-                action();
-            }
-            finally
-            {
-                timer.Dispose();
-            }
-        }
-
-        static IEnumerable<Control> All(Control c)
-        {
-            foreach (Control child in c.Controls)
-            {
-                yield return child;
-                foreach (Control grandChild in All(child))
-                    yield return grandChild;
-            }
         }
     }
 }

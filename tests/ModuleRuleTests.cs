@@ -21,7 +21,7 @@ namespace GTOMP.Tests
                 link.Handle("btnCmdSend_Click");
                 Assert.Equal("1F 0C 41 41 C3 A9 1B 40", link.Sent());
                 cmd.Text = "[1fh zz]";
-                Modal.Answer(null, () => link.Handle("btnCmdSend_Click"));
+                using (new User()) link.Handle("btnCmdSend_Click");
                 Assert.Equal("1F", link.Sent());
                 Assert.Equal(5, cmd.SelectionStart);
                 Assert.Equal(1, cmd.SelectionLength);
@@ -79,11 +79,11 @@ namespace GTOMP.Tests
             {
                 link.Connect();
                 link.Sent();
-                Modal.Answer(null, () =>
+                using (new User())
                 {
                     link.Handle("no3ToolStripMenuItem1_Click");
                     link.Handle("package2ToolStripMenuItem_Click");
-                });
+                }
                 string probe = "1F 50 20 00 1F 28 65 40 01 1F 28 65 40 02 1F 28 65 40 30 1F 28 65 40 40 1F 28 65 40 41";
                 Assert.Equal(probe + " " + probe, link.Sent());
             }

@@ -60,7 +60,7 @@ namespace GTOMP.Tests
             string[] files = { Export.Picture(dir, "b.bmp"), Export.Picture(dir, "a.png"), dir + "/n.txt" };
             File.WriteAllText(files[2], "x");
             using (var form = new FormPack("English"))
-            using (var user = new Pack.User())
+            using (var user = new User())
             {
                 form.Show();
                 var tree = Pack.Tree(form);
@@ -209,7 +209,7 @@ namespace GTOMP.Tests
             Export.Picture(dir, "f/p.png");
             File.WriteAllText(dir + "/t.nor", "");
             using (var form = Packer.Open())
-            using (var user = new Pack.User { Folder = target })
+            using (var user = new User { Folder = target })
             {
                 var gpfrom = Pack.Tree(form).Nodes["tnGPFROM"];
                 Priv.Call(form, "addNode", gpfrom, new[] { dir + "/f" });
@@ -242,7 +242,7 @@ namespace GTOMP.Tests
             try
             {
                 using (var form = Packer.Open())
-                using (var user = new Pack.User())
+                using (var user = new User())
                 {
                     Pack.Item(form, "createTestPatternToolStripMenuItem").PerformClick();
                     Assert.Equal("GT Packer: Sample image files are ready for you on your desktop.", user.Said.Single());
@@ -279,7 +279,7 @@ namespace GTOMP.Tests
         public void AboutShowsTheVersion()
         {
             using (var form = Packer.Open())
-            using (var user = new Pack.User())
+            using (var user = new User())
             {
                 Pack.Item(form, "aboutToolStripMenuItem").PerformClick();
                 Assert.Matches(@"^About GTOP: Version:\d+\.\d+\.\d+\.\d+\r\n", user.Said.Single());
@@ -291,7 +291,7 @@ namespace GTOMP.Tests
         public void ResetVcomSaysToolNotFound()
         {
             using (var form = Packer.Open())
-            using (var user = new Pack.User())
+            using (var user = new User())
             {
                 Pack.Item(form, "vCOMMapClearToolStripMenuItem").PerformClick();
                 Assert.Equal(": Tool not found.", user.Said.Single());
@@ -337,34 +337,5 @@ namespace GTOMP.Tests
         public static string Dump(TreeNodeCollection nodes) => string.Concat(nodes.Cast<TreeNode>().Select(n =>
             n.Level + " " + n.Text + " " + (n.ImageIndex == 1 ? "" : n.Name) + "/" + Priv.Get<int>(n.Tag, "startAddress") + " " + Priv.Get<Fmt>(n.Tag, "imageFormat")
             + " " + Priv.Get<int>(n.Tag, "width") + "x" + Priv.Get<int>(n.Tag, "height") + "|" + Dump(n.Nodes) + (n.Level == 0 ? "\n" : "")));
-
-        // Answers the boxes the code opens, as a user would: notes each message box's caption and
-        // text and presses OK; a folder browser gets Folder and OK.
-        public sealed class User : IDisposable
-        {
-            public readonly List<string> Said = new List<string>();
-            public string Folder;
-            readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 20 };
-
-            public User()
-            {
-                timer.Tick += (s, e) =>
-                {
-                    foreach (Form f in Application.OpenForms)
-                        if (f.Modal)
-                        {
-                            if (f.GetType().Name == "MessageBoxForm")
-                                Said.Add(f.Text + ": " + Priv.Get<string>(f, "msgbox_text"));
-                            else
-                                ((FolderBrowserDialog)Priv.Get<CommonDialog>(f, "owner")).SelectedPath = Folder;
-                            f.DialogResult = DialogResult.OK;
-                            return;
-                        }
-                };
-                timer.Start();
-            }
-
-            public void Dispose() => timer.Dispose();
-        }
     }
 }
