@@ -446,7 +446,7 @@ namespace GTOMP
 			}
 			// The result is at least display size, padded with black where the picture is smaller.
 			Bitmap bitmap = new Bitmap(Math.Max(bmp.Width, this.GT.X), Math.Max(bmp.Height, this.GT.Y));
-			if (bmp.HorizontalResolution > 0) bitmap.SetResolution(bmp.HorizontalResolution, bmp.VerticalResolution);
+			if (bmp.HorizontalResolution > 0 && bmp.VerticalResolution > 0) bitmap.SetResolution(bmp.HorizontalResolution, bmp.VerticalResolution);
 			Graphics graphics2 = Graphics.FromImage(bitmap);
 			// The fill stops one pixel short of the right and bottom edges.
 			graphics2.FillRectangle(Brushes.Black, 0, 0, bitmap.Width - 1, bitmap.Height - 1);
