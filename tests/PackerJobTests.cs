@@ -50,6 +50,29 @@ namespace GTOMP.Tests
             }
         }
 
+        // Job 1: a FROM2 start address from tree.bin stays in its box and root when the window
+        // is activated, as every window manager does after the start.
+        [Fact]
+        public void ActivationKeepsTheLoadedFrom2Address()
+        {
+            string bin = Path.GetDirectoryName(typeof(FormPack).Assembly.Location);
+            File.WriteAllText(bin + "/tree.bin", "Ver0876\r\n0,5,NativeFormat,0,Image RAM,tnImageRAM,0,0,\r\n0,5,NativeFormat,2048,FROM2,tnFROM2,0,0,\r\n"
+                + "0,5,NativeFormat,0,GPRAM,tnGPRAM,0,0,\r\n0,5,NativeFormat,0,GPFROM,tnGPFROM,0,0,\r\n0,6,NativeFormat,0,MACRO,tnMACRO,0,0,\r\n");
+            try
+            {
+                using (var form = Packer.Open())
+                {
+                    Priv.Call(form, "FormPack_Activated", form, EventArgs.Empty);
+                    Assert.Equal("800h", Priv.Get<TextBox>(form, "textBoxAddressFROM2").Text);
+                    Assert.Equal(2048, Priv.Get<int>(Pack.Tree(form).Nodes["tnFROM2"].Tag, "startAddress"));
+                }
+            }
+            finally
+            {
+                File.Delete(bin + "/tree.bin");
+            }
+        }
+
         // Job 2: Add Folder; files dropped on it (a .txt refused, its name in the box); a node
         // dragged onto another root moves, onto Design_Folder is refused; a touch label renamed;
         // Delete asks first and leaves the roots alone.
@@ -124,6 +147,22 @@ namespace GTOMP.Tests
                 Priv.Get<ComboBox>(form, "comboBoxCompensate").SelectedIndex = 0;
                 Priv.Call(form, "buttonAspectAdj_Click", form, EventArgs.Empty);
                 Assert.Equal("0.198 2", pitch.Text + " " + Priv.Get<ComboBox>(form, "comboBoxCompensate").SelectedIndex);
+            }
+        }
+
+        // Job 3: Design_Folder's start address box can be reached (it and its parents enabled)
+        // and what is typed there lands in Design_Folder.
+        [Fact]
+        public void DesignFolderAddressCanBeTyped()
+        {
+            using (var form = Packer.Open())
+            {
+                var design = Pack.Tree(form).Nodes["tnFROM2"].Nodes[0];
+                Pack.Select(form, design);
+                for (Control c = Priv.Get<TextBox>(form, "textBoxFolderStartAdd"); c != null; c = c.Parent)
+                    Assert.True(c.Enabled, c.Name);
+                Pack.Enter(form, "textBoxFolderStartAdd", "0x1000");
+                Assert.Equal(0x1000, Priv.Get<int>(design.Tag, "startAddress"));
             }
         }
 

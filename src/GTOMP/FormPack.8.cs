@@ -500,6 +500,7 @@ namespace GTOMP
 			this.checkBoxDither.Enabled = false;
 			this.treeViewUpdate();
 			this.updating = false;
+			this.from2StartAddress = this.textBoxAddressFROM2.Text;
 		}
 
 		private void addContextMenu2txtCmd()// 右クリックするとポップするメニュー
