@@ -67,6 +67,23 @@ namespace GTOMP.Tests
                 Hex(gt.packagedDownloadedBitImageDisplay(GTModule.memory.FROM2, 0x9000000, 1, Fmt.Color6bitPacked, out n), n));
         }
 
+        // A MACRO name relative to the tree file (as Collect Files writes it) is found when the
+        // export runs from another working folder.
+        [Fact]
+        public void RelativeMacroNameIsReadBesideTheTreeFile()
+        {
+            string dir = Export.Folder(), work = Export.Folder();
+            File.WriteAllText(dir + "/a.dat", "prt 1fh 28h\r\n");
+            File.WriteAllText(dir + "/t.nor", "Ver0876\r\n0,5,NativeFormat,0,Image RAM,tnImageRAM,0,0,\r\n0,5,NativeFormat,0,FROM2,tnFROM2,0,0,\r\n"
+                + "0,5,NativeFormat,0,GPRAM,tnGPRAM,0,0,\r\n0,5,NativeFormat,0,GPFROM,tnGPFROM,0,0,\r\n0,6,NativeFormat,0,MACRO,tnMACRO,0,0,\r\n1,3,NativeFormat,0,a.dat,\\a.dat,0,0,\r\n");
+            var form = Packer.Open();
+            Priv.Set(form, "saveFileName", dir + "/t.nor");
+            Priv.Call(form, "loadTree", dir + "/t.nor");
+            string map = Export.Compile(form, work, "checkBoxMacroMem");
+            Assert.DoesNotContain("File not found", map);
+            Assert.Equal("1F-28", BitConverter.ToString(File.ReadAllBytes(work + "/temp.bin"), 0, 2));
+        }
+
         // GPRAM with two folders at 100h and one at 400h, the end of GPRAM: a warning, nothing written.
         [Fact]
         public void CompileWarnsOfOverlapAndWritesNothingOutOfRange()

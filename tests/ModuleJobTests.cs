@@ -186,6 +186,35 @@ namespace GTOMP.Tests
             }
         }
 
+        // Job 20: Abort stops a stream partway; the next picture chosen still streams whole.
+        [Fact]
+        public void AfterAbortTheNextPictureStreams()
+        {
+            using (var link = new Link())
+            {
+                link.Connect();
+                var tree = link.Get<TreeView>("treeView1");
+                var from2 = tree.Nodes["tnFROM2"];
+                link.Call("addNode", from2, new[] { link.Picture(800, 10), link.Picture(20, 10) });
+                link.Get<CheckBox>("checkBoxOnModule").Checked = true;
+                Link.Pump();
+                link.Sent();
+                tree.SelectedNode = from2.Nodes.Cast<TreeNode>().Single(n => n.Text == "p800x10.png");
+                link.Handle("treeView1_Click_1");
+                for (int i = 0; i < 500 && !(Priv.Get<QuaretiaUSBCOM.CommunicationPort>(typeof(FormPack), "previewCom")?.IsOpen ?? false); i++)
+                    Link.Pump(1);
+                link.Handle("buttonAbort_Click");
+                Link.Pump();
+                Assert.InRange(link.Sent().Split(new[] { "1F 28 66 11" }, StringSplitOptions.None).Length - 1, 0, 99);
+                tree.SelectedNode = from2.Nodes.Cast<TreeNode>().Single(n => n.Text == "p20x10.png");
+                link.Handle("treeView1_Click_1");
+                Link.Pump();
+                string sent = link.Sent();
+                Assert.Contains("1F 24 10 00 00 00 1F 28 66 11 04 00 0A 00 90", sent);
+                Assert.EndsWith("1F 24 00 00 00 00", sent);
+            }
+        }
+
         // Job 21: Rom Erase (its confirmation and result boxes answered OK) sends one store header
         // and FFh for each FROM2 and GPFROM page of the model.
         [Fact]
@@ -277,9 +306,9 @@ namespace GTOMP.Tests
         }
 
         // Lets the preview's awaits run.
-        public static void Pump()
+        public static void Pump(int rounds = 150)
         {
-            for (int i = 0; i < 150; i++)
+            for (int i = 0; i < rounds; i++)
             {
                 Application.DoEvents();
                 Thread.Sleep(10);

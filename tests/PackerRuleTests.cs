@@ -34,6 +34,27 @@ namespace GTOMP.Tests
             Assert.Equal(Fmt.UseDefalt, gt.getImageFormat("Color8"));
         }
 
+        // A packed-format picture under a compensation that narrows it (X, pitch ratio 0.5) is
+        // converted at the compensated size.
+        [Fact]
+        public void PackedPreviewTakesTheShrinkingCompensation()
+        {
+            string dir = Export.Folder();
+            Directory.CreateDirectory(dir + "/pk");
+            using (var b = new System.Drawing.Bitmap(4, 2))
+                b.Save(dir + "/pk/p.png", System.Drawing.Imaging.ImageFormat.Png);
+            using (var form = Packer.Open())
+            {
+                var pk = Export.Add(form, "tnGPFROM", Fmt.NativeFormat, dir + "/pk").Nodes[0];
+                Priv.Set(pk.Tag, "imageFormat", Fmt.Color6bitPacked);
+                Priv.Get<TextBox>(form, "textBoxPitchX").Text = "0.2";
+                Priv.Get<TextBox>(form, "textBoxPitchY").Text = "0.1";
+                Priv.Get<ComboBox>(form, "comboBoxCompensate").SelectedIndex = 0;
+                Pack.Select(form, pk.Nodes[0]);
+                Assert.EndsWith("Compensated Size\r\n2 x 2", Priv.Get<TextBox>(form, "textBoxImageInfo").Text);
+            }
+        }
+
         // loadTree places each line by its level: one deeper is a child, the same a sibling, a
         // shallower one climbs back (3 to 1 here); a file without MACRO gets one; the roots'
         // addresses fill the memory boxes.

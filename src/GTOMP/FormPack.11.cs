@@ -356,9 +356,11 @@ namespace GTOMP
                 buttonAbort.Visible = false;
             }
             await Task.Delay(1);
-            // Any interruption is reported in the info text as an aborted preview.
+            // Any interruption is reported in the info text as an aborted preview, and the request
+            // is cleared so that the next preview runs.
             if (MyTicket != previewTicketNumber || previewBreakRequest == true)
             {
+                previewBreakRequest = false;
                 previewText = "Abort Preview\r\n" + txt;
                 return bmp;
             }

@@ -544,11 +544,11 @@ namespace GTOMP
                             data = new List<byte>();
                             string fileName = t.Name;
                             // A name that starts with a single backslash is relative and is
-                            // resolved against the output folder. A name that starts with a double
+                            // resolved against the tree file's folder. A name that starts with a double
                             // backslash is a network path and is used as it stands.
                             if ((fileName.StartsWith("\\\\") == false) && (fileName.StartsWith(@"\")))
                             {
-                                fileName = Path.GetDirectoryName(saveFileName) + fileName;
+                                fileName = Path.GetDirectoryName(this.saveFileName) + fileName;
                             }
                             // A missing file is only reported and skipped when the summary is
                             // shown. Without the summary, the file still goes through the format

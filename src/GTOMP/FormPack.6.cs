@@ -616,7 +616,7 @@ namespace GTOMP
 			byte[] pixels = new byte[bitmapData.Stride * scaled.Height];
 			Marshal.Copy(bitmapData.Scan0, pixels, 0, pixels.Length);
 			int stride = bitmapData.Stride;
-			this.colourConv(format, ref bmp, XX, YY, stride, ref pixels, "");
+			this.colourConv(format, ref scaled, XX, YY, stride, ref pixels, "");
 			// Pixels converted by colourConv are written back into the still-locked scaled bitmap;
 			// the copy must finish before UnlockBits, or the changes never reach the bitmap.
 			Marshal.Copy(pixels, 0, bitmapData.Scan0, pixels.Length);
