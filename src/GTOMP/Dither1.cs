@@ -66,6 +66,7 @@ namespace GTOMP
                         pictureBox2.Size = pictureBox1.Size;
                     }
 
+                    pictureBox1.Image?.Dispose();
                     pictureBox1.Image = (Image)Bmp;
                 }
                 catch
@@ -267,7 +268,7 @@ namespace GTOMP
                         // passes on 8/255.
                         Byte c00 = (Byte)((byte)(temp * 255) & 0xC0);
                         c = Color.FromArgb(c.A, c00, c.G, c.B);
-                        temp = c0 - c00 / 255.0;
+                        temp -= c00 / 255.0;
 
                         BmpD.SetPixel(x, y, c);
 
@@ -298,7 +299,7 @@ namespace GTOMP
 
                         Byte c00 = (Byte)((byte)(temp * 255) & 0xC0);
                         c = Color.FromArgb(c.A, c.R, c00, c.B);
-                        temp = c0 - c00 / 255.0;
+                        temp -= c00 / 255.0;
 
                         BmpD.SetPixel(x, y, c);
 
@@ -328,7 +329,7 @@ namespace GTOMP
 
                         Byte c00 = (Byte)((byte)(temp * 255) & 0xC0);
                         c = Color.FromArgb(c.A, c.R, c.G, c00);
-                        temp = c0 - c00 / 255.0;
+                        temp -= c00 / 255.0;
 
                         BmpD.SetPixel(x, y, c);
 
@@ -367,7 +368,7 @@ namespace GTOMP
                         // intensity 255 becomes 248 and passes on 7/255.
                         Byte c00 = (Byte)((byte)(temp * 255) & 0xF8);
                         c = Color.FromArgb(c.A, c00, c.G, c.B);
-                        temp = c0 - c00 / 255.0;
+                        temp -= c00 / 255.0;
 
                         BmpD.SetPixel(x, y, c);
 
@@ -398,7 +399,7 @@ namespace GTOMP
 
                         Byte c00 = (Byte)((byte)(temp * 255) & 0xF8);
                         c = Color.FromArgb(c.A, c.R, c00, c.B);
-                        temp = c0 - c00 / 255.0;
+                        temp -= c00 / 255.0;
 
                         BmpD.SetPixel(x, y, c);
 
@@ -428,7 +429,7 @@ namespace GTOMP
 
                         Byte c00 = (Byte)((byte)(temp * 255) & 0xF8);
                         c = Color.FromArgb(c.A, c.R, c.G, c00);
-                        temp = c0 - c00 / 255.0;
+                        temp -= c00 / 255.0;
 
                         BmpD.SetPixel(x, y, c);
 
@@ -443,7 +444,10 @@ namespace GTOMP
                 }
             }
 
+            Bmp.Dispose();
+
             // The result is shown whether or not it is saved.
+            pictureBox2.Image?.Dispose();
             pictureBox2.Image = (Image)BmpD;
 
             if (checkBoxSave.Checked)
