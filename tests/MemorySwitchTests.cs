@@ -55,5 +55,14 @@ namespace GTOMP.Tests
                 list.memSw.Select(m => m.memSwCode + ":" + m.memSwVal + (m.memSwDescripEng == "" ? "" : ":" + m.memSwDescripEng)));
             Assert.Equal(Base.Decimal, list.memSw.Last().ValBase);
         }
+
+        // An empty field (two tabs in a row) is one field: the records after it are still read.
+        [Fact]
+        public void SwitchListReadsOnAfterAnEmptyField()
+        {
+            var list = new memorySwitchList("M\tSW=19\tVAL=0\tOFF\tOFF\t\tMACRO1\tVAL=81\tP1\tPM1");
+            Assert.Equal(new[] { "19:0:OFF", "19:1:MACRO1", "19:129:PM1" },
+                list.memSw.Select(m => m.memSwCode + ":" + m.memSwVal + ":" + m.memSwDescripEng));
+        }
     }
 }

@@ -17,8 +17,7 @@ namespace GTPacker
             // four-field info entries and 6 FROM2 settings, 307 fields in all. The last field also
             // needs its trailing comma, because IndexOf returning -1 makes Substring throw. No
             // field can contain a comma. Any failure (a null or short record, or a bad number) is
-            // swallowed by the empty catch: members parsed so far keep their values, and the rest
-            // stay 0, false or null.
+            // passed on to the caller.
             try
             {
                 this.Series = arg.Substring(0, arg.IndexOf(","));
@@ -89,8 +88,7 @@ namespace GTPacker
                 this.CJK16 = bool.Parse(arg.Substring(0, arg.IndexOf(",")));
                 arg = arg.Substring(arg.IndexOf(",") + 1);
 
-                // Each array is created only when parsing reaches it. After an earlier failure it
-                // is null, and after a failure inside its loop it is partly filled.
+                // Each array is created only when parsing reaches it.
                 this.MSWDefault = new int[64];
                 for (int loop = 0; loop < 64; loop++)
                 {
@@ -178,6 +176,7 @@ namespace GTPacker
             }
             catch
             {
+                throw;
             }
         }
 

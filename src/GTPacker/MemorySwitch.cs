@@ -143,7 +143,7 @@ namespace GTPacker
                     memSw.Add(new memSetting(_sw, _val2++, _valbase, line, _val));
                 }
                 //次の行を読む
-                if (arg.IndexOf("\t") > 0)
+                if (arg.IndexOf("\t") >= 0)
                 {
                     line = arg.Substring(0, arg.IndexOf("\t")).Trim();
                     arg = arg.Substring(arg.IndexOf("\t") + 1);
