@@ -75,7 +75,7 @@ namespace GTOMP.Tests
 
         // Job 2: Add Folder; files dropped on it (a .txt refused, its name in the box); a node
         // dragged onto another root moves, onto Design_Folder is refused; a touch label renamed;
-        // Delete asks first and leaves the roots alone.
+        // Delete asks first and leaves the roots alone; a dropped folder brings its font along.
         [Fact]
         public void TreeEditsFollowThePlacementRules()
         {
@@ -114,6 +114,12 @@ namespace GTOMP.Tests
                 Assert.Empty(gpram.Nodes);
                 Assert.Equal("GT Packer: Deleting b.bmp. Are you sure?", user.Said.Last());
                 Assert.Equal(5, tree.Nodes.Count);
+
+                Directory.CreateDirectory(dir + "/fonts");
+                File.WriteAllText(dir + "/fonts/f.ttf", "x");
+                tree.SelectedNode = folder;
+                Priv.Call(form, "treeView1_DragDrop", tree, new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { dir + "/fonts" }), 0, 0, 0, DragDropEffects.All, DragDropEffects.None));
+                Assert.Equal("f.ttf", folder.LastNode.Nodes[0].Text);
             }
         }
 

@@ -252,6 +252,9 @@ namespace GTOMP
                     ((Folder)tn.Tag).imageFormat = ((Folder)tree.Tag).imageFormat;
                     ((Folder)tn.Tag).startAddress = -1;
                     tn.ImageIndex = 1;
+                    // The folder node is attached before it is filled, so the font check in the
+                    // recursive calls climbs through it to the memory root.
+                    tree.Nodes.Add(tn);
 
                     // Subfolders are added before files, each group sorted by full path, so the
                     // order of nodes stays the same from one drop to the next.
@@ -262,10 +265,6 @@ namespace GTOMP
                     fileEntries = System.IO.Directory.GetFiles(dragpath);
                     Array.Sort(fileEntries);
                     addNode(tn, fileEntries);
-
-                    // The folder node is filled before it is attached, so the recursive calls see
-                    // its parent format through tn.Tag and not through the tree.
-                    tree.Nodes.Add(tn);
                 }
                 else
                 {
@@ -546,11 +545,12 @@ namespace GTOMP
             }
             else
             {
+                Bitmap bmp = null;
                 // file open error
                 try
                 {
                     // BMPファイルを開く
-                    Bitmap bmp = new Bitmap(path);
+                    bmp = new Bitmap(path);
 
                     RotateFlipType rotate = RotateFlipType.RotateNoneFlipNone;
                     // 回転情報を取得する
@@ -603,6 +603,7 @@ namespace GTOMP
                         gg.DrawImage(bmp, 0, 0);
                         gg.Dispose();
 
+                        bmp.Dispose();
                         bmp = bmp32g;
                         bmp32g = null;
                     }
@@ -642,7 +643,7 @@ namespace GTOMP
                     // pixels are scaled.
                     if (width > 0 && height > 0)
                     {
-                        bmp = new Bitmap(bmp, width, height);
+                        using (Bitmap unscaled = bmp) { bmp = new Bitmap(unscaled, width, height); }
                         XX = width;
                         YY = height;
                     }
@@ -655,16 +656,18 @@ namespace GTOMP
 
                     // The pixels are copied out before conversion, and the lock is only released
                     // after colourConv returns.
-                    BitmapData drawdata = bmp.LockBits(new Rectangle(0, 0, bmp.Width, bmp.Height), ImageLockMode.WriteOnly, bmp.PixelFormat);
+                    BitmapData drawdata = bmp.LockBits(new Rectangle(0, 0, bmp.Width, bmp.Height), ImageLockMode.ReadOnly, bmp.PixelFormat);
                     byte[] data = new byte[drawdata.Stride * bmp.Height];
                     Marshal.Copy(drawdata.Scan0, data, 0, data.Length);
 
                     size = this.colourConv(format, ref bmp, XX, YY, drawdata.Stride, ref data, path);
 
                     bmp.UnlockBits(drawdata);
+                    bmp.Dispose();
                 }
                 catch
                 {
+                    bmp?.Dispose();
                     System.Windows.Forms.MessageBox.Show("Error found during :" + path, "GTPacker",
                             System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                     size = 0; XX = 0; YY = 0;
