@@ -51,6 +51,37 @@ namespace GTOMP.Tests
             Assert.Equal(expected, BitConverter.ToString(Priv.Get<byte[]>(form, "memoryImage"), 0, n));
         }
 
+        // A packed row or a BMP file that does not fit in what is left of the memory image is
+        // skipped; its size still counts.
+        [Fact]
+        public void ColourConvSkipsWhatDoesNotFit()
+        {
+            var form = Packer.Open();
+            string bmp = Export.Picture(Export.Folder(), "p.bmp");
+            var src = new byte[] { 64, 128, 255, 255, 3, 2, 1, 255 };
+            Priv.Set(form, "memoryImage", new byte[4]);
+            Priv.Set(form, "memoryAddress", 0);
+            Assert.Equal(8, Priv.Call(form, "colourConv", Fmt.Color24Packed, new Bitmap(2, 1), 2, 1, 8, src, ""));
+            Assert.Equal((int)new FileInfo(bmp).Length, Priv.Call(form, "colourConv", Fmt.BMPFileFormat, new Bitmap(2, 1), 2, 1, 8, src, bmp));
+            Assert.Equal(0, Priv.Get<int>(form, "memoryAddress"));
+        }
+
+        // A document's and a font's file is closed once its bytes are in the memory image.
+        [Fact]
+        public void DocumentAndFontFilesAreClosedAfterReading()
+        {
+            var form = Packer.Open();
+            string dir = Export.Folder();
+            Priv.Set(form, "memoryImage", new byte[16]);
+            Priv.Set(form, "memoryAddress", 0);
+            foreach (var (name, method) in new[] { ("d.bin", "getSizeOfDocument"), ("f.ttf", "getSizeOfFont") })
+            {
+                File.WriteAllText(dir + "/" + name, "abc");
+                Assert.Equal(3, Priv.Call(form, method, dir + "/" + name, Fmt.NativeFormat));
+                File.WriteAllText(dir + "/" + name, "x");
+            }
+        }
+
         // The command builders compile writes into the .bin and the map.
         [Fact]
         public void CommandBuildersPutHighAddressBitsIntoTheMemoryByte()

@@ -51,6 +51,25 @@ namespace GTOMP.Tests
             Assert.Contains("// MACRO Data    a.dat\r\n//   5bytes loaded.", map);
             Assert.Contains("// Hex Data      b.hex", map);
         }
+
+        // Job 6: a packed folder holding a subfolder packed in line, one at its own address, then
+        // a picture: the picture's entry counts the 16-byte table and the first subfolder's 6 bytes.
+        [Fact]
+        public void PackedEntryCountsOnlyTheBytesBeforeIt()
+        {
+            string dir = Export.Folder();
+            Directory.CreateDirectory(dir + "/pk/s");
+            Directory.CreateDirectory(dir + "/pk/t");
+            Export.Picture(dir, "pk/s/a.png"); Export.Picture(dir, "pk/t/c.png"); Export.Picture(dir, "pk/b.png");
+            var form = Packer.Open();
+            Priv.Call(form, "newTree");
+            var pk = Export.Add(form, "tnGPFROM", Fmt.Color24, dir + "/pk").Nodes[0];
+            Priv.Set(pk.Tag, "imageFormat", Fmt.Color24Packed);
+            Priv.Set(pk.Nodes[1].Tag, "startAddress", 0x100);
+            string map = Export.Compile(form, dir, "checkBoxGPROM");
+            Assert.Contains("b.png index=0 offset = 00000016h", map);
+            Assert.Equal("00-00-00-16", BitConverter.ToString(File.ReadAllBytes(dir + "/temp.bin"), 11, 4));
+        }
     }
 
     static class Export

@@ -394,7 +394,7 @@ namespace GTOMP {
                         try {
                             Array.Copy(packingDat, count, memoryImage, memoryAddress, bmp.Width - count);
                             memoryAddress += bmp.Width - count;
-                        } catch (IndexOutOfRangeException) {
+                        } catch (ArgumentException) {
                             ;
                         }
                     }
@@ -647,7 +647,7 @@ namespace GTOMP {
                         try {
                             Array.Copy(packingDat, count, memoryImage, memoryAddress, bmp.Width * 2 - count);
                             memoryAddress += bmp.Width * 2 - count;
-                        } catch (IndexOutOfRangeException) {
+                        } catch (ArgumentException) {
                             ;
                         }
                     }
@@ -946,7 +946,7 @@ namespace GTOMP {
                                 try {
                                     bmpFile.Read(memoryImage, memoryAddress, size);
                                     memoryAddress += size;
-                                } catch (IndexOutOfRangeException) {
+                                } catch (ArgumentException) {
                                     ;
                                 }
                             }
@@ -1034,7 +1034,7 @@ namespace GTOMP {
                         try {
                             Array.Copy(packingDat, count, memoryImage, memoryAddress, bmp.Width * 4 - count);
                             memoryAddress += bmp.Width * 4 - count;
-                        } catch (IndexOutOfRangeException) {
+                        } catch (ArgumentException) {
                             ;
                         }
                     }

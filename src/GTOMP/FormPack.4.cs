@@ -48,6 +48,7 @@ namespace GTOMP {
                                     "Fail to read file. File maybe too large.\r\n" + path.Substring(path.LastIndexOf("\\") + 1)
                                     );
                             }
+                            reader.Close();
                         } catch (System.IO.FileNotFoundException) {
                             // File not found
                             System.Windows.Forms.MessageBox.Show(
@@ -98,6 +99,7 @@ namespace GTOMP {
                         "Fail to read file. File maybe too large.\r\n" + path.Substring(path.LastIndexOf("\\") + 1)
                         );
                 }
+                reader.Close();
                 return size;
             } catch {
                 System.Windows.Forms.MessageBox.Show(
@@ -280,12 +282,14 @@ namespace GTOMP {
                             + "\r\n"
                             );
                         sum = sum + size;
+                        this.memoryAddress = this.memoryAddress + size;
                         break;
                     case (int)JaltaNex.FolderImage.Font:
                         // Outline fonts are packed only when the root is FROM2; otherwise only a
                         // note goes into the map.
                         if (this.rootNode == JaltaNex.GTModule.memoryType.FROM2) {
                             size = this.getSizeOfFont(thisNode.Name, imgFormat);
+                            this.memoryAddress = this.memoryAddress + size;
                             this.Map.Append(
                                 (this.memoryAddress - size).ToString("X8") + "h" + spc + "Font:     " + thisNode.Text
                                 + " size =" + size.ToString("X8") + "h"
@@ -297,9 +301,9 @@ namespace GTOMP {
                                 this.Map.Append(b[i].ToString("X2") + "h ");
                             }
                             this.Map.Append("}\r\n");
-                            // Here the font address is memoryAddress - size and sum is passed as
-                            // the size, which differs from what packSizeSum0827 passes.
-                            b = this.GT.UserFontAddAndSize(this.memoryAddress - size, sum, out l);
+                            // The address has already moved past the font, so its start is
+                            // memoryAddress - size.
+                            b = this.GT.UserFontAddAndSize(this.memoryAddress - size, size, out l);
                             this.Map.Append("//      User Font Address and Size Set\r\n        " + spc + "{");
                             for (int i = 0; i < l; i++) {
                                 this.Map.Append(b[i].ToString("X2") + "h ");
@@ -418,10 +422,11 @@ namespace GTOMP {
                             blnSetAddress = true;
                         }
                         this.Map.Append(this.memoryAddress.ToString("X8") + "h" + spc + thisNode.Text + "\r\n");
-                        // packSizeSum0827 returns the last used address, not a size, so the
-                        // folder's length is derived from it against startAddress.
+                        // packSizeSum0827 returns the last used address, not a size. sum counts
+                        // the bytes laid down in this folder's run: a folder packed in line adds
+                        // how far it moved memoryAddress, one at its own address adds nothing.
                         int folderEnd = this.packSizeSum0827(thisNode, nest, startAddress);
-                        sum += (folderEnd - startAddress);
+                        sum += blnSetAddress ? 0 : this.memoryAddress - startAdd;
                         endAddress = System.Math.Max(endAddress, folderEnd);
                         if (blnSetAddress) {
                             this.memoryAddress = startAdd;
