@@ -52,6 +52,32 @@ namespace GTOMP.Tests
             Assert.Contains("// Hex Data      b.hex", map);
         }
 
+        // Job 6: with no area checked, or a start address that does not parse, nothing is built
+        // and compile tells its callers (Write Display stops on it).
+        [Fact]
+        public void CompileFailsWhenNothingIsBuilt()
+        {
+            string cwd = Environment.CurrentDirectory;
+            using (var form = Packer.Open())
+            using (var user = new User())
+            {
+                Environment.CurrentDirectory = Export.Folder();
+                try
+                {
+                    Priv.Get<CheckBox>(form, "checkBoxFROM2").Checked = false;
+                    Assert.False((bool)Priv.Call(form, "compile", true, false, false));
+                    Priv.Get<CheckBox>(form, "checkBoxFROM2").Checked = true;
+                    Priv.Get<TextBox>(form, "textBoxAddressGPRAM").Text = "12x";
+                    Assert.False((bool)Priv.Call(form, "compile", true, false, false));
+                }
+                finally
+                {
+                    Environment.CurrentDirectory = cwd;
+                }
+                Assert.Equal(new[] { "ERROR: Please check memory to export.", "ERROR: Invalid start address." }, user.Said);
+            }
+        }
+
         // Job 6: a packed folder holding a subfolder packed in line, one at its own address, then
         // a picture: the picture's entry counts the 16-byte table and the first subfolder's 6 bytes.
         [Fact]
@@ -69,6 +95,22 @@ namespace GTOMP.Tests
             string map = Export.Compile(form, dir, "checkBoxGPROM");
             Assert.Contains("b.png index=0 offset = 00000016h", map);
             Assert.Equal("00-00-00-16", BitConverter.ToString(File.ReadAllBytes(dir + "/temp.bin"), 11, 4));
+        }
+
+        // Job 6: MACRO data as the closing compile reads it (no summary): a missing file is
+        // skipped; in "1fh, zzh 28h" the empty word is dropped and the bad hex token gives 0.
+        [Fact]
+        public void MacroSkipsMissingFilesAndReadsLooseTokens()
+        {
+            string dir = Export.Folder();
+            File.WriteAllBytes(dir + "/gone.bin", new byte[] { 9 });
+            File.WriteAllText(dir + "/a.dat", "prt 1fh, zzh 28h\r\n");
+            var form = Packer.Open();
+            Priv.Call(form, "newTree");
+            Export.Add(form, "tnMACRO", Fmt.NativeFormat, dir + "/gone.bin", dir + "/a.dat");
+            File.Delete(dir + "/gone.bin");
+            Export.Compile(form, dir, "checkBoxMacroMem");
+            Assert.Equal("1F-00-28", BitConverter.ToString(File.ReadAllBytes(dir + "/temp.bin")));
         }
     }
 

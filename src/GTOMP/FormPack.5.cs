@@ -484,7 +484,7 @@ namespace GTOMP
 
                         if (overRange >= GT.Capacity_GPROM)
                         {
-                            openInfo += "Memory out of range. \r\n upto " + overRange.ToString() + "h is used.";
+                            openInfo += "Memory out of range. \r\n upto " + overRange.ToString("X") + "h is used.";
                             Map.Append("--------    Memory out of range    --------\r\n");
                         }
                         else
@@ -550,12 +550,14 @@ namespace GTOMP
                             {
                                 fileName = Path.GetDirectoryName(this.saveFileName) + fileName;
                             }
-                            // A missing file is only reported and skipped when the summary is
-                            // shown. Without the summary, the file still goes through the format
-                            // branches below.
-                            if ((File.Exists(fileName) == false) && (showSummary == true))
+                            // A missing file is skipped; it is reported only when the summary is
+                            // shown.
+                            if (File.Exists(fileName) == false)
                             {
-                                MessageBox.Show(macroDataFileNotFound);
+                                if (showSummary == true)
+                                {
+                                    MessageBox.Show(macroDataFileNotFound);
+                                }
                                 fileStream.Close();
                                 fileStream.Dispose();
                                 continue;
@@ -582,12 +584,13 @@ namespace GTOMP
                                         string line = sr.ReadLine().Trim().ToLower();
                                         // Only lines that start with "prt" and have something
                                         // after it carry data. The rest of the line is split on
-                                        // space, comma, tab and colon.
+                                        // space, comma, tab and colon; the empty words that two
+                                        // separators in a row leave (as in "1fh, 28h") are dropped.
                                         if ((line.Length > 3) && (line.Substring(0, 3) == "prt"))
                                         {
                                             line = line.Substring(3);
 
-                                            foreach (string w in getWords(line, sep).ToArray())
+                                            foreach (string w in getWords(line, sep).Where(word => word.Length > 0).ToArray())
                                             {
                                                 // A token is read as hex if it ends in "h" or starts
                                                 // with "0x" or "&h", and as decimal otherwise.
@@ -596,11 +599,11 @@ namespace GTOMP
                                                 // count.
                                                 if (w.Substring(w.Length - 1) == "h")
                                                 {
-                                                    data.Add((byte)Convert.ToInt16(w.Substring(0, w.Length - 1), 16));
+                                                    data.Add(int.TryParse(w.Substring(0, w.Length - 1), System.Globalization.NumberStyles.HexNumber, null, out v) ? (byte)v : (byte)0);
                                                 }
                                                 else if ((w.Length >= 2) && ((w.Substring(0, 2) == "0x") || (w.Substring(0, 2) == "&h")))
                                                 {
-                                                    data.Add((byte)Convert.ToInt16(w.Substring(2), 16));
+                                                    data.Add(int.TryParse(w.Substring(2), System.Globalization.NumberStyles.HexNumber, null, out v) ? (byte)v : (byte)0);
                                                 }
                                                 else if (int.TryParse(w, out v) == true)
                                                 {
@@ -679,51 +682,58 @@ namespace GTOMP
                                 bool error = false;
 
                                 var sr = new StreamReader(fileName, Encoding.ASCII);
-                                while (sr.EndOfStream == false)
+                                try
                                 {
-                                    string line = sr.ReadLine().Trim().ToLower();
-                                    if ((line.Length > 3) && (line.StartsWith(":")))
+                                    while (sr.EndOfStream == false)
                                     {
-                                        byte b;
-                                        int j, sum;
-                                        // The record length is the two hex digits after the colon.
-                                        // Data bytes start at character 9, and the checksum pair
-                                        // follows the last one at index j*2+9.
-                                        int length = int.Parse(line.Substring(1, 2),
-                                            System.Globalization.NumberStyles.HexNumber);
-                                        sum = length;
-                                        // Only Intel HEX records of type 00 (data) are collected;
-                                        // every other record type is skipped and adds no bytes.
-                                        if (int.Parse(line.Substring(7, 2), System.Globalization.NumberStyles.HexNumber) ==
-                                            0)
+                                        string line = sr.ReadLine().Trim().ToLower();
+                                        if ((line.Length > 3) && (line.StartsWith(":")))
                                         {
-                                            for (j = 0; j < length; j++)
+                                            byte b;
+                                            int j, sum;
+                                            // The record length is the two hex digits after the colon.
+                                            // Data bytes start at character 9, and the checksum pair
+                                            // follows the last one at index j*2+9.
+                                            int length = int.Parse(line.Substring(1, 2),
+                                                System.Globalization.NumberStyles.HexNumber);
+                                            sum = length;
+                                            // Only Intel HEX records of type 00 (data) are collected;
+                                            // every other record type is skipped and adds no bytes.
+                                            if (int.Parse(line.Substring(7, 2), System.Globalization.NumberStyles.HexNumber) ==
+                                                0)
                                             {
-                                                b =
-                                                    (byte) int.Parse(line.Substring(j*2 + 9, 2),
-                                                        System.Globalization.NumberStyles.HexNumber);
-                                                sum = sum + b;
-                                                data.Add(b);
-                                            }
-                                            // The checksum sums the byte count, both address
-                                            // bytes, every data byte and the trailing checksum
-                                            // byte; the low eight bits must come to zero. For
-                                            // example, count 02, address 00 00, data 01 02 gives
-                                            // 5, so the checksum byte must be FB.
-                                            sum = sum + int.Parse(line.Substring(3, 2), System.Globalization.NumberStyles.HexNumber) +
-                                                  int.Parse(line.Substring(5, 2),
-                                                      System.Globalization.NumberStyles.HexNumber) +
-                                                  int.Parse(line.Substring(j*2 + 9, 2),
-                                                      System.Globalization.NumberStyles.HexNumber);
-                                            // A bad checksum marks the whole file as failed, but
-                                            // reading continues, and the data bytes already added
-                                            // stay in the list.
-                                            if ((sum & 0xff) != 0)
-                                            {
-                                                error = true;
+                                                for (j = 0; j < length; j++)
+                                                {
+                                                    b =
+                                                        (byte) int.Parse(line.Substring(j*2 + 9, 2),
+                                                            System.Globalization.NumberStyles.HexNumber);
+                                                    sum = sum + b;
+                                                    data.Add(b);
+                                                }
+                                                // The checksum sums the byte count, both address
+                                                // bytes, every data byte and the trailing checksum
+                                                // byte; the low eight bits must come to zero. For
+                                                // example, count 02, address 00 00, data 01 02 gives
+                                                // 5, so the checksum byte must be FB.
+                                                sum = sum + int.Parse(line.Substring(3, 2), System.Globalization.NumberStyles.HexNumber) +
+                                                      int.Parse(line.Substring(5, 2),
+                                                          System.Globalization.NumberStyles.HexNumber) +
+                                                      int.Parse(line.Substring(j*2 + 9, 2),
+                                                          System.Globalization.NumberStyles.HexNumber);
+                                                // A bad checksum marks the whole file as failed, but
+                                                // reading continues, and the data bytes already added
+                                                // stay in the list.
+                                                if ((sum & 0xff) != 0)
+                                                {
+                                                    error = true;
+                                                }
                                             }
                                         }
                                     }
+                                }
+                                catch
+                                {
+                                    error = true;
                                 }
 
                                 sr.Close();
@@ -902,6 +912,7 @@ namespace GTOMP
                 else
                 {
                     MessageBox.Show("Invalid start address.", "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return false;
                 }
 
                 toolStripProgressBar1.Value = toolStripProgressBar1.Maximum;
@@ -915,6 +926,7 @@ namespace GTOMP
             else
             {
                 MessageBox.Show(@"Please check memory to export.", "ERROR", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
             }
 
             // Show map
