@@ -55,6 +55,27 @@ namespace GTOMP.Tests
             }
         }
 
+        // The two other converters run through: bmpConvertFast hands back the compensated picture
+        // in the requested format (X, ratio 0.5, monochrome: 4 x 2 orange gives 2 x 2 white);
+        // bmpConvert_archive gives the compensated size.
+        [Fact]
+        public void FastAndArchiveConvertersFinish()
+        {
+            using (var form = Packer.Open())
+            using (var b = new System.Drawing.Bitmap(4, 2))
+            {
+                using (var g = System.Drawing.Graphics.FromImage(b))
+                    g.Clear(System.Drawing.Color.FromArgb(200, 100, 50));
+                var args = new object[] { b, 0.5f, 0, Fmt.Monochrome, 0, 0 };
+                Priv.Call(form, "bmpConvertFast", args);
+                var c = (System.Drawing.Bitmap)args[0];
+                Assert.Equal("2x2 ffffffff", c.Width + "x" + c.Height + " " + c.GetPixel(1, 1).Name);
+                args[0] = b;
+                Priv.Call(form, "bmpConvert_archive", args);
+                Assert.Equal("2x2", args[4] + "x" + args[5]);
+            }
+        }
+
         // loadTree places each line by its level: one deeper is a child, the same a sibling, a
         // shallower one climbs back (3 to 1 here); a file without MACRO gets one; the roots'
         // addresses fill the memory boxes.

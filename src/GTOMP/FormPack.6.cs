@@ -548,14 +548,18 @@ namespace GTOMP
 			}
 			// Only the scaled bitmap is read here; its bytes are copied out and it is unlocked
 			// before colourConv runs, so colourConv works on this copy of XX x YY pixels with the
-			// scaled bitmap's stride.
+			// scaled bitmap's stride. The converted bytes then go back into the scaled bitmap,
+			// which replaces the caller's bitmap.
 			BitmapData bitmapData = scaled.LockBits(new System.Drawing.Rectangle(0, 0, scaled.Width, scaled.Height), ImageLockMode.ReadWrite, scaled.PixelFormat);
 			byte[] pixels = new byte[bitmapData.Stride * scaled.Height];
 			Marshal.Copy(bitmapData.Scan0, pixels, 0, pixels.Length);
 			scaled.UnlockBits(bitmapData);
 			int stride = bitmapData.Stride;
 			this.colourConv(format, ref bmp, XX, YY, stride, ref pixels, "");
-			bmp.UnlockBits(bitmapData);
+			bitmapData = scaled.LockBits(new System.Drawing.Rectangle(0, 0, scaled.Width, scaled.Height), ImageLockMode.WriteOnly, scaled.PixelFormat);
+			Marshal.Copy(pixels, 0, bitmapData.Scan0, pixels.Length);
+			scaled.UnlockBits(bitmapData);
+			bmp = scaled;
 		}
 
 		private void bmpConvert(ref Bitmap bmp, float ratio, int compensateMode, GTModule.imageFormat format, out int XX, out int YY)

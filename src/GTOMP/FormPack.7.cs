@@ -112,9 +112,9 @@ namespace GTOMP
 			bmp2.UnlockBits(bmpdata);
 			int iStride = bmpdata.Stride;
 			// colourConv receives bmp by ref together with the bytes and stride taken from bmp2,
-			// so it may replace the caller's bitmap.
+			// so it may replace the caller's bitmap. bmp2, already unlocked, is released after it.
 			colourConv(format, ref bmp, XX, YY, iStride, ref pixels, "");
-			bmp.UnlockBits(bmpdata);
+			bmp2.Dispose();
 		}
 
 		//[1ビット]
