@@ -203,7 +203,7 @@ namespace GTOMP.Tests
         }
 
         // Job 5: Save Tree writes the open .nor; loading it back gives the same tree, formats,
-        // addresses and sizes.
+        // addresses and sizes, and names with a comma.
         [Fact]
         public void SavedTreeLoadsBackTheSame()
         {
@@ -214,7 +214,7 @@ namespace GTOMP.Tests
             using (var form = Packer.Open())
             {
                 var tree = Pack.Tree(form);
-                Priv.Call(form, "addNode", tree.Nodes["tnGPRAM"], new[] { dir + "/f", Export.Picture(dir, "q.bmp") });
+                Priv.Call(form, "addNode", tree.Nodes["tnGPRAM"], new[] { dir + "/f", Export.Picture(dir, "q,r.bmp") });
                 var f = tree.Nodes["tnGPRAM"].Nodes[0].Tag;
                 Priv.Set(f, "imageFormat", Fmt.Color12bitPackedDither);
                 Priv.Set(f, "startAddress", 0x40);

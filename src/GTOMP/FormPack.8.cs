@@ -137,7 +137,8 @@ namespace GTOMP
 				string text2 = streamReader.ReadLine();
 				// Each line is either a "Ver" header with four characters of version or a record
 				// of the form level,imageIndex,format,[address,]text,name[,width,height],. Every
-				// field needs a trailing comma, because IndexOf(",") must find it.
+				// field needs a trailing comma, because IndexOf(",") must find it. From version 877
+				// on, a comma or percent sign in text and name is written as %2C or %25.
 				if (text2.Substring(0, 3) == "Ver")
 				{
 					text = text2.Substring(3, 4);
@@ -179,6 +180,11 @@ namespace GTOMP
 						folder.width = int.Parse(text2.Substring(0, text2.IndexOf(",")));
 						text2 = text2.Substring(text2.IndexOf(",") + 1);
 						folder.height = int.Parse(text2.Substring(0, text2.IndexOf(",")));
+					}
+					if (num2 >= 877)
+					{
+						text3 = text3.Replace("%2C", ",").Replace("%25", "%");
+						this.Name = this.Name.Replace("%2C", ",").Replace("%25", "%");
 					}
 					TreeNode treeNode3 = new TreeNode(text3);
 					treeNode3.ImageIndex = num4;
@@ -271,8 +277,9 @@ namespace GTOMP
 		}
 
 		/// <summary>
-		/// Writes one line per node, depth-first, matching the field order loadTree reads. There is
-		/// no "Ver" line, so loadTree treats the file as version "0000".
+		/// Writes one line per node, depth-first, matching the field order loadTree reads. The
+		/// callers write the "Ver" line and the root nodes' lines first; a comma or percent sign in
+		/// text and name is written as %2C or %25, so the fields stay in place.
 		/// </summary>
 		private void saveTree(TreeNode treenode, StreamWriter sw)// 既存のノード情報の呼び出しから、ファイルに書き込み
 		{
@@ -292,9 +299,9 @@ namespace GTOMP
 						",",
 						((Folder)treeNode.Tag).startAddress,
 						",",
-						treeNode.Text,
+						treeNode.Text.Replace("%", "%25").Replace(",", "%2C"),
 						",",
-						treeNode.Text,
+						treeNode.Text.Replace("%", "%25").Replace(",", "%2C"),
 						",",
 						((Folder)treeNode.Tag).width.ToString(),
 						",",
@@ -314,9 +321,9 @@ namespace GTOMP
 						",",
 						((Folder)treeNode.Tag).startAddress,
 						",",
-						treeNode.Text,
+						treeNode.Text.Replace("%", "%25").Replace(",", "%2C"),
 						",",
-						treeNode.Name,
+						treeNode.Name.Replace("%", "%25").Replace(",", "%2C"),
 						",",
 						((Folder)treeNode.Tag).width.ToString(),
 						",",

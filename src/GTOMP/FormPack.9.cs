@@ -53,17 +53,17 @@ namespace GTOMP
             {
                 System.IO.File.Delete(filename);
             }
-            // The tree file is written as UTF-8 without a byte order mark so the "Ver0876" header
+            // The tree file is written as UTF-8 without a byte order mark so the "Ver0877" header
             // is the very first bytes a reader sees.
             ss = new StreamWriter(filename, false, new System.Text.UTF8Encoding(false));
-            ss.Write("Ver0876" + "\r\n");
+            ss.Write("Ver0877" + "\r\n");
             foreach (TreeNode tn in treeView1.Nodes)
             {
                 // One record per node: level, image index, format, start address, text, name,
-                // width, height, each followed by a comma. Node text or name containing a comma
-                // would shift the later fields. Only root nodes are written here; saveTree writes
-                // the descendants.
-                ss.WriteLine(tn.Level + "," + tn.ImageIndex + "," + ((Folder)tn.Tag).imageFormat.ToString() + "," + ((Folder)tn.Tag).startAddress.ToString() + "," + tn.Text + "," + tn.Name + "," + ((Folder)tn.Tag).width.ToString() + "," + ((Folder)tn.Tag).height.ToString() + ",");
+                // width, height, each followed by a comma. A comma or percent sign in the text or
+                // name is written as %2C or %25, so the later fields stay in place. Only root nodes
+                // are written here; saveTree writes the descendants.
+                ss.WriteLine(tn.Level + "," + tn.ImageIndex + "," + ((Folder)tn.Tag).imageFormat.ToString() + "," + ((Folder)tn.Tag).startAddress.ToString() + "," + tn.Text.Replace("%", "%25").Replace(",", "%2C") + "," + tn.Name.Replace("%", "%25").Replace(",", "%2C") + "," + ((Folder)tn.Tag).width.ToString() + "," + ((Folder)tn.Tag).height.ToString() + ",");
                 if (tn.GetNodeCount(false) > 0)
                 {
                     saveTree(tn, ss);
@@ -836,10 +836,10 @@ namespace GTOMP
 
             // Same header and record layout as tree.bin written on close, so either file can be
             // read by the same loader.
-            ss.Write("Ver0876" + "\r\n");
+            ss.Write("Ver0877" + "\r\n");
             foreach (TreeNode tn in treeView1.Nodes)
             {
-                ss.WriteLine(tn.Level + "," + tn.ImageIndex + "," + ((Folder)tn.Tag).imageFormat.ToString() + "," + ((Folder)tn.Tag).startAddress.ToString() + "," + tn.Text + "," + tn.Name + "," + ((Folder)tn.Tag).width.ToString() + "," + ((Folder)tn.Tag).height.ToString() + ",");
+                ss.WriteLine(tn.Level + "," + tn.ImageIndex + "," + ((Folder)tn.Tag).imageFormat.ToString() + "," + ((Folder)tn.Tag).startAddress.ToString() + "," + tn.Text.Replace("%", "%25").Replace(",", "%2C") + "," + tn.Name.Replace("%", "%25").Replace(",", "%2C") + "," + ((Folder)tn.Tag).width.ToString() + "," + ((Folder)tn.Tag).height.ToString() + ",");
                 if (tn.GetNodeCount(false) > 0)
                 {
                     saveTree(tn, ss);
