@@ -167,7 +167,8 @@ namespace GTOMP.Tests
         }
 
         // Job 4: a picture in a "6bit package" + Dither folder shows converted in the module's
-        // frame; a missing picture shows the placeholder; .txt shows its text, .bin a hex dump.
+        // frame; a missing picture shows the placeholder; .txt shows its text, .bin a hex dump; an
+        // empty pitch box is reported in the info box.
         [Fact]
         public void PreviewShowsConvertedPictureTextAndHexDump()
         {
@@ -199,6 +200,9 @@ namespace GTOMP.Tests
                 Assert.Equal("hello", text.Text);
                 Pack.Select(form, gpfrom.Nodes[2]);
                 Assert.Equal("01h 02h ABh ", text.Text);
+                Priv.Get<TextBox>(form, "textBoxPitchX").Text = "";
+                Pack.Select(form, pk.Nodes[1]);
+                Assert.StartsWith("Preview Error\r\n", info.Text);
             }
         }
 

@@ -125,7 +125,14 @@ namespace GTOMP
             {
                 bitmap = await previewPicture3(ticket, bitmap, format, comboBox1_Text);
             }
-            catch { }
+            catch (Exception ex)
+            {
+                // A failed preview (a pitch box that is not a number, a port that fails) is shown
+                // in the info box in place of a result; a port it left open is released.
+                bitmap = null;
+                textBoxImageInfo.Text = "Preview Error\r\n" + ex.Message;
+                if (checkBoxOnModule.Checked && ticket == previewTicketNumber && previewCom != null && !previewCom.disposed) previewCom.Dispose();
+            }
             Cursor = Cursors.Default;
             pictureBoxPreview.Cursor = Cursors.Default;
             // The result is shown only if no newer selection or abort happened meanwhile.
@@ -153,8 +160,8 @@ namespace GTOMP
             }
             textBoxImageInfo.Enabled = true;
             // Set only by the newest selection, so an outdated run cannot mark the preview
-            // current.
-            if (ticket == previewTicketNumber) isPicBoxPreviewUpToDate = true;
+            // current; a failed one is not current either.
+            if (ticket == previewTicketNumber && bitmap != null) isPicBoxPreviewUpToDate = true;
         }
         private async Task<Bitmap> previewPicture3(int MyTicket, Bitmap bmp, imageFormat format, string comboBox1_Text)
         {
