@@ -244,6 +244,8 @@ namespace GTOMP.Tests
 
         // Job 7: Collect Files copies the tree's files into the chosen folder, mirroring the tree,
         // and saves the tree there with names relative to it; those names preview and collect again.
+        // A file that can't be copied is reported and keeps its name; a picture already in its place
+        // in the chosen folder stays.
         [Fact]
         public void CollectFilesCopiesIntoTheChosenFolder()
         {
@@ -255,12 +257,16 @@ namespace GTOMP.Tests
             using (var user = new User { Folder = target })
             {
                 var gpfrom = Pack.Tree(form).Nodes["tnGPFROM"];
-                Priv.Call(form, "addNode", gpfrom, new[] { dir + "/f" });
+                Priv.Call(form, "addNode", gpfrom, new[] { dir + "/f", Export.Picture(dir, "q.png") });
+                var q = gpfrom.Nodes[1];
+                q.Text = "1/2.png";
                 Priv.Set(form, "saveFileName", dir + "/t.nor");
                 try
                 {
                     Pack.Item(form, "copyFilesToWorkFolderToolStripMenuItem").PerformClick();
                     Assert.True(File.Exists(target + "/GPFROM/f/p.png"));
+                    Assert.StartsWith(": Fail to copy file:", user.Said.Single());
+                    Assert.Equal(dir + "/q.png", q.Name);
                     Assert.Equal(@"\GPFROM\f\p.png", gpfrom.Nodes[0].Nodes[0].Name);
                     Assert.Contains(@",p.png,\GPFROM\f\p.png,", File.ReadAllText(target + "/t.nor"));
                     Pack.Select(form, gpfrom.Nodes[0].Nodes[0]);
@@ -268,6 +274,9 @@ namespace GTOMP.Tests
                     user.Folder = again;
                     Pack.Item(form, "copyFilesToWorkFolderToolStripMenuItem").PerformClick();
                     Assert.True(File.Exists(again + "/GPFROM/f/p.png"));
+                    Priv.Call(form, "addNode", gpfrom, new[] { Export.Picture(again, "GPFROM/n.png") });
+                    Pack.Item(form, "copyFilesToWorkFolderToolStripMenuItem").PerformClick();
+                    Assert.True(File.Exists(again + "/GPFROM/n.png"));
                 }
                 finally
                 {

@@ -778,19 +778,20 @@ namespace GTOMP
                 if (tn.Name.StartsWith(@"\\") || !tn.Name.StartsWith(@"\"))
                 {
                     if (System.IO.File.Exists(tn.Name))
+                        string org = tn.Name;
                     {
                         try
                         {
-                            string org = tn.Name;
-                            // The node name is changed to a project-relative path before the copy,
-                            // so the tree points into the target folder even if the copy then
-                            // fails.
+                            // The node name is changed to a project-relative path before the copy;
+                            // a failed copy is reported and puts the old name back, so the tree
+                            // keeps pointing at the file.
                             tn.Name = @"\" + fpath + ext;
                             if (System.IO.File.Exists(org))
                             {
                                 // A file already at its target path is not copied, because
-                                // deleting it first would destroy the only copy.
-                                if (org != targetFolder + "\\" + fpath + ext)
+                                // deleting it first would destroy the only copy. Full paths are
+                                // compared, since the two names may use different separators.
+                                if (System.IO.Path.GetFullPath(org) != System.IO.Path.GetFullPath(targetFolder + "\\" + fpath + ext))
                                 {
                                     if (System.IO.File.Exists(targetFolder + "\\" + fpath + ext))
                                         System.IO.File.Delete(targetFolder + "\\" + fpath + ext);
@@ -800,7 +801,11 @@ namespace GTOMP
                             else
                                 MessageBox.Show("Missing file: \r\n" + org);
                         }
-                        catch { }
+                        catch (Exception ex)
+                        {
+                            tn.Name = org;
+                            MessageBox.Show("Fail to copy file: \r\n" + org + "\r\n" + ex.Message);
+                        }
                     }
                 }
                 else//proj internal file
