@@ -65,7 +65,8 @@ namespace GTOMP.Tests
             }
         }
 
-        // Job 15: Enter or a double-click on a map line sends its bracketed command and selects it.
+        // Job 15: Enter or a double-click on a map line sends its bracketed command and selects it;
+        // a line without one sends nothing.
         [Fact]
         public void MapLineCommandGoesOutOnEnterAndDoubleClick()
         {
@@ -74,10 +75,13 @@ namespace GTOMP.Tests
                 link.Connect();
                 link.Sent();
                 var map = link.Get<TextBox>("textBoxDebug");
-                map.Text = "// map\r\n  [0Ch ]\r\n  [1Fh 24h 05h 00h 06h 00h ]\r\n";
+                map.Text = "// map\r\n  [0Ch ]\r\n// note\r\n  [1Fh 24h 05h 00h 06h 00h ]\r\n";
                 map.SelectionStart = map.Text.IndexOf("0Ch");
                 link.Call("textBoxDebug_KeyDown", link.Form, new KeyEventArgs(Keys.Enter));
                 Assert.Equal("0C", link.Sent());
+                map.SelectionStart = map.Text.IndexOf("note");
+                link.Handle("textBoxDebug_DoubleClick");
+                Assert.Equal("", link.Sent());
                 map.SelectionStart = map.Text.IndexOf("05h");
                 link.Handle("textBoxDebug_DoubleClick");
                 Assert.Equal("1F 24 05 00 06 00", link.Sent());

@@ -488,10 +488,11 @@ namespace GTOMP
 					return;
 				}
 				// IndexOf gives -1 when there is no "[", so pos becomes ev_pos - 1, which is less
-				// than ev_pos. That is how "no bracket on this line" is detected.
+				// than ev_pos. A "[" found after another line end belongs to a later line. Either
+				// way there is no bracket on this line.
 				int pos = str.Substring(ev_pos).IndexOf("[") + ev_pos;
 				start = pos;
-				if (pos < ev_pos) {
+				if (pos < ev_pos || str.Substring(ev_pos + 1, pos - ev_pos).Contains("\n")) {
 					previewCom.Close();
 					previewCom.Dispose();
 					return;
