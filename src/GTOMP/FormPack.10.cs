@@ -419,6 +419,8 @@ namespace GTOMP
             }
             catch
             {
+                com.Close();
+                com.Dispose();
                 MessageBox.Show("File Open Error;");
             }
             finally

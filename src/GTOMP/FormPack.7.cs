@@ -632,6 +632,7 @@ namespace GTOMP
 						MessageBox.Show("Fail to open communication port.");
 						toolStripStatusLabelDisplayStatus.Text = "Display connection fail.";
 						previewCom.Dispose();
+						enableCommandButtons(true);
 						return;
 					}
 				}
@@ -691,6 +692,7 @@ namespace GTOMP
 						MessageBox.Show("Fail to open communication port.");
 						toolStripStatusLabelDisplayStatus.Text = "Display connection fail.";
 						previewCom.Dispose();
+						enableCommandButtons(true);
 						return;
 					}
 				}
@@ -857,6 +859,7 @@ namespace GTOMP
 						MessageBox.Show("Fail to open communication port.");
 						toolStripStatusLabelDisplayStatus.Text = "Display connection fail.";
 						previewCom.Dispose();
+						enableCommandButtons(true);
 						return;
 					}
 				}

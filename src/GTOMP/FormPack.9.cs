@@ -300,9 +300,8 @@ namespace GTOMP
 
             this.labelStartAdd.Text = "Start Address";
 
-            // Only the tool message is set here; macroDataFileNotFound keeps whatever text it last
-            // had.
             ToolCannotBeFound = "Tool not found.";
+            macroDataFileNotFound = "Macro Data File Not Found.";
 
             this.vCOMMapClearToolStripMenuItem.Text = "Reset VCOM USB Mapping";
 
@@ -778,8 +777,8 @@ namespace GTOMP
                 if (tn.Name.StartsWith(@"\\") || !tn.Name.StartsWith(@"\"))
                 {
                     if (System.IO.File.Exists(tn.Name))
-                        string org = tn.Name;
                     {
+                        string org = tn.Name;
                         try
                         {
                             // The node name is changed to a project-relative path before the copy;
