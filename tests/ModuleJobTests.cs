@@ -47,8 +47,9 @@ namespace GTOMP.Tests
             }
         }
 
-        // Job 14: File >> Disp sends the chosen file and shows its map. The file dialog and the
-        // "Completed." box are unavoidable; they are answered.
+        // Job 14: File >> Disp sends the chosen file and shows its map; Save Tree afterwards still
+        // writes the tree file, not the sent one. The file dialog and the "Completed." box are
+        // unavoidable; they are answered.
         [Fact]
         public void FileToDisplaySendsTheFileAndShowsItsMap()
         {
@@ -59,9 +60,22 @@ namespace GTOMP.Tests
                 string bin = Path.Combine(link.Dir, "image.bin");
                 File.WriteAllBytes(bin, new byte[] { 0x1F, 0x28, 0x65, 0x18, 0xAA });
                 File.WriteAllText(Path.ChangeExtension(bin, "txt"), "// map\r\n[0Ch ]\r\n");
+                string nor = Path.Combine(link.Dir, "t.nor"), cwd = Environment.CurrentDirectory;
+                File.WriteAllText(nor, "");
+                Priv.Set(link.Form, "saveFileName", nor);
                 using (new User { FileName = bin }) link.Handle("buttonFile2Disp_Click");
                 Assert.Equal("1F 28 65 18 AA", link.Sent());
                 Assert.Contains("[0Ch ]", link.Get<TextBox>("textBoxDebug").Text);
+                try
+                {
+                    link.Handle("saveTreeToolStripMenuItem_Click");
+                }
+                finally
+                {
+                    Environment.CurrentDirectory = cwd;
+                }
+                Assert.Equal(5, File.ReadAllBytes(bin).Length);
+                Assert.StartsWith("Ver", File.ReadAllText(nor));
             }
         }
 

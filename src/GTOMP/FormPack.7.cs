@@ -347,6 +347,9 @@ namespace GTOMP
 				od.FileName = saveFileName.Substring(saveFileName.LastIndexOf("\\") + 1);
 			}
 			if (od.ShowDialog() == DialogResult.OK) {
+				// saveFileName also names the tree file (Save Tree, relative picture names), so it
+				// is put back at the end.
+				string titleb = saveFileName;
 				saveFileName = od.FileName;
 
 				string portName = QuaretiaUSBCOM.CommunicationPort.comPortNumber(comboBox1.Text);
@@ -406,6 +409,7 @@ namespace GTOMP
 					saveFileName = saveFileName.Substring(0, saveFileName.LastIndexOf(".") + 1) + "bin";
 				} catch {
 				}
+				saveFileName = titleb;
 
 				messageComplete("", "");
 			}
@@ -597,12 +601,14 @@ namespace GTOMP
 				od.FileName = saveFileName.Substring(0, saveFileName.LastIndexOf(".") + 1) + "txt";
 			}
 			if (od.ShowDialog() == DialogResult.OK) {
+				// The map is read under saveFileName, and the tree file's name is put back after.
+				string titleb = saveFileName;
 				saveFileName = od.FileName;
 				StreamReader rs = new StreamReader(saveFileName, Encoding.UTF8);
 				textBoxDebug.Text = "";
 				textBoxDebug.Text = rs.ReadToEnd();
 				rs.Close();
-				saveFileName = saveFileName.Substring(0, saveFileName.LastIndexOf(".") + 1) + "bin";
+				saveFileName = titleb;
 			}
 		}
 
