@@ -56,7 +56,7 @@ namespace GTOMP.Tests
         }
 
         // The two other converters run through: bmpConvertFast hands back the compensated picture
-        // in the requested format (X, ratio 0.5, monochrome: 4 x 2 orange gives 2 x 2 white);
+        // in the requested format (X, ratio 0.5, 6bit packed: 4 x 2 orange gives 2 x 2 of 192,64,0);
         // bmpConvert_archive gives the compensated size.
         [Fact]
         public void FastAndArchiveConvertersFinish()
@@ -66,10 +66,10 @@ namespace GTOMP.Tests
             {
                 using (var g = System.Drawing.Graphics.FromImage(b))
                     g.Clear(System.Drawing.Color.FromArgb(200, 100, 50));
-                var args = new object[] { b, 0.5f, 0, Fmt.Monochrome, 0, 0 };
+                var args = new object[] { b, 0.5f, 0, Fmt.Color6bitPacked, 0, 0 };
                 Priv.Call(form, "bmpConvertFast", args);
                 var c = (System.Drawing.Bitmap)args[0];
-                Assert.Equal("2x2 ffffffff", c.Width + "x" + c.Height + " " + c.GetPixel(1, 1).Name);
+                Assert.Equal("2x2 ffc04000", c.Width + "x" + c.Height + " " + c.GetPixel(1, 1).Name);
                 args[0] = b;
                 Priv.Call(form, "bmpConvert_archive", args);
                 Assert.Equal("2x2", args[4] + "x" + args[5]);

@@ -555,7 +555,7 @@ namespace GTOMP
 			Marshal.Copy(bitmapData.Scan0, pixels, 0, pixels.Length);
 			scaled.UnlockBits(bitmapData);
 			int stride = bitmapData.Stride;
-			this.colourConv(format, ref bmp, XX, YY, stride, ref pixels, "");
+			this.colourConv(format, ref scaled, XX, YY, stride, ref pixels, "");
 			bitmapData = scaled.LockBits(new System.Drawing.Rectangle(0, 0, scaled.Width, scaled.Height), ImageLockMode.WriteOnly, scaled.PixelFormat);
 			Marshal.Copy(pixels, 0, bitmapData.Scan0, pixels.Length);
 			scaled.UnlockBits(bitmapData);

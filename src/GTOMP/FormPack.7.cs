@@ -111,9 +111,9 @@ namespace GTOMP
 			// The copy is taken before unlocking, so pixels stays valid after bmp2 is released.
 			bmp2.UnlockBits(bmpdata);
 			int iStride = bmpdata.Stride;
-			// colourConv receives bmp by ref together with the bytes and stride taken from bmp2,
-			// so it may replace the caller's bitmap. bmp2, already unlocked, is released after it.
-			colourConv(format, ref bmp, XX, YY, iStride, ref pixels, "");
+			// colourConv receives bmp2 by ref together with the bytes and stride taken from it.
+			// bmp2, already unlocked, is released after it.
+			colourConv(format, ref bmp2, XX, YY, iStride, ref pixels, "");
 			bmp2.Dispose();
 		}
 
