@@ -173,7 +173,8 @@ namespace GTOMP.Tests
         }
 
         // Job 4: a picture in a "6bit package" + Dither folder shows converted in the module's
-        // frame; a missing picture shows the placeholder; .txt shows its text, .bin a hex dump.
+        // frame; a missing picture shows the placeholder; .txt shows its text, .bin a hex dump; an
+        // empty pitch box is reported in the info box.
         [Fact]
         public void PreviewShowsConvertedPictureTextAndHexDump()
         {
@@ -205,11 +206,14 @@ namespace GTOMP.Tests
                 Assert.Equal("hello", text.Text);
                 Pack.Select(form, gpfrom.Nodes[2]);
                 Assert.Equal("01h 02h ABh ", text.Text);
+                Priv.Get<TextBox>(form, "textBoxPitchX").Text = "";
+                Pack.Select(form, pk.Nodes[1]);
+                Assert.StartsWith("Preview Error\r\n", info.Text);
             }
         }
 
         // Job 5: Save Tree writes the open .nor; loading it back gives the same tree, formats,
-        // addresses and sizes.
+        // addresses and sizes, and names with a comma.
         [Fact]
         public void SavedTreeLoadsBackTheSame()
         {
@@ -220,7 +224,7 @@ namespace GTOMP.Tests
             using (var form = Packer.Open())
             {
                 var tree = Pack.Tree(form);
-                Priv.Call(form, "addNode", tree.Nodes["tnGPRAM"], new[] { dir + "/f", Export.Picture(dir, "q.bmp") });
+                Priv.Call(form, "addNode", tree.Nodes["tnGPRAM"], new[] { dir + "/f", Export.Picture(dir, "q,r.bmp") });
                 var f = tree.Nodes["tnGPRAM"].Nodes[0].Tag;
                 Priv.Set(f, "imageFormat", Fmt.Color12bitPackedDither);
                 Priv.Set(f, "startAddress", 0x40);
@@ -246,6 +250,8 @@ namespace GTOMP.Tests
 
         // Job 7: Collect Files copies the tree's files into the chosen folder, mirroring the tree,
         // and saves the tree there with names relative to it; those names preview and collect again.
+        // A file that can't be copied is reported and keeps its name; a picture already in its place
+        // in the chosen folder stays.
         [Fact]
         public void CollectFilesCopiesIntoTheChosenFolder()
         {
@@ -257,12 +263,16 @@ namespace GTOMP.Tests
             using (var user = new User { Folder = target })
             {
                 var gpfrom = Pack.Tree(form).Nodes["tnGPFROM"];
-                Priv.Call(form, "addNode", gpfrom, new[] { dir + "/f" });
+                Priv.Call(form, "addNode", gpfrom, new[] { dir + "/f", Export.Picture(dir, "q.png") });
+                var q = gpfrom.Nodes[1];
+                q.Text = "1/2.png";
                 Priv.Set(form, "saveFileName", dir + "/t.nor");
                 try
                 {
                     Pack.Item(form, "copyFilesToWorkFolderToolStripMenuItem").PerformClick();
                     Assert.True(File.Exists(target + "/GPFROM/f/p.png"));
+                    Assert.StartsWith(": Fail to copy file:", user.Said.Single());
+                    Assert.Equal(dir + "/q.png", q.Name);
                     Assert.Equal(@"\GPFROM\f\p.png", gpfrom.Nodes[0].Nodes[0].Name);
                     Assert.Contains(@",p.png,\GPFROM\f\p.png,", File.ReadAllText(target + "/t.nor"));
                     Pack.Select(form, gpfrom.Nodes[0].Nodes[0]);
@@ -270,6 +280,9 @@ namespace GTOMP.Tests
                     user.Folder = again;
                     Pack.Item(form, "copyFilesToWorkFolderToolStripMenuItem").PerformClick();
                     Assert.True(File.Exists(again + "/GPFROM/f/p.png"));
+                    Priv.Call(form, "addNode", gpfrom, new[] { Export.Picture(again, "GPFROM/n.png") });
+                    Pack.Item(form, "copyFilesToWorkFolderToolStripMenuItem").PerformClick();
+                    Assert.True(File.Exists(again + "/GPFROM/n.png"));
                 }
                 finally
                 {

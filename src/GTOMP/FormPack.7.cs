@@ -111,10 +111,10 @@ namespace GTOMP
 			// The copy is taken before unlocking, so pixels stays valid after bmp2 is released.
 			bmp2.UnlockBits(bmpdata);
 			int iStride = bmpdata.Stride;
-			// colourConv receives bmp by ref together with the bytes and stride taken from bmp2,
-			// so it may replace the caller's bitmap.
-			colourConv(format, ref bmp, XX, YY, iStride, ref pixels, "");
-			bmp.UnlockBits(bmpdata);
+			// colourConv receives bmp2 by ref together with the bytes and stride taken from it.
+			// bmp2, already unlocked, is released after it.
+			colourConv(format, ref bmp2, XX, YY, iStride, ref pixels, "");
+			bmp2.Dispose();
 		}
 
 		//[1ビット]
@@ -347,6 +347,9 @@ namespace GTOMP
 				od.FileName = saveFileName.Substring(saveFileName.LastIndexOf("\\") + 1);
 			}
 			if (od.ShowDialog() == DialogResult.OK) {
+				// saveFileName also names the tree file (Save Tree, relative picture names), so it
+				// is put back at the end.
+				string titleb = saveFileName;
 				saveFileName = od.FileName;
 
 				string portName = QuaretiaUSBCOM.CommunicationPort.comPortNumber(comboBox1.Text);
@@ -406,6 +409,7 @@ namespace GTOMP
 					saveFileName = saveFileName.Substring(0, saveFileName.LastIndexOf(".") + 1) + "bin";
 				} catch {
 				}
+				saveFileName = titleb;
 
 				messageComplete("", "");
 			}
@@ -488,10 +492,11 @@ namespace GTOMP
 					return;
 				}
 				// IndexOf gives -1 when there is no "[", so pos becomes ev_pos - 1, which is less
-				// than ev_pos. That is how "no bracket on this line" is detected.
+				// than ev_pos. A "[" found after another line end belongs to a later line. Either
+				// way there is no bracket on this line.
 				int pos = str.Substring(ev_pos).IndexOf("[") + ev_pos;
 				start = pos;
-				if (pos < ev_pos) {
+				if (pos < ev_pos || str.Substring(ev_pos + 1, pos - ev_pos).Contains("\n")) {
 					previewCom.Close();
 					previewCom.Dispose();
 					return;
@@ -596,12 +601,14 @@ namespace GTOMP
 				od.FileName = saveFileName.Substring(0, saveFileName.LastIndexOf(".") + 1) + "txt";
 			}
 			if (od.ShowDialog() == DialogResult.OK) {
+				// The map is read under saveFileName, and the tree file's name is put back after.
+				string titleb = saveFileName;
 				saveFileName = od.FileName;
 				StreamReader rs = new StreamReader(saveFileName, Encoding.UTF8);
 				textBoxDebug.Text = "";
 				textBoxDebug.Text = rs.ReadToEnd();
 				rs.Close();
-				saveFileName = saveFileName.Substring(0, saveFileName.LastIndexOf(".") + 1) + "bin";
+				saveFileName = titleb;
 			}
 		}
 
@@ -631,6 +638,7 @@ namespace GTOMP
 						MessageBox.Show("Fail to open communication port.");
 						toolStripStatusLabelDisplayStatus.Text = "Display connection fail.";
 						previewCom.Dispose();
+						enableCommandButtons(true);
 						return;
 					}
 				}
@@ -690,6 +698,7 @@ namespace GTOMP
 						MessageBox.Show("Fail to open communication port.");
 						toolStripStatusLabelDisplayStatus.Text = "Display connection fail.";
 						previewCom.Dispose();
+						enableCommandButtons(true);
 						return;
 					}
 				}
@@ -856,6 +865,7 @@ namespace GTOMP
 						MessageBox.Show("Fail to open communication port.");
 						toolStripStatusLabelDisplayStatus.Text = "Display connection fail.";
 						previewCom.Dispose();
+						enableCommandButtons(true);
 						return;
 					}
 				}

@@ -53,17 +53,17 @@ namespace GTOMP
             {
                 System.IO.File.Delete(filename);
             }
-            // The tree file is written as UTF-8 without a byte order mark so the "Ver0876" header
+            // The tree file is written as UTF-8 without a byte order mark so the "Ver0877" header
             // is the very first bytes a reader sees.
             ss = new StreamWriter(filename, false, new System.Text.UTF8Encoding(false));
-            ss.Write("Ver0876" + "\r\n");
+            ss.Write("Ver0877" + "\r\n");
             foreach (TreeNode tn in treeView1.Nodes)
             {
                 // One record per node: level, image index, format, start address, text, name,
-                // width, height, each followed by a comma. Node text or name containing a comma
-                // would shift the later fields. Only root nodes are written here; saveTree writes
-                // the descendants.
-                ss.WriteLine(tn.Level + "," + tn.ImageIndex + "," + ((Folder)tn.Tag).imageFormat.ToString() + "," + ((Folder)tn.Tag).startAddress.ToString() + "," + tn.Text + "," + tn.Name + "," + ((Folder)tn.Tag).width.ToString() + "," + ((Folder)tn.Tag).height.ToString() + ",");
+                // width, height, each followed by a comma. A comma or percent sign in the text or
+                // name is written as %2C or %25, so the later fields stay in place. Only root nodes
+                // are written here; saveTree writes the descendants.
+                ss.WriteLine(tn.Level + "," + tn.ImageIndex + "," + ((Folder)tn.Tag).imageFormat.ToString() + "," + ((Folder)tn.Tag).startAddress.ToString() + "," + tn.Text.Replace("%", "%25").Replace(",", "%2C") + "," + tn.Name.Replace("%", "%25").Replace(",", "%2C") + "," + ((Folder)tn.Tag).width.ToString() + "," + ((Folder)tn.Tag).height.ToString() + ",");
                 if (tn.GetNodeCount(false) > 0)
                 {
                     saveTree(tn, ss);
@@ -300,9 +300,8 @@ namespace GTOMP
 
             this.labelStartAdd.Text = "Start Address";
 
-            // Only the tool message is set here; macroDataFileNotFound keeps whatever text it last
-            // had.
             ToolCannotBeFound = "Tool not found.";
+            macroDataFileNotFound = "Macro Data File Not Found.";
 
             this.vCOMMapClearToolStripMenuItem.Text = "Reset VCOM USB Mapping";
 
@@ -779,18 +778,19 @@ namespace GTOMP
                 {
                     if (System.IO.File.Exists(tn.Name))
                     {
+                        string org = tn.Name;
                         try
                         {
-                            string org = tn.Name;
-                            // The node name is changed to a project-relative path before the copy,
-                            // so the tree points into the target folder even if the copy then
-                            // fails.
+                            // The node name is changed to a project-relative path before the copy;
+                            // a failed copy is reported and puts the old name back, so the tree
+                            // keeps pointing at the file.
                             tn.Name = @"\" + fpath + ext;
                             if (System.IO.File.Exists(org))
                             {
                                 // A file already at its target path is not copied, because
-                                // deleting it first would destroy the only copy.
-                                if (org != targetFolder + "\\" + fpath + ext)
+                                // deleting it first would destroy the only copy. Full paths are
+                                // compared, since the two names may use different separators.
+                                if (System.IO.Path.GetFullPath(org) != System.IO.Path.GetFullPath(targetFolder + "\\" + fpath + ext))
                                 {
                                     if (System.IO.File.Exists(targetFolder + "\\" + fpath + ext))
                                         System.IO.File.Delete(targetFolder + "\\" + fpath + ext);
@@ -800,7 +800,11 @@ namespace GTOMP
                             else
                                 MessageBox.Show("Missing file: \r\n" + org);
                         }
-                        catch { }
+                        catch (Exception ex)
+                        {
+                            tn.Name = org;
+                            MessageBox.Show("Fail to copy file: \r\n" + org + "\r\n" + ex.Message);
+                        }
                     }
                 }
                 else//proj internal file
@@ -836,10 +840,10 @@ namespace GTOMP
 
             // Same header and record layout as tree.bin written on close, so either file can be
             // read by the same loader.
-            ss.Write("Ver0876" + "\r\n");
+            ss.Write("Ver0877" + "\r\n");
             foreach (TreeNode tn in treeView1.Nodes)
             {
-                ss.WriteLine(tn.Level + "," + tn.ImageIndex + "," + ((Folder)tn.Tag).imageFormat.ToString() + "," + ((Folder)tn.Tag).startAddress.ToString() + "," + tn.Text + "," + tn.Name + "," + ((Folder)tn.Tag).width.ToString() + "," + ((Folder)tn.Tag).height.ToString() + ",");
+                ss.WriteLine(tn.Level + "," + tn.ImageIndex + "," + ((Folder)tn.Tag).imageFormat.ToString() + "," + ((Folder)tn.Tag).startAddress.ToString() + "," + tn.Text.Replace("%", "%25").Replace(",", "%2C") + "," + tn.Name.Replace("%", "%25").Replace(",", "%2C") + "," + ((Folder)tn.Tag).width.ToString() + "," + ((Folder)tn.Tag).height.ToString() + ",");
                 if (tn.GetNodeCount(false) > 0)
                 {
                     saveTree(tn, ss);
