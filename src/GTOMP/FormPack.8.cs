@@ -277,6 +277,15 @@ namespace GTOMP
 		}
 
 		/// <summary>
+		/// A node's text or name as a tree file field: a percent sign becomes %25 and a comma %2C,
+		/// which loadTree turns back from version 877 on.
+		/// </summary>
+		private static string treeField(string text)
+		{
+			return text.Replace("%", "%25").Replace(",", "%2C");
+		}
+
+		/// <summary>
 		/// Writes one line per node, depth-first, matching the field order loadTree reads. The
 		/// callers write the "Ver" line and the root nodes' lines first; a comma or percent sign in
 		/// text and name is written as %2C or %25, so the fields stay in place.
@@ -299,9 +308,9 @@ namespace GTOMP
 						",",
 						((Folder)treeNode.Tag).startAddress,
 						",",
-						treeNode.Text.Replace("%", "%25").Replace(",", "%2C"),
+						treeField(treeNode.Text),
 						",",
-						treeNode.Text.Replace("%", "%25").Replace(",", "%2C"),
+						treeField(treeNode.Text),
 						",",
 						((Folder)treeNode.Tag).width.ToString(),
 						",",
@@ -321,9 +330,9 @@ namespace GTOMP
 						",",
 						((Folder)treeNode.Tag).startAddress,
 						",",
-						treeNode.Text.Replace("%", "%25").Replace(",", "%2C"),
+						treeField(treeNode.Text),
 						",",
-						treeNode.Name.Replace("%", "%25").Replace(",", "%2C"),
+						treeField(treeNode.Name),
 						",",
 						((Folder)treeNode.Tag).width.ToString(),
 						",",

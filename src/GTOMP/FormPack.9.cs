@@ -63,7 +63,7 @@ namespace GTOMP
                 // width, height, each followed by a comma. A comma or percent sign in the text or
                 // name is written as %2C or %25, so the later fields stay in place. Only root nodes
                 // are written here; saveTree writes the descendants.
-                ss.WriteLine(tn.Level + "," + tn.ImageIndex + "," + ((Folder)tn.Tag).imageFormat.ToString() + "," + ((Folder)tn.Tag).startAddress.ToString() + "," + tn.Text.Replace("%", "%25").Replace(",", "%2C") + "," + tn.Name.Replace("%", "%25").Replace(",", "%2C") + "," + ((Folder)tn.Tag).width.ToString() + "," + ((Folder)tn.Tag).height.ToString() + ",");
+                ss.WriteLine(tn.Level + "," + tn.ImageIndex + "," + ((Folder)tn.Tag).imageFormat.ToString() + "," + ((Folder)tn.Tag).startAddress.ToString() + "," + treeField(tn.Text) + "," + treeField(tn.Name) + "," + ((Folder)tn.Tag).width.ToString() + "," + ((Folder)tn.Tag).height.ToString() + ",");
                 if (tn.GetNodeCount(false) > 0)
                 {
                     saveTree(tn, ss);
@@ -843,7 +843,7 @@ namespace GTOMP
             ss.Write("Ver0877" + "\r\n");
             foreach (TreeNode tn in treeView1.Nodes)
             {
-                ss.WriteLine(tn.Level + "," + tn.ImageIndex + "," + ((Folder)tn.Tag).imageFormat.ToString() + "," + ((Folder)tn.Tag).startAddress.ToString() + "," + tn.Text.Replace("%", "%25").Replace(",", "%2C") + "," + tn.Name.Replace("%", "%25").Replace(",", "%2C") + "," + ((Folder)tn.Tag).width.ToString() + "," + ((Folder)tn.Tag).height.ToString() + ",");
+                ss.WriteLine(tn.Level + "," + tn.ImageIndex + "," + ((Folder)tn.Tag).imageFormat.ToString() + "," + ((Folder)tn.Tag).startAddress.ToString() + "," + treeField(tn.Text) + "," + treeField(tn.Name) + "," + ((Folder)tn.Tag).width.ToString() + "," + ((Folder)tn.Tag).height.ToString() + ",");
                 if (tn.GetNodeCount(false) > 0)
                 {
                     saveTree(tn, ss);
