@@ -18,7 +18,7 @@ namespace GTOMP.Tests
         public static FormPack Open()
         {
             var form = new FormPack("English");
-            Priv.Call(form, "Form1_Load", form, EventArgs.Empty);
+            Priv.Call(form, "FormPack_Load", form, EventArgs.Empty);
             return form;
         }
     }

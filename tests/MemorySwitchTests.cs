@@ -20,7 +20,7 @@ namespace GTOMP.Tests
             using (var form = Packer.Open())
             {
                 Environment.SetEnvironmentVariable("QUARETIA_DISPLAY", "127.0.0.1:" + display.Port);
-                var port = Priv.Get<ComboBox>(form, "comboBox1");
+                var port = Priv.Get<ComboBox>(form, "comboBoxPort");
                 port.Items.Add(FormPack.QuaretiaDisplayID);
                 port.Text = FormPack.QuaretiaDisplayID;
                 Form1.memorySwitchDialog = null;

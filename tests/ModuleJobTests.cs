@@ -19,8 +19,8 @@ namespace GTOMP.Tests
         {
             using (var link = new Link())
             {
-                link.Handle("comboBox1_DropDown");
-                Assert.Equal(FormPack.QuaretiaDisplayID, link.Get<ComboBox>("comboBox1").Items[0]);
+                link.Handle("comboBoxPort_DropDown");
+                Assert.Equal(FormPack.QuaretiaDisplayID, link.Get<ComboBox>("comboBoxPort").Items[0]);
                 link.Connect();
                 Assert.Equal("Display Status: B1.00 F1.20 Type=GT800X480A-C903 Resolution=800 x 480  Connected", link.Status);
                 Assert.Equal("1F 50 20 00 1F 28 65 40 01 1F 28 65 40 02 1F 28 65 40 30 1F 28 65 40 40 1F 28 65 40 41", link.Sent());
@@ -136,7 +136,7 @@ namespace GTOMP.Tests
                 link.Handle("timerReadout_Tick");
                 var readOut = link.Get<TextBox>("textBoxReadOut");
                 Assert.Equal("02 03 40 38 30 30 text: ??@800", readOut.Text.Trim());
-                link.Handle("button1_Click");
+                link.Handle("buttonReadClear_Click");
                 Assert.Equal("", readOut.Text);
             }
         }
@@ -193,7 +193,7 @@ namespace GTOMP.Tests
                 Link.Pump();
                 link.Sent();
                 tree.SelectedNode = tree.Nodes["tnFROM2"].LastNode;
-                link.Handle("treeView1_Click_1");
+                link.Handle("treeView1_Click");
                 Link.Pump();
                 string sent = link.Sent();
                 foreach (var strip in new[] { "1F 24 00 00 00 00 1F 28 66 11 08 00 0A 00 90", "1F 24 08 00 00 00 1F 28 66 11 08 00 0A 00 90", "1F 24 10 00 00 00 1F 28 66 11 04 00 0A 00 90" })
@@ -218,14 +218,14 @@ namespace GTOMP.Tests
                 Link.Pump();
                 link.Sent();
                 tree.SelectedNode = from2.Nodes.Cast<TreeNode>().Single(n => n.Text == "p800x10.png");
-                link.Handle("treeView1_Click_1");
+                link.Handle("treeView1_Click");
                 for (int i = 0; i < 500 && !(Priv.Get<QuaretiaUSBCOM.CommunicationPort>(typeof(FormPack), "previewCom")?.IsOpen ?? false); i++)
                     Link.Pump(1);
                 link.Handle("buttonAbort_Click");
                 Link.Pump();
                 Assert.InRange(link.Sent().Split(new[] { "1F 28 66 11" }, StringSplitOptions.None).Length - 1, 0, 99);
                 tree.SelectedNode = from2.Nodes.Cast<TreeNode>().Single(n => n.Text == "p20x10.png");
-                link.Handle("treeView1_Click_1");
+                link.Handle("treeView1_Click");
                 Link.Pump();
                 string sent = link.Sent();
                 Assert.Contains("1F 24 10 00 00 00 1F 28 66 11 04 00 0A 00 90", sent);
@@ -260,7 +260,7 @@ namespace GTOMP.Tests
             {
                 link.Connect();
                 link.Sent();
-                link.Handle("no3ToolStripMenuItem1_Click");
+                link.Handle("selectNo3ToolStripMenuItem_Click");
                 Assert.EndsWith("1F 4B 70 10 03", link.Sent());
                 link.Handle("package2ToolStripMenuItem_Click");
                 Assert.EndsWith("1F 28 65 01 49 4E 1F 28 65 03 3F 02 1F 28 65 02 4F 55 54", link.Sent());
@@ -295,12 +295,12 @@ namespace GTOMP.Tests
         // Chooses the display in the Port list.
         public void Connect()
         {
-            var port = Get<ComboBox>("comboBox1");
+            var port = Get<ComboBox>("comboBoxPort");
             int i = port.Items.IndexOf(FormPack.QuaretiaDisplayID);
             if (i < 0)
                 i = port.Items.Add(FormPack.QuaretiaDisplayID);
             if (port.SelectedIndex == i)
-                Handle("comboBox1_SelectedIndexChanged");
+                Handle("comboBoxPort_SelectedIndexChanged");
             else
                 port.SelectedIndex = i; // raises SelectedIndexChanged as the user's choice does
         }

@@ -81,7 +81,7 @@ namespace GTOMP.Tests
                 link.Sent();
                 using (new User())
                 {
-                    link.Handle("no3ToolStripMenuItem1_Click");
+                    link.Handle("selectNo3ToolStripMenuItem_Click");
                     link.Handle("package2ToolStripMenuItem_Click");
                 }
                 string probe = "1F 50 20 00 1F 28 65 40 01 1F 28 65 40 02 1F 28 65 40 30 1F 28 65 40 40 1F 28 65 40 41";

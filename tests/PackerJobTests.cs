@@ -31,7 +31,7 @@ namespace GTOMP.Tests
                     Pack.Item(form, "japaneseToolStripMenuItem").PerformClick();
                     Priv.Get<TextBox>(form, "txtCmd").Text = "1fh 28h";
                     Environment.CurrentDirectory = Export.Folder();
-                    Priv.Call(form, "Form1_FormClosing", form, new FormClosingEventArgs(CloseReason.UserClosing, false));
+                    Priv.Call(form, "FormPack_FormClosing", form, new FormClosingEventArgs(CloseReason.UserClosing, false));
                     Assert.True(File.Exists("temp.bin"));
                 }
                 using (var form = Packer.Open())
@@ -374,7 +374,7 @@ namespace GTOMP.Tests
         public static void Select(FormPack form, TreeNode node)
         {
             Tree(form).SelectedNode = node;
-            Priv.Call(form, "treeView1_Click_1", Tree(form), EventArgs.Empty);
+            Priv.Call(form, "treeView1_Click", Tree(form), EventArgs.Empty);
             for (int i = 0; i < 500 && !Priv.Get<TextBox>(form, "textBoxImageInfo").Enabled; i++)
             {
                 Application.DoEvents();

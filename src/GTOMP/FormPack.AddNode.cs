@@ -348,19 +348,19 @@ namespace GTOMP
         }
 
         #region COMポートのリストを更新
-        private void comboBox1_DropDown(object sender, EventArgs e)
+        private void comboBoxPort_DropDown(object sender, EventArgs e)
         {
             comPorts = GetDeviceNames();
             if (comPorts != null)
             {
-                comboBox1.Items.Clear();
+                comboBoxPort.Items.Clear();
                 foreach (string temp in comPorts)
-                    comboBox1.Items.Add(temp);
+                    comboBoxPort.Items.Add(temp);
             }
 
             // The button is enabled even when no port was found, because the first entry is still
             // there to choose.
-            button1.Enabled = true;
+            buttonPortRefresh.Enabled = true;
             Cursor.Current = Cursors.Default;
         }
 

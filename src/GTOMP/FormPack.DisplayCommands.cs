@@ -352,7 +352,7 @@ namespace GTOMP
 				string titleb = saveFileName;
 				saveFileName = od.FileName;
 
-				string portName = QuaretiaUSBCOM.CommunicationPort.comPortNumber(comboBox1.Text);
+				string portName = QuaretiaUSBCOM.CommunicationPort.comPortNumber(comboBoxPort.Text);
 				int bpsrate;
 				if (!int.TryParse(comboBoxBPS.Text, out bpsrate)) {
 					bpsrate = 38400;
@@ -476,7 +476,7 @@ namespace GTOMP
 			int ev_pos = str.Substring(0, selectpoint).LastIndexOf("\n");
 			if (ev_pos >= 0) {
 				if (previewCom == null || previewCom.disposed || previewCom.disposing) {
-					string portName = QuaretiaUSBCOM.CommunicationPort.comPortNumber(comboBox1.Text);
+					string portName = QuaretiaUSBCOM.CommunicationPort.comPortNumber(comboBoxPort.Text);
 					int bpsrate;
 					if (!int.TryParse(comboBoxBPS.Text, out bpsrate)) {
 						bpsrate = 38400;
@@ -485,7 +485,7 @@ namespace GTOMP
 				}
 				previewCom.Open();
 				if (!previewCom.IsOpen) {
-					comboBox1.Text = "";
+					comboBoxPort.Text = "";
 					MessageBox.Show("Fail to open communication port.");
 					toolStripStatusLabelDisplayStatus.Text = "Display connection fail.";
 					previewCom.Dispose();
@@ -530,7 +530,7 @@ namespace GTOMP
 			if (str.Length > 0) {
 				str = str + "\r\n";
 				if (previewCom == null || previewCom.disposed || previewCom.disposing) {
-					string portName = QuaretiaUSBCOM.CommunicationPort.comPortNumber(comboBox1.Text);
+					string portName = QuaretiaUSBCOM.CommunicationPort.comPortNumber(comboBoxPort.Text);
 					int bpsrate;
 					if (!int.TryParse(comboBoxBPS.Text, out bpsrate)) {
 						bpsrate = 38400;
@@ -540,7 +540,7 @@ namespace GTOMP
 				if (!previewCom.IsOpen) {
 					previewCom.Open();
 					if (!previewCom.IsOpen) {
-						comboBox1.Text = "";
+						comboBoxPort.Text = "";
 						MessageBox.Show("Fail to open communication port.");
 						toolStripStatusLabelDisplayStatus.Text = "Display connection fail.";
 						previewCom.Dispose();
@@ -624,7 +624,7 @@ namespace GTOMP
 			}
 			if (toolStripStatusLabelDisplayStatus.Text.Length > 25) {
 				if (previewCom == null || previewCom.disposed || previewCom.disposing) {
-					string portName = QuaretiaUSBCOM.CommunicationPort.comPortNumber(comboBox1.Text);
+					string portName = QuaretiaUSBCOM.CommunicationPort.comPortNumber(comboBoxPort.Text);
 					int bpsrate;
 					if (!int.TryParse(comboBoxBPS.Text, out bpsrate)) {
 						bpsrate = 38400;
@@ -634,7 +634,7 @@ namespace GTOMP
 				if (!previewCom.IsOpen) {
 					previewCom.Open();
 					if (!previewCom.IsOpen) {
-						comboBox1.Text = "";
+						comboBoxPort.Text = "";
 						MessageBox.Show("Fail to open communication port.");
 						toolStripStatusLabelDisplayStatus.Text = "Display connection fail.";
 						previewCom.Dispose();
@@ -684,7 +684,7 @@ namespace GTOMP
 			}
 			if (toolStripStatusLabelDisplayStatus.Text.Length > 25) {
 				if (previewCom == null || previewCom.disposed || previewCom.disposing) {
-					string portName = QuaretiaUSBCOM.CommunicationPort.comPortNumber(comboBox1.Text);
+					string portName = QuaretiaUSBCOM.CommunicationPort.comPortNumber(comboBoxPort.Text);
 					int bpsrate;
 					if (!int.TryParse(comboBoxBPS.Text, out bpsrate)) {
 						bpsrate = 38400;
@@ -694,7 +694,7 @@ namespace GTOMP
 				if (!previewCom.IsOpen) {
 					previewCom.Open();
 					if (!previewCom.IsOpen) {
-						comboBox1.Text = "";
+						comboBoxPort.Text = "";
 						MessageBox.Show("Fail to open communication port.");
 						toolStripStatusLabelDisplayStatus.Text = "Display connection fail.";
 						previewCom.Dispose();
@@ -731,7 +731,7 @@ namespace GTOMP
 				return;
 			}
 
-			string portName = QuaretiaUSBCOM.CommunicationPort.comPortNumber(comboBox1.Text);
+			string portName = QuaretiaUSBCOM.CommunicationPort.comPortNumber(comboBoxPort.Text);
 			int bpsrate;
 			if (!int.TryParse(comboBoxBPS.Text, out bpsrate)) {
 				bpsrate = 38400;
@@ -851,7 +851,7 @@ namespace GTOMP
 			}
 			if (toolStripStatusLabelDisplayStatus.Text.Length > 25) {
 				if (previewCom == null || previewCom.disposed || previewCom.disposing) {
-					string portName = QuaretiaUSBCOM.CommunicationPort.comPortNumber(comboBox1.Text);
+					string portName = QuaretiaUSBCOM.CommunicationPort.comPortNumber(comboBoxPort.Text);
 					int bpsrate;
 					if (!int.TryParse(comboBoxBPS.Text, out bpsrate)) {
 						bpsrate = 38400;
@@ -861,7 +861,7 @@ namespace GTOMP
 				if (!previewCom.IsOpen) {
 					previewCom.Open();
 					if (!previewCom.IsOpen) {
-						comboBox1.Text = "";
+						comboBoxPort.Text = "";
 						MessageBox.Show("Fail to open communication port.");
 						toolStripStatusLabelDisplayStatus.Text = "Display connection fail.";
 						previewCom.Dispose();

@@ -10,7 +10,7 @@ namespace GTOMP
 {
     public partial class FormPack : Form
     {
-        private void Form1_FormClosing(object sender, FormClosingEventArgs e)
+        private void FormPack_FormClosing(object sender, FormClosingEventArgs e)
         {
             // The settings and tree files are written beside the executable, not in the working
             // folder, so the folder must be writable at close time.
@@ -24,7 +24,7 @@ namespace GTOMP
             // closed, so a crash while writing leaves the previous config.txt intact.
             StreamWriter ss = new StreamWriter(filename, false, System.Text.Encoding.UTF8);
             ss.WriteLine("model=    " + comboBoxModel.Text);
-            ss.WriteLine("port=     " + comboBox1.Text);
+            ss.WriteLine("port=     " + comboBoxPort.Text);
             ss.WriteLine("Japanese= " + japaneseToolStripMenuItem.Checked.ToString());
             ss.WriteLine("WorkDir=  " + saveFileName);
 
@@ -106,14 +106,14 @@ namespace GTOMP
         }
 
         //Menu Event Handler
-        private void chengeLang_JPN()
+        private void changeLang_JPN()
         {
             //Menu
             this.fileToolStripMenuItem.Text = "ファイル(&F)";
             this.newToolStripMenuItem.Text = "新しいツリー";//Current Treeをクリア
             this.openToolStripMenuItem.Text = "ツリーを開く";
             this.saveToolStripMenuItem.Text = "名前をつけてツリーを保存(&a)";
-            this.toolStripMenuItem2.Text = "メモリツールを終了";
+            this.exitToolStripMenuItem.Text = "メモリツールを終了";
             this.editToolStripMenuItem.Text = "編集";
             this.deleteToolStripMenuItem.Text = "削除";
             this.ToolToolStripMenuItem.Text = "ツール";
@@ -213,17 +213,17 @@ namespace GTOMP
             this.storeToolStripMenuItem.Text = "書込";
             this.changeMemoeySwitchToolStripMenuItem.Text = "メモリスイッチ設定";
 
-            this.packageToolStripMenuItem.Text = "工場出荷時設定";
+            this.setFactoryDefaultToolStripMenuItem.Text = "工場出荷時設定";
             this.package1ToolStripMenuItem.Text = "パッケージ１";
             this.package2ToolStripMenuItem.Text = "パッケージ２";
             this.package3ToolStripMenuItem.Text = "パッケージ３";
             this.setPackage4ToolStripMenuItem.Text = "パッケージ４";
             this.touchSettingPackageSelectionToolStripMenuItem.Text = "使用パッケージ選択";
-            this.toolStripMenuItem9.Text = "工場出荷時設定";
-            this.no1ToolStripMenuItem.Text = "パッケージ 1";
-            this.no2ToolStripMenuItem1.Text = "パッケージ 2";
-            this.no3ToolStripMenuItem1.Text = "パッケージ 3";
-            this.no4ToolStripMenuItem1.Text = "パッケージ 4";
+            this.selectFactoryDefaultToolStripMenuItem.Text = "工場出荷時設定";
+            this.selectNo1ToolStripMenuItem.Text = "パッケージ 1";
+            this.selectNo2ToolStripMenuItem.Text = "パッケージ 2";
+            this.selectNo3ToolStripMenuItem.Text = "パッケージ 3";
+            this.selectNo4ToolStripMenuItem.Text = "パッケージ 4";
 
             this.buttonAbort.Text = "中断";
             this.LabelImageResolution.Text = "画素数 (XxY)";
@@ -236,7 +236,7 @@ namespace GTOMP
             this.newToolStripMenuItem.Text = "New";//Clear Current Tree
             this.openToolStripMenuItem.Text = "Open Tree";
             this.saveToolStripMenuItem.Text = "Save Tree &as";
-            this.toolStripMenuItem2.Text = "E&xit Memory Tool";
+            this.exitToolStripMenuItem.Text = "E&xit Memory Tool";
             this.editToolStripMenuItem.Text = "&Edit";
             this.deleteToolStripMenuItem.Text = "Delete";
             this.ToolToolStripMenuItem.Text = "Tool";
@@ -329,18 +329,18 @@ namespace GTOMP
             this.touchSettingPackageDataToolStripMenuItem.Text = "Touch Setting Package Data";
             this.storeToolStripMenuItem.Text = "Store";
             this.changeMemoeySwitchToolStripMenuItem.Text = "Change Memory Switch";
-            this.packageToolStripMenuItem.Text = "Set Factory Default";
+            this.setFactoryDefaultToolStripMenuItem.Text = "Set Factory Default";
             this.package1ToolStripMenuItem.Text = "Set Package1";
             this.package2ToolStripMenuItem.Text = "Set Package2";
             this.package3ToolStripMenuItem.Text = "Set Package3";
             this.setPackage4ToolStripMenuItem.Text = "Set Package4";
             this.touchSettingPackageSelectionToolStripMenuItem.Text = "Select A Package";
 
-            this.toolStripMenuItem9.Text = "Factory Default";
-            this.no1ToolStripMenuItem.Text = "Package 1";
-            this.no2ToolStripMenuItem1.Text = "Package 2";
-            this.no3ToolStripMenuItem1.Text = "Package 3";
-            this.no4ToolStripMenuItem1.Text = "Package 4";
+            this.selectFactoryDefaultToolStripMenuItem.Text = "Factory Default";
+            this.selectNo1ToolStripMenuItem.Text = "Package 1";
+            this.selectNo2ToolStripMenuItem.Text = "Package 2";
+            this.selectNo3ToolStripMenuItem.Text = "Package 3";
+            this.selectNo4ToolStripMenuItem.Text = "Package 4";
 
             this.buttonAbort.Text = "Abort";
             this.LabelImageResolution.Text = "Resolution (XxY)";
@@ -359,7 +359,7 @@ namespace GTOMP
                 // other one is checked.
                 englishToolStripMenuItem.Checked = false;
                 StartLanguage = "Japanese";
-                chengeLang_JPN();
+                changeLang_JPN();
             }
         }
 
@@ -412,7 +412,7 @@ namespace GTOMP
             {
                 int i, dataLen;
 
-                string portName = QuaretiaUSBCOM.CommunicationPort.comPortNumber(comboBox1.Text);
+                string portName = QuaretiaUSBCOM.CommunicationPort.comPortNumber(comboBoxPort.Text);
                 int Speed;
                 // A blank or non-numeric speed box falls back to 38400 bps.
                 if (!int.TryParse(comboBoxBPS.Text, out Speed))
@@ -870,12 +870,12 @@ namespace GTOMP
         //Menu Events -End
 
 
-        private void toolStripMenuItem2_Click(object sender, EventArgs e)
+        private void exitToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Close();
         }
 
-        private void comboBox1_SelectedIndexChanged(object sender, EventArgs e)
+        private void comboBoxPort_SelectedIndexChanged(object sender, EventArgs e)
         {
             checkCommport(true);
             addContextMenu2txtCmd();

@@ -19,7 +19,7 @@ namespace GTOMP
         #region error checking
         private void checkCommport(bool prompt)
         {
-            string portText = CommunicationPort.comPortNumber(comboBox1.Text);
+            string portText = CommunicationPort.comPortNumber(comboBoxPort.Text);
             int bps;
             bool createCom = false;
 
@@ -80,7 +80,7 @@ namespace GTOMP
                 buttons(true);
                 if (createCom)
                     previewCom.Dispose();
-                comboBox1.Text = "";
+                comboBoxPort.Text = "";
                 toolStripStatusLabelDisplayStatus.Text = "Display connection fail.";
                 if (createCom)
                     previewCom.Dispose();
@@ -327,7 +327,7 @@ namespace GTOMP
             }
 
         }
-        private void storeToolStripMenuItem_Click(int num)
+        private void storeTouchPackage(int num)
         {
             closeCommandCom();
             if (!comportTest())
@@ -352,7 +352,7 @@ namespace GTOMP
                     bps = 38400;
                 }
             }
-            CommunicationPort com = new CommunicationPort((string)comboBox1.Text,
+            CommunicationPort com = new CommunicationPort((string)comboBoxPort.Text,
                                                              bps,
                                                              Parity.None);
 
@@ -466,48 +466,48 @@ namespace GTOMP
             treeView1.ContextMenuStrip.Enabled = true;
         }
 
-        private void toolStripMenuItem10_Click(object sender, EventArgs e)
+        private void storeNo1ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            storeToolStripMenuItem_Click(1);
+            storeTouchPackage(1);
         }
 
-        private void no2ToolStripMenuItem_Click(object sender, EventArgs e)
+        private void storeNo2ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            storeToolStripMenuItem_Click(2);
+            storeTouchPackage(2);
         }
 
-        private void no3ToolStripMenuItem_Click(object sender, EventArgs e)
+        private void storeNo3ToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            storeToolStripMenuItem_Click(3);
+            storeTouchPackage(3);
         }
 
-        private void no4ToolStripMenuItem_Click(object sender, EventArgs e)
+        private void storeNo4ToolStripMenuItem_Click(object sender, EventArgs e)
         {
 
-            storeToolStripMenuItem_Click(4);
+            storeTouchPackage(4);
         }
 
-        private void no1ToolStripMenuItem_Click(object sender, EventArgs e)
+        private void selectNo1ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             selectTouchPackage(1);
         }
 
-        private void no2ToolStripMenuItem1_Click(object sender, EventArgs e)
+        private void selectNo2ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             selectTouchPackage(2);
         }
 
-        private void no3ToolStripMenuItem1_Click(object sender, EventArgs e)
+        private void selectNo3ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             selectTouchPackage(3);
         }
 
-        private void no4ToolStripMenuItem1_Click(object sender, EventArgs e)
+        private void selectNo4ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             selectTouchPackage(4);
         }
 
-        private void toolStripMenuItem9_Click(object sender, EventArgs e)
+        private void selectFactoryDefaultToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // Slot 0 is passed to the module as the default selection.
             selectTouchPackage(0);
@@ -538,7 +538,7 @@ namespace GTOMP
                     bps = 38400;
                 }
             }
-            CommunicationPort com = new CommunicationPort((string)comboBox1.Text,
+            CommunicationPort com = new CommunicationPort((string)comboBoxPort.Text,
                                                              bps,
                                                              Parity.None);
 
@@ -571,14 +571,14 @@ namespace GTOMP
             }
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void buttonReadClear_Click(object sender, EventArgs e)
         {
             textBoxReadOut.Text = "";
             readoutDigit = 0;
         }
         private bool comportTest()
         {
-            if (comboBox1.Text == "")
+            if (comboBoxPort.Text == "")
             {
                 if (previewCom != null && !previewCom.disposed)
                 {
@@ -599,13 +599,13 @@ namespace GTOMP
             return true;
         }
 
-        private void button1_Click_1(object sender, EventArgs e)
+        private void buttonPortRefresh_Click(object sender, EventArgs e)
         {
             enableCommandButtons(false);
             breakPreviewAsync();
             closeCommandCom();
-            button1.Enabled = false;
-            comboBox1.DroppedDown = true;
+            buttonPortRefresh.Enabled = false;
+            comboBoxPort.DroppedDown = true;
             enableCommandButtons(true);
         }
 
@@ -687,7 +687,7 @@ namespace GTOMP
             }
         }
 
-        private void FormPacker_Deactivate(object sender, EventArgs e)
+        private void FormPack_Deactivate(object sender, EventArgs e)
         {
             closeCommandCom();
             if (treeView1.SelectedNode != null && treeView1.SelectedNode.ImageIndex == 1 && treeView1.SelectedNode.Text == "Design_Folder")
@@ -699,7 +699,7 @@ namespace GTOMP
 
         }
 
-        private void packageToolStripMenuItem_Click(object sender, EventArgs e)
+        private void setFactoryDefaultToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // Memory switch 63 selects the package number, where 0 means the default and 1 to 4
             // are slots.
@@ -751,7 +751,7 @@ namespace GTOMP
                 }
             }
 
-            CommunicationPort com = new CommunicationPort((string)comboBox1.Text,
+            CommunicationPort com = new CommunicationPort((string)comboBoxPort.Text,
                                                              bps,
                                                              Parity.None);
 
@@ -787,7 +787,7 @@ namespace GTOMP
             }
         }
 
-        private void treeView1_Click_1(object sender, EventArgs e)
+        private void treeView1_Click(object sender, EventArgs e)
         {
             treeView1.BeginUpdate();
             updatePreview();
@@ -925,7 +925,7 @@ namespace GTOMP
                 }
             }
             if (Form1.memorySwitchDialog == null)
-                Form1.memorySwitchDialog = new memSw(japaneseToolStripMenuItem.Checked, comboBoxModel.Text.Trim(), comboBox1.Text, bps, true);
+                Form1.memorySwitchDialog = new memSw(japaneseToolStripMenuItem.Checked, comboBoxModel.Text.Trim(), comboBoxPort.Text, bps, true);
             // Retry means the dialog saved a file. The file is added under the macro node, and the
             // dialog is shown again until another result is returned.
             while (Form1.memorySwitchDialog.ShowDialog(japaneseToolStripMenuItem.Checked) == DialogResult.Retry)
@@ -1063,7 +1063,7 @@ namespace GTOMP
             {
                 japaneseToolStripMenuItem.Checked = true;
                 englishToolStripMenuItem.Checked = false;
-                chengeLang_JPN();
+                changeLang_JPN();
             }
             else
             {

@@ -40,7 +40,7 @@ namespace GTOMP
         private async void previewPictureAsync()
         {
             textBoxImageInfo.Enabled = false;
-            string comboBox1_Text = comboBox1.Text;
+            string comboBoxPortText = comboBoxPort.Text;
             imageFormat format = ((Folder)treeView1.SelectedNode.Parent.Tag).imageFormat;
             if (format == UseDefalt) format = NativeFormat;
             imageFormatDic[format].Checked = true;
@@ -123,7 +123,7 @@ namespace GTOMP
             Cursor = Cursors.WaitCursor;
             try
             {
-                bitmap = await previewPicture3(ticket, bitmap, format, comboBox1_Text);
+                bitmap = await previewPicture3(ticket, bitmap, format, comboBoxPortText);
             }
             catch (Exception ex)
             {
@@ -163,11 +163,11 @@ namespace GTOMP
             // current; a failed one is not current either.
             if (ticket == previewTicketNumber && bitmap != null) isPicBoxPreviewUpToDate = true;
         }
-        private async Task<Bitmap> previewPicture3(int MyTicket, Bitmap bmp, imageFormat format, string comboBox1_Text)
+        private async Task<Bitmap> previewPicture3(int MyTicket, Bitmap bmp, imageFormat format, string comboBoxPortText)
         {
-            return await previewPicture2(MyTicket, bmp, format, comboBox1_Text);
+            return await previewPicture2(MyTicket, bmp, format, comboBoxPortText);
         }
-        public async Task<Bitmap> previewPicture2(int MyTicket, Bitmap bmp, imageFormat format, string comboBox1_Text)
+        public async Task<Bitmap> previewPicture2(int MyTicket, Bitmap bmp, imageFormat format, string comboBoxPortText)
         {
             string txt;
             int w, h;
@@ -259,8 +259,8 @@ namespace GTOMP
             if (checkBoxOnModule.Checked && comportTest())
             {
                 // An empty port name skips sending but still returns the converted image.
-                if (comboBox1_Text.Trim() == "") return bmp;
-                var portName = comPortNumber(comboBox1_Text);
+                if (comboBoxPortText.Trim() == "") return bmp;
+                var portName = comPortNumber(comboBoxPortText);
                 if (previewCom == null || previewCom.disposed || previewCom.disposing)
                 {
                     int baudrate;

@@ -244,7 +244,7 @@ namespace GTOMP
 			this.buttonMoveCursor.Enabled = enable;
 			this.textBoxDebug.Enabled = enable;
 			this.btnCmdSend.Enabled = enable;
-			this.button1.Enabled = enable;
+			this.buttonPortRefresh.Enabled = enable;
 			if (enable)
 			{
 				this.Cursor = Cursors.Default;
@@ -253,7 +253,7 @@ namespace GTOMP
 			this.Cursor = Cursors.WaitCursor;
 		}
 
-		private Bitmap previewPicture2_SameSl(Bitmap bmp, GTModule.imageFormat format, string comboBox1_Text)
+		private Bitmap previewPicture2_SameSl(Bitmap bmp, GTModule.imageFormat format, string comboBoxPortText)
 		{
 			string info = "";
 			RotateFlipType rotateFlipType = RotateFlipType.RotateNoneFlipNone;
@@ -303,11 +303,11 @@ namespace GTOMP
 			this.bmpTrimFrame(ref bmp);
 			if (this.checkBoxOnModule.Checked)
 			{
-				if (comboBox1_Text.Trim() == "")
+				if (comboBoxPortText.Trim() == "")
 				{
 					return null;
 				}
-				string portName = CommunicationPort.comPortNumber(comboBox1_Text);
+				string portName = CommunicationPort.comPortNumber(comboBoxPortText);
 				int baudRate;
 				if (!int.TryParse(this.comboBoxBPS.Text, out baudRate))
 				{

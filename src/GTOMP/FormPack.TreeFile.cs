@@ -25,7 +25,7 @@ namespace GTOMP
 			byte[] array = new byte[1];
 			// Sending only happens once a port is chosen and the status label holds more than 25
 			// characters; otherwise the tick does nothing.
-			if (comboBox1.Text != "" && toolStripStatusLabelDisplayStatus.Text.Length > 25)
+			if (comboBoxPort.Text != "" && toolStripStatusLabelDisplayStatus.Text.Length > 25)
 			{
 				if (textBoxDebug.Text != "")
 				{
@@ -42,7 +42,7 @@ namespace GTOMP
 					}
 					if ((num = text.IndexOf("[")) >= 0)
 					{
-						string portName = CommunicationPort.comPortNumber(comboBox1.Text);
+						string portName = CommunicationPort.comPortNumber(comboBoxPort.Text);
 						int baudRate;
 						if (!int.TryParse(comboBoxBPS.Text, out baudRate))
 						{
@@ -373,7 +373,7 @@ namespace GTOMP
 			saveFileDialog.Dispose();
 		}
 
-        private void Form1_Load(object sender, EventArgs e)
+        private void FormPack_Load(object sender, EventArgs e)
 		{
 			FormPack.isPicBoxPreviewUpToDate = false;
 			// Setting updating to true stops the CheckedChanged handlers from writing into the
@@ -448,14 +448,14 @@ namespace GTOMP
 			{
 				this.loadTree(path);
 			}
-			if (this.comboBox1.Text != "")
+			if (this.comboBoxPort.Text != "")
 			{
 				this.checkCommport(false);
 			}
 			this.addContextMenu2txtCmd();
 			if (this.japaneseToolStripMenuItem.Checked)
 			{
-				this.chengeLang_JPN();
+				this.changeLang_JPN();
 			}
 			else
 			{
