@@ -171,7 +171,7 @@ namespace GTOMP
                         // Packing fills memoryImage and usedMemList, starting at the folder's
                         // start address. The result is the highest address reached, which is
                         // compared against the area capacity below.
-                        overRange = packSizeSum0827(n, 0, startAddress);
+                        overRange = packAndGetEndAddress(n, 0, startAddress);
                         openInfo += "Data Area (Image RAM) : \r\n";
                         // A detected overlap only adds a warning to the map and the summary;
                         // packing and writing still go on.
@@ -262,7 +262,7 @@ namespace GTOMP
                         memoryAddress = startAddress;
                         Map.Append("// FROM2\r\n");
                         openInfo += "Data Area (FROM2) : \r\n";
-                        overRange = packSizeSum0827(n, 0, startAddress);
+                        overRange = packAndGetEndAddress(n, 0, startAddress);
                         if (checkUsedMemList(ref usedMemList) == false)
                         {
                             if (japaneseToolStripMenuItem.Checked == true)
@@ -374,7 +374,7 @@ namespace GTOMP
                         memoryAddress = startAddress;
                         Map.Append("// GPRAM\r\n");
                         openInfo += "Data Area (GPRAM) : \r\n";
-                        overRange = packSizeSum0827(n, 0, startAddress);
+                        overRange = packAndGetEndAddress(n, 0, startAddress);
                         if (checkUsedMemList(ref usedMemList) == false)
                         {
                             if (japaneseToolStripMenuItem.Checked == true)
@@ -452,7 +452,7 @@ namespace GTOMP
                         memoryAddress = startAddress;
                         Map.Append("// GP FROM\r\n");
                         openInfo += "Data Area (GPROM) : \r\n";
-                        overRange = packSizeSum0827(n, 0, startAddress);
+                        overRange = packAndGetEndAddress(n, 0, startAddress);
                         if (checkUsedMemList(ref usedMemList) == false)
                         {
                             if (japaneseToolStripMenuItem.Checked == true)

@@ -267,9 +267,9 @@ namespace GTOMP
 		void comboBoxModel_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			// A new module object is built from the model text. Every later size and format check
-			// reads GT, so it has to be replaced before updateSomething runs.
+			// reads GT, so it has to be replaced before showModelSettings runs.
 			GT = new GTModule(comboBoxModel.Text);
-			updateSomething();
+			showModelSettings();
 		}
 
 		void buttonAspectAdj_Click(object sender, EventArgs e)
@@ -349,7 +349,7 @@ namespace GTOMP
 			if (od.ShowDialog() == DialogResult.OK) {
 				// saveFileName also names the tree file (Save Tree, relative picture names), so it
 				// is put back at the end.
-				string titleb = saveFileName;
+				string treeFileName = saveFileName;
 				saveFileName = od.FileName;
 
 				string portName = QuaretiaUSBCOM.CommunicationPort.comPortNumber(comboBoxPort.Text);
@@ -409,7 +409,7 @@ namespace GTOMP
 					saveFileName = saveFileName.Substring(0, saveFileName.LastIndexOf(".") + 1) + "bin";
 				} catch {
 				}
-				saveFileName = titleb;
+				saveFileName = treeFileName;
 
 				messageComplete("", "");
 			}
@@ -602,13 +602,13 @@ namespace GTOMP
 			}
 			if (od.ShowDialog() == DialogResult.OK) {
 				// The map is read under saveFileName, and the tree file's name is put back after.
-				string titleb = saveFileName;
+				string treeFileName = saveFileName;
 				saveFileName = od.FileName;
 				StreamReader rs = new StreamReader(saveFileName, Encoding.UTF8);
 				textBoxDebug.Text = "";
 				textBoxDebug.Text = rs.ReadToEnd();
 				rs.Close();
-				saveFileName = titleb;
+				saveFileName = treeFileName;
 			}
 		}
 
@@ -714,11 +714,11 @@ namespace GTOMP
 		void buttonWriteDisplay_Click(object sender, EventArgs e)
 		{
 			closeCommandCom();
-			string titleb = saveFileName;
-			buttons(false);
+			string treeFileName = saveFileName;
+			enableFileButtons(false);
 			if (!comportTest()) {
 				MessageBox.Show("Please select port.", "GT Packer", MessageBoxButtons.OK);
-				buttons(true);
+				enableFileButtons(true);
 				return;
 			}
 			// Form1.treeChanged is set before compiling so that compile sees whether the tree has
@@ -726,8 +726,8 @@ namespace GTOMP
 			Form1.treeChanged = treeChanged;
 			if (!compile(true, true, false)) { //タイトル行は表示しない、Mapファイル同時生成、マップ生成＝輝度スケール調整等は行わない
 				MessageBox.Show("Fail to convert file to memory image.", "GT Packer", MessageBoxButtons.OK, MessageBoxIcon.Error);
-				saveFileName = titleb;
-				buttons(true);
+				saveFileName = treeFileName;
+				enableFileButtons(true);
 				return;
 			}
 
@@ -741,7 +741,7 @@ namespace GTOMP
 				com.Open();
 			} catch {
 				MessageBox.Show("Fail to open comport.");
-				buttons(true);
+				enableFileButtons(true);
 				return;
 			}
 			Cursor.Current = Cursors.WaitCursor;
@@ -777,12 +777,12 @@ namespace GTOMP
 			com.Close();
 			com.Dispose();
 			toolStripProgressBar1.Value = 0; //プログレスバー初期化
-			buttons(true);
+			enableFileButtons(true);
 			Cursor.Current = Cursors.Default;
-			saveFileName = titleb;
+			saveFileName = treeFileName;
 		}
 
-		private void buttons(bool enable)
+		private void enableFileButtons(bool enable)
 		{
 			buttonMap.Enabled = enable;
 			buttonWriteDisplay.Enabled = enable;

@@ -66,7 +66,7 @@ namespace GTOMP
                 toolStripStatusLabelDisplayStatus.Text = "Display connection fail.";
                 if (prompt)
                     System.Windows.Forms.MessageBox.Show("Fail to open comport.");
-                buttons(true);
+                enableFileButtons(true);
                 if (previewCom != null && !previewCom.disposed)
                 {
                     if (createCom)
@@ -77,7 +77,7 @@ namespace GTOMP
 
             if (!previewCom.IsOpen)
             {
-                buttons(true);
+                enableFileButtons(true);
                 if (createCom)
                     previewCom.Dispose();
                 comboBoxPort.Text = "";

@@ -179,7 +179,7 @@ namespace GTOMP {
                         int imageWidth, imageHeight;
                         size = this.getSizeOfImage(thisNode.Name, imgFormat, out imageWidth, out imageHeight, imgWidth, imgHeight);
                         if (blnPack) {
-                            // Same table arithmetic as the packed case in packSizeSum0827; here
+                            // Same table arithmetic as the packed case in packAndGetEndAddress; here
                             // the table is counted in sum at 137.
                             long index = this.memoryAddress - sum - size + packIndex * 16;
                             this.memoryImage[index++] = (byte)(sum >> 24);
@@ -339,7 +339,7 @@ namespace GTOMP {
             return sum;
         }
 
-        private int packSizeSum0827(
+        private int packAndGetEndAddress(
             System.Windows.Forms.TreeNode treenode,
             int nest,
             int startAddress
@@ -422,10 +422,10 @@ namespace GTOMP {
                             blnSetAddress = true;
                         }
                         this.Map.Append(this.memoryAddress.ToString("X8") + "h" + spc + thisNode.Text + "\r\n");
-                        // packSizeSum0827 returns the last used address, not a size. sum counts
+                        // packAndGetEndAddress returns the last used address, not a size. sum counts
                         // the bytes laid down in this folder's run: a folder packed in line adds
                         // how far it moved memoryAddress, one at its own address adds nothing.
-                        int folderEnd = this.packSizeSum0827(thisNode, nest, startAddress);
+                        int folderEnd = this.packAndGetEndAddress(thisNode, nest, startAddress);
                         sum += blnSetAddress ? 0 : this.memoryAddress - startAdd;
                         endAddress = System.Math.Max(endAddress, folderEnd);
                         if (blnSetAddress) {
@@ -655,12 +655,12 @@ namespace GTOMP {
         }
 
         private void buttonMap_Click(System.Object sender, System.EventArgs e) {
-            this.buttons(false);
+            this.enableFileButtons(false);
             bool retVal = false;
             Form1.treeChanged = this.treeChanged;
             // retVal is passed by value and never read back after compile.
             this.compile(retVal, true, false);
-            this.buttons(true);
+            this.enableFileButtons(true);
         }
 
         private System.Collections.Generic.List<string> getWords(

@@ -111,7 +111,7 @@ namespace GTOMP
             if (isPicBoxPreviewUpToDate)
             {
                 // When the preview is current, the displayed image is reused and the conversion
-                // steps in previewPicture2 are skipped.
+                // steps in convertAndSendPreviewAsync are skipped.
                 bitmap = new Bitmap(pictureBoxPreview.Image);
             }
             else
@@ -123,7 +123,7 @@ namespace GTOMP
             Cursor = Cursors.WaitCursor;
             try
             {
-                bitmap = await previewPicture3(ticket, bitmap, format, comboBoxPortText);
+                bitmap = await convertAndSendPreviewAsync(ticket, bitmap, format, comboBoxPortText);
             }
             catch (Exception ex)
             {
@@ -163,11 +163,7 @@ namespace GTOMP
             // current; a failed one is not current either.
             if (ticket == previewTicketNumber && bitmap != null) isPicBoxPreviewUpToDate = true;
         }
-        private async Task<Bitmap> previewPicture3(int MyTicket, Bitmap bmp, imageFormat format, string comboBoxPortText)
-        {
-            return await previewPicture2(MyTicket, bmp, format, comboBoxPortText);
-        }
-        public async Task<Bitmap> previewPicture2(int MyTicket, Bitmap bmp, imageFormat format, string comboBoxPortText)
+        public async Task<Bitmap> convertAndSendPreviewAsync(int MyTicket, Bitmap bmp, imageFormat format, string comboBoxPortText)
         {
             string txt;
             int w, h;

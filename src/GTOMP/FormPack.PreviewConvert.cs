@@ -253,7 +253,7 @@ namespace GTOMP
 			this.Cursor = Cursors.WaitCursor;
 		}
 
-		private Bitmap previewPicture2_SameSl(Bitmap bmp, GTModule.imageFormat format, string comboBoxPortText)
+		private Bitmap convertAndSendPreview(Bitmap bmp, GTModule.imageFormat format, string comboBoxPortText)
 		{
 			string info = "";
 			RotateFlipType rotateFlipType = RotateFlipType.RotateNoneFlipNone;

@@ -297,7 +297,7 @@ namespace GTOMP
 
         #endregion
 
-        void updateSomething()
+        void showModelSettings()
         {
             textBoxPitchX.Text = this.GT.pixPitchX.ToString();
             textBoxPitchY.Text = this.GT.pixPitchY.ToString();
