@@ -20,9 +20,9 @@ namespace GTOMP
         /// </summary>
         private void timerSlidshow_Tick(object sender, EventArgs e)
 		{
-			string text = "";
-			int num = 0;
-			byte[] array = new byte[1];
+			string commands = "";
+			int pos = 0;
+			byte[] oneByte = new byte[1];
 			// Sending only happens once a port is chosen and the status label holds more than 25
 			// characters; otherwise the tick does nothing.
 			if (comboBoxPort.Text != "" && toolStripStatusLabelDisplayStatus.Text.Length > 25)
@@ -31,7 +31,7 @@ namespace GTOMP
 				{
 					try
 					{
-						text = textBoxDebug.Text.Substring(slideshowPointer);
+						commands = textBoxDebug.Text.Substring(slideshowPointer);
 					}
 					catch
 					{
@@ -40,7 +40,7 @@ namespace GTOMP
 						slideshowPointer = 0;
 						return;
 					}
-					if ((num = text.IndexOf("[")) >= 0)
+					if ((pos = commands.IndexOf("[")) >= 0)
 					{
 						string portName = CommunicationPort.comPortNumber(comboBoxPort.Text);
 						int baudRate;
@@ -53,23 +53,23 @@ namespace GTOMP
 						// sent on its own connection.
 						CommunicationPort communicationPort = new CommunicationPort(portName, baudRate, Parity.None);
 						communicationPort.Open();
-						num++;
+						pos++;
 						// Each token is two hex digits followed by an "h" and a separator, so the
 						// cursor steps 4 characters per byte; "[1fh 28h]" reads 1F then 28. A
 						// token of another width misaligns the cursor, and a missing "]" runs past
 						// the end and throws.
-						while (text.Substring(num, 1) != "]")
+						while (commands.Substring(pos, 1) != "]")
 						{
-							array[0] = (byte)int.Parse(text.Substring(num, 2), NumberStyles.HexNumber);
-							communicationPort.Write(array, 0, 1);
-							num += 4;
+							oneByte[0] = (byte)int.Parse(commands.Substring(pos, 2), NumberStyles.HexNumber);
+							communicationPort.Write(oneByte, 0, 1);
+							pos += 4;
 						}
 						communicationPort.Close();
 						communicationPort.Dispose();
 						// The pointer moves to the closing bracket, so the next tick's
 						// IndexOf("[") begins after this command and each tick sends exactly one
 						// bracketed command.
-						slideshowPointer += num;
+						slideshowPointer += pos;
 					}
 					else
 					{
@@ -88,10 +88,9 @@ namespace GTOMP
 				return;
 			}
 			this.checkBoxDither.Enabled = true;
-			// The value written is 144, plus 512 when dithering is checked.
 			if (this.radioButton16b.Checked && treeView1.SelectedNode != null)
 			{
-				((Folder)this.treeView1.SelectedNode.Tag).imageFormat = (GTModule.imageFormat)(144 + ((checkBoxDither.Checked) ? 512 : 0));
+				((Folder)this.treeView1.SelectedNode.Tag).imageFormat = (GTModule.imageFormat)((int)GTModule.imageFormat.Color16 + (checkBoxDither.Checked ? (int)GTModule.imageFormat.Dither : 0));
 			}
 		}
 
@@ -102,10 +101,9 @@ namespace GTOMP
 				return;
 			}
             this.checkBoxDither.Enabled = true;
-			// The value written is 145, plus 512 when dithering is checked.
 			if (this.radioButton16bf.Checked && treeView1.SelectedNode != null)
 			{
-				((Folder)this.treeView1.SelectedNode.Tag).imageFormat = (GTModule.imageFormat)(145 + ((checkBoxDither.Checked) ? 512 : 0));
+				((Folder)this.treeView1.SelectedNode.Tag).imageFormat = (GTModule.imageFormat)((int)GTModule.imageFormat.Color16HS + (checkBoxDither.Checked ? (int)GTModule.imageFormat.Dither : 0));
 			}
 		}
 
@@ -123,143 +121,140 @@ namespace GTOMP
 		/// </summary>
 		private void loadTree(string fileName)
 		{
-			TreeNode treeNode = null;
-			TreeNode treeNode2 = null;
+			TreeNode previousNode = null;
 			treeView1.Nodes.Clear();
 			treeChanged = true;
-			int num = 0;
-			string text = "0000";
-			int num2 = 0;
-			bool flag = false;
+			int previousLevel = 0;
+			string version = "0000";
+			int versionNumber = 0;
+			bool hasMacroRoot = false;
 			StreamReader streamReader = new StreamReader(fileName, Encoding.UTF8, false);
 			while (!streamReader.EndOfStream)
 			{
-				string text2 = streamReader.ReadLine();
+				string line = streamReader.ReadLine();
 				// Each line is either a "Ver" header with four characters of version or a record
 				// of the form level,imageIndex,format,[address,]text,name[,width,height],. Every
 				// field needs a trailing comma, because IndexOf(",") must find it. From version 877
 				// on, a comma or percent sign in text and name is written as %2C or %25.
-				if (text2.Substring(0, 3) == "Ver")
+				if (line.Substring(0, 3) == "Ver")
 				{
-					text = text2.Substring(3, 4);
-					if (!int.TryParse(text, out num2))
+					version = line.Substring(3, 4);
+					if (!int.TryParse(version, out versionNumber))
 					{
-						num2 = 0;
+						versionNumber = 0;
 					}
 				}
 				else
 				{
-					int num3 = int.Parse(text2.Substring(0, text2.IndexOf(",")));
-					text2 = text2.Substring(text2.IndexOf(",") + 1);
-					int num4 = int.Parse(text2.Substring(0, text2.IndexOf(",")));
-					text2 = text2.Substring(text2.IndexOf(",") + 1);
+					int level = int.Parse(line.Substring(0, line.IndexOf(",")));
+					line = line.Substring(line.IndexOf(",") + 1);
+					int imageIndex = int.Parse(line.Substring(0, line.IndexOf(",")));
+					line = line.Substring(line.IndexOf(",") + 1);
 					Folder folder;
 					// Files without a "Ver" line keep version "0000" and have no start-address
 					// field, so one fewer field is read here.
-					if (text == "0000")
+					if (version == "0000")
 					{
-						folder = new Folder(this.GT.getImageFormat(text2.Substring(0, text2.IndexOf(","))));
-						text2 = text2.Substring(text2.IndexOf(",") + 1);
+						folder = new Folder(this.GT.getImageFormat(line.Substring(0, line.IndexOf(","))));
+						line = line.Substring(line.IndexOf(",") + 1);
 					}
 					else
 					{
-						folder = new Folder(this.GT.getImageFormat(text2.Substring(0, text2.IndexOf(","))));
-						text2 = text2.Substring(text2.IndexOf(",") + 1);
-						folder.startAddress = int.Parse(text2.Substring(0, text2.IndexOf(",")));
-						text2 = text2.Substring(text2.IndexOf(",") + 1);
+						folder = new Folder(this.GT.getImageFormat(line.Substring(0, line.IndexOf(","))));
+						line = line.Substring(line.IndexOf(",") + 1);
+						folder.startAddress = int.Parse(line.Substring(0, line.IndexOf(",")));
+						line = line.Substring(line.IndexOf(",") + 1);
 					}
-					string text3 = text2.Substring(0, text2.IndexOf(","));
-					text2 = text2.Substring(text2.IndexOf(",") + 1);
-					// The node's key is held in the form's Name property between the parse and the
-					// node creation below.
-					this.Name = text2.Substring(0, text2.IndexOf(","));
+					string nodeText = line.Substring(0, line.IndexOf(","));
+					line = line.Substring(line.IndexOf(",") + 1);
+					string nodeName = line.Substring(0, line.IndexOf(","));
 					// Width and height are only read from files of version 876 or later.
-					if (num2 >= 876)
+					if (versionNumber >= 876)
 					{
-						text2 = text2.Substring(text2.IndexOf(",") + 1);
-						folder.width = int.Parse(text2.Substring(0, text2.IndexOf(",")));
-						text2 = text2.Substring(text2.IndexOf(",") + 1);
-						folder.height = int.Parse(text2.Substring(0, text2.IndexOf(",")));
+						line = line.Substring(line.IndexOf(",") + 1);
+						folder.width = int.Parse(line.Substring(0, line.IndexOf(",")));
+						line = line.Substring(line.IndexOf(",") + 1);
+						folder.height = int.Parse(line.Substring(0, line.IndexOf(",")));
 					}
-					if (num2 >= 877)
+					if (versionNumber >= 877)
 					{
-						text3 = text3.Replace("%2C", ",").Replace("%25", "%");
-						this.Name = this.Name.Replace("%2C", ",").Replace("%25", "%");
+						nodeText = nodeText.Replace("%2C", ",").Replace("%25", "%");
+						nodeName = nodeName.Replace("%2C", ",").Replace("%25", "%");
 					}
-					TreeNode treeNode3 = new TreeNode(text3);
-					treeNode3.ImageIndex = num4;
-					if (num4 == 6)
+					TreeNode node = new TreeNode(nodeText);
+					node.ImageIndex = imageIndex;
+					if (imageIndex == 6)
 					{
-						flag = true;
+						hasMacroRoot = true;
 					}
-					treeNode3.Tag = folder;
-					treeNode3.Name = this.Name;
+					node.Tag = folder;
+					node.Name = nodeName;
 					// Levels are read in file order: the same level makes a sibling of the
 					// previous node, one deeper makes a child, and a shallower one climbs up by
 					// the difference. This depends on saveTree writing depth-first, parent before
 					// children.
-					if (num == num3)
+					if (previousLevel == level)
 					{
-						if (num3 == 0)
+						if (level == 0)
 						{
-							treeView1.Nodes.Add(treeNode3);
-							treeNode2 = treeNode3;
+							treeView1.Nodes.Add(node);
+							previousNode = node;
 						}
 						else
 						{
-							treeNode2 = treeNode2.Parent;
-							treeNode2.Nodes.Add(treeNode3);
+							previousNode = previousNode.Parent;
+							previousNode.Nodes.Add(node);
 						}
 					}
-					else if (num < num3)
+					else if (previousLevel < level)
 					{
 						// Only a step of exactly one level deeper is expected; any deeper jump
 						// would still be attached directly under the previous node.
-						treeNode2.Nodes.Add(treeNode3);
+						previousNode.Nodes.Add(node);
 					}
-					else if (num3 != 0)
+					else if (level != 0)
 					{
-						// Climbs num - num3 + 1 parents. For example, going from level 3 back to
+						// Climbs previousLevel - level + 1 parents. For example, going from level 3 back to
 						// level 1 takes three steps from the previous node, reaching level 0, and
 						// the new node is added there.
-						for (int i = num3 - 1; i < num; i++)
+						for (int i = level - 1; i < previousLevel; i++)
 						{
-							treeNode2 = treeNode2.Parent;
+							previousNode = previousNode.Parent;
 						}
-						treeNode2.Nodes.Add(treeNode3);
+						previousNode.Nodes.Add(node);
 					}
 					else
 					{
-						treeView1.Nodes.Add(treeNode3);
+						treeView1.Nodes.Add(node);
 					}
-					treeNode2 = treeNode3;
-					num = num3;
+					previousNode = node;
+					previousLevel = level;
 				}
 			}
 			streamReader.Close();
 			streamReader.Dispose();
 			// Image index 6 marks the macro folder; if the file has none, a MACRO root is appended
 			// so the tree always contains one.
-			if (!flag)
+			if (!hasMacroRoot)
 			{
-				TreeNode treeNode4 = new TreeNode("tnMACRO");
-				treeNode4.Name = "tnMACRO";
-				treeNode4.Text = "MACRO";
-				treeNode4.Tag = new Folder(GTModule.imageFormat.NativeFormat);
-				treeView1.Nodes.Add(treeNode4);
-				treeNode4.ImageIndex = 6;
+				TreeNode macroNode = new TreeNode("tnMACRO");
+				macroNode.Name = "tnMACRO";
+				macroNode.Text = "MACRO";
+				macroNode.Tag = new Folder(GTModule.imageFormat.NativeFormat);
+				treeView1.Nodes.Add(macroNode);
+				macroNode.ImageIndex = 6;
 			}
 			// These four root nodes must exist in the loaded file; Find()[0] throws when a key is
 			// missing.
-			TreeNode treeNode5 = treeView1.Nodes.Find("tnImageRAM", false)[0];
+			TreeNode areaRoot = treeView1.Nodes.Find("tnImageRAM", false)[0];
 			// For example, a start address of 65536 shows as "10000h".
-			textBoxAddressImageRam.Text = ((Folder)treeNode5.Tag).startAddress.ToString("X") + "h";
-			treeNode5 = treeView1.Nodes.Find("tnFROM2", false)[0];
-			textBoxAddressFROM2.Text = ((Folder)treeNode5.Tag).startAddress.ToString("X") + "h";
-			treeNode5 = treeView1.Nodes.Find("tnGPRAM", false)[0];
-			textBoxAddressGPRAM.Text = ((Folder)treeNode5.Tag).startAddress.ToString("X") + "h";
-			treeNode5 = treeView1.Nodes.Find("tnGPFROM", false)[0];
-			textBoxAddressGPROM.Text = ((Folder)treeNode5.Tag).startAddress.ToString("X") + "h";
+			textBoxAddressImageRam.Text = ((Folder)areaRoot.Tag).startAddress.ToString("X") + "h";
+			areaRoot = treeView1.Nodes.Find("tnFROM2", false)[0];
+			textBoxAddressFROM2.Text = ((Folder)areaRoot.Tag).startAddress.ToString("X") + "h";
+			areaRoot = treeView1.Nodes.Find("tnGPRAM", false)[0];
+			textBoxAddressGPRAM.Text = ((Folder)areaRoot.Tag).startAddress.ToString("X") + "h";
+			areaRoot = treeView1.Nodes.Find("tnGPFROM", false)[0];
+			textBoxAddressGPROM.Text = ((Folder)areaRoot.Tag).startAddress.ToString("X") + "h";
 		}
 
         private void openToolStripMenuItem_Click(object sender, EventArgs e)
@@ -388,29 +383,29 @@ namespace GTOMP
 			directoryName = directoryName.Substring(0, directoryName.LastIndexOf(Path.DirectorySeparatorChar) + 1);
 			this.saveFileName = directoryName + "tree.nor";
 			string path = directoryName + "config.txt";
-			string text = "";
-			int iC;
+			string commands = "";
+			int imageCount;
 
 			if (File.Exists(path))
 			{
 				StreamReader streamReader = new StreamReader(path);
 				while (!streamReader.EndOfStream)
 				{
-					string text2 = streamReader.ReadLine();
+					string line = streamReader.ReadLine();
 					try
 					{
 						// Each setting line holds its key in the first 10 characters and its value
 						// from character 10 on. Shorter lines throw and are skipped by the empty
 						// catch.
-						string text3 = text2.Substring(0, 10).Trim().ToLower();
-						switch (text3)
+						string key = line.Substring(0, 10).Trim().ToLower();
+						switch (key)
 						{
 							case "model=":
 							case "port=":
 								break;
 							case "japanese=":
-								this.StartLanguage = text2.Substring(10).Trim().ToLower() == "true" ? "Japanese" : "English";
-								if (text2.Substring(10).Trim().ToLower() == "true")
+								this.StartLanguage = line.Substring(10).Trim().ToLower() == "true" ? "Japanese" : "English";
+								if (line.Substring(10).Trim().ToLower() == "true")
 								{
 									this.japaneseToolStripMenuItem.Checked = true;
 									this.englishToolStripMenuItem.Checked = false;
@@ -422,17 +417,17 @@ namespace GTOMP
 								}
 								break;
 							case "workdir=":
-								if (File.Exists(text2.Substring(10)))
+								if (File.Exists(line.Substring(10)))
 								{
 									// The saved working file is only taken over if it still
 									// exists.
-									this.saveFileName = text2.Substring(10);
+									this.saveFileName = line.Substring(10);
 								}
 								break;
 							case "command=":
 								// Command lines accumulate in file order and become the initial
 								// text of the command box.
-								text = text + text2.Substring(10) + "\r\n";
+								commands = commands + line.Substring(10) + "\r\n";
 								break;
 						}
 					}
@@ -442,7 +437,7 @@ namespace GTOMP
 				}
 				streamReader.Close();
 			}
-			this.txtCmd.Text = text;
+			this.txtCmd.Text = commands;
 			path = directoryName + "tree.bin";
 			if (File.Exists(path))
 			{
@@ -463,30 +458,29 @@ namespace GTOMP
 			}
 			// The Design_Folder under tnFROM2 is always rebuilt from Form1.imageTable, and any
 			// copy loaded from the file is removed first.
-			TreeNode treeNode = treeView1.Nodes.Find("tnFROM2", true)[0];
-			if (treeNode != null)
+			TreeNode from2Node = treeView1.Nodes.Find("tnFROM2", true)[0];
+			if (from2Node != null)
 			{
-				TreeNode[] array = treeNode.Nodes.Find("Design_Folder", false);
-				TreeNode[] array2 = array;
-				for (int i = 0; i < array2.Length; i++)
+				TreeNode[] designFolders = from2Node.Nodes.Find("Design_Folder", false);
+				for (int i = 0; i < designFolders.Length; i++)
 				{
-					TreeNode treeNode2 = array2[i];
-					treeNode2.Remove();
+					TreeNode oldDesignFolder = designFolders[i];
+					oldDesignFolder.Remove();
 				}
-				TreeNode treeNode3 = new TreeNode();
-				treeNode3.Text = "Design_Folder";
-				treeNode3.ImageIndex = 1;
+				TreeNode designFolder = new TreeNode();
+				designFolder.Text = "Design_Folder";
+				designFolder.ImageIndex = 1;
 				Folder folder = new Folder();
 				folder.height = 0;
 				folder.width = 0;
 				folder.imageFormat = GTModule.imageFormat.NativeFormat;
-				treeNode3.Tag = folder;
+				designFolder.Tag = folder;
 				// Entry 0 of imageTable holds the start address and entries from 1 on are images,
 				// so a table with one entry adds an empty folder.
-				if ((iC = Form1.imageTable.Count) > 1)
+				if ((imageCount = Form1.imageTable.Count) > 1)
 				{
 					folder.startAddress = (int)Form1.imageTable[0];
-					for (int j = 1; j < iC; j++)
+					for (int j = 1; j < imageCount; j++)
 					{
 						Form1.imagePackageTableItem imagePackageTableItem = (Form1.imagePackageTableItem)Form1.imageTable[j];
                         string savedFileName = imagePackageTableItem.savedFileName;
@@ -494,19 +488,19 @@ namespace GTOMP
 						// file throw here, before its node is added.
 						Image fromFile = Image.FromFile(savedFileName);
 						fromFile.Dispose();
-						TreeNode treeNode4 = new TreeNode(savedFileName);
-						treeNode4.Name = imagePackageTableItem.savedFileName;
-						treeNode4.Text = Path.GetFileName(savedFileName);
-						Folder folder2 = new Folder();
-						folder2.width = imagePackageTableItem.X;
-						folder2.height = imagePackageTableItem.Y;
-						treeNode4.Tag = folder2;
-						treeNode4.ImageIndex = 2;
-						treeNode3.Nodes.Add(treeNode4);
+						TreeNode imageNode = new TreeNode(savedFileName);
+						imageNode.Name = imagePackageTableItem.savedFileName;
+						imageNode.Text = Path.GetFileName(savedFileName);
+						Folder imageFolder = new Folder();
+						imageFolder.width = imagePackageTableItem.X;
+						imageFolder.height = imagePackageTableItem.Y;
+						imageNode.Tag = imageFolder;
+						imageNode.ImageIndex = 2;
+						designFolder.Nodes.Add(imageNode);
 					}
 				}
 				// Inserting at index 0 keeps Design_Folder first under tnFROM2.
-				treeNode.Nodes.Insert(0, treeNode3);
+				from2Node.Nodes.Insert(0, designFolder);
 			}
 			this.pictureBoxPreview.Visible = false;
 			this.textBoxPreview.Visible = false;
