@@ -67,7 +67,7 @@ namespace GTOMP
                     }
 
                     pictureBox1.Image?.Dispose();
-                    pictureBox1.Image = (Image)Bmp;
+                    pictureBox1.Image = Bmp;
                 }
                 catch
                 {
@@ -448,7 +448,7 @@ namespace GTOMP
 
             // The result is shown whether or not it is saved.
             pictureBox2.Image?.Dispose();
-            pictureBox2.Image = (Image)BmpD;
+            pictureBox2.Image = BmpD;
 
             if (checkBoxSave.Checked)
             {

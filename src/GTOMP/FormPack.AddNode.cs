@@ -35,7 +35,6 @@ namespace GTOMP
 
             treeChanged = true;
 
-            System.Windows.Forms.TreeNode treebackup = tree;
             foreach (string dragpath in drags)
             {
                 if (System.IO.File.Exists(dragpath))
@@ -195,7 +194,7 @@ namespace GTOMP
                         // go into any folder nested under FROM2.
                         while (root.Level > 0)
                         {
-                            root = (System.Windows.Forms.TreeNode)root.Parent;
+                            root = root.Parent;
                         }
                         if (root.Text == "FROM2")
                         {
@@ -271,8 +270,6 @@ namespace GTOMP
                     System.Windows.Forms.MessageBox.Show("File/Folder not found:" + dragpath);
                 }
             }
-
-            tree = treebackup;
         }
 
         // ドラッグ＆ドロップされた時の処理
@@ -402,9 +399,7 @@ namespace GTOMP
 
             if (deviceNames.Count > 0)
             {
-                string[] temp = (string[])deviceNames.ToArray(typeof(string));
-
-                return temp;
+                return (string[])deviceNames.ToArray(typeof(string));
             }
             else
                 return null;

@@ -131,12 +131,12 @@ namespace GTOMP
             // Clearing the items resets SelectedIndex to -1, so the selection is kept and restored
             // after the new texts are added. The three items must stay in the same order in both
             // languages for the index to mean the same thing.
-            int ii = comboBoxCompensate.SelectedIndex;
+            int selectedIndex = comboBoxCompensate.SelectedIndex;
             this.comboBoxCompensate.Items.Clear();
             this.comboBoxCompensate.Items.Add("X 補正");
             this.comboBoxCompensate.Items.Add("Y 補正");
             this.comboBoxCompensate.Items.Add("無補正");
-            this.comboBoxCompensate.SelectedIndex = ii;
+            this.comboBoxCompensate.SelectedIndex = selectedIndex;
 
             this.buttonAspectAdj.Text = "規定値使用";
 
@@ -252,12 +252,12 @@ namespace GTOMP
 
             this.groupBoxAspectRatio.Text = "Display Setting: Pixel Pitch/ Size, Mode";
             // Same index save and restore as in the Japanese version; the item order must match.
-            int ii = comboBoxCompensate.SelectedIndex;
+            int selectedIndex = comboBoxCompensate.SelectedIndex;
             this.comboBoxCompensate.Items.Clear();
             this.comboBoxCompensate.Items.Add("X Compensate");
             this.comboBoxCompensate.Items.Add("Y Compensate");
             this.comboBoxCompensate.Items.Add("No Compensate");
-            this.comboBoxCompensate.SelectedIndex = ii;
+            this.comboBoxCompensate.SelectedIndex = selectedIndex;
 
             this.buttonAspectAdj.Text = "Call Default";
 
@@ -600,8 +600,6 @@ namespace GTOMP
 
         private void comboBoxCompensate_SelectedIndexChanged(object sender, EventArgs e)
         {
-            int ii = comboBoxCompensate.SelectedIndex;
-
             // The index is compared with the last one handled, so the SelectedIndexChanged raised
             // by the language switch with the same index does not rebuild the tree.
             if (comboBoxCompensate.SelectedIndex != oldComboBoxCompensateSelectedIndex)

@@ -47,7 +47,7 @@ namespace GTOMP
             if ((previewCom == null) || previewCom.disposed || (portText != CommunicationPort.PortName))
             {
                 createCom = true;
-                previewCom = new CommunicationPort((string)portText, bps, Parity.None);
+                previewCom = new CommunicationPort(portText, bps, Parity.None);
             }
 
             // firmVersion is cleared before probing, so it remains 0 unless the version reply is
@@ -120,26 +120,22 @@ namespace GTOMP
                 previewCom.ReadByte();	//drop len
                 previewCom.ReadByte();	//drop id
                 byte tmp = previewCom.ReadByte();
-                Char tmpC = (Char)tmp;
                 toolStripStatusLabelDisplayStatus.Text = toolStripStatusLabelDisplayStatus.Text + ((Char)tmp).ToString();
                 // Packs the four version characters big-endian into firmVersion, so a string such
                 // as "1.20" compares numerically in character order.
-                firmVersion |= tmpC;
+                firmVersion |= tmp;
                 tmp = previewCom.ReadByte();
-                tmpC = (Char)tmp;
                 toolStripStatusLabelDisplayStatus.Text = toolStripStatusLabelDisplayStatus.Text + ((Char)tmp).ToString();
                 firmVersion <<= 8;
-                firmVersion |= tmpC;
+                firmVersion |= tmp;
                 tmp = previewCom.ReadByte();
-                tmpC = (Char)tmp;
                 toolStripStatusLabelDisplayStatus.Text = toolStripStatusLabelDisplayStatus.Text + ((Char)tmp).ToString();
                 firmVersion <<= 8;
-                firmVersion |= tmpC;
+                firmVersion |= tmp;
                 tmp = previewCom.ReadByte();
-                tmpC = (Char)tmp;
                 toolStripStatusLabelDisplayStatus.Text = toolStripStatusLabelDisplayStatus.Text + ((Char)tmp).ToString();
                 firmVersion <<= 8;
-                firmVersion |= tmpC;
+                firmVersion |= tmp;
                 toolStripStatusLabelDisplayStatus.Text = toolStripStatusLabelDisplayStatus.Text + " Type=";
 
                 // Module Type
@@ -272,7 +268,7 @@ namespace GTOMP
             tmp = crc ^ short_c;
             // Table-driven CRC-16 step. The low byte of (crc ^ c) picks a table entry, and the
             // result is XORed with the crc shifted right by 8.
-            crc = (ushort)((((ushort)crc >> 8) ^ crc_tab16[tmp & 0xff]));
+            crc = (ushort)((crc >> 8) ^ crc_tab16[tmp & 0xff]);
             return crc;
         }
         /// <summary>
@@ -296,9 +292,9 @@ namespace GTOMP
                     // If the low bit of crc XOR data is set, shift right and XOR in the
                     // polynomial; otherwise just shift. This is repeated for each of the 8 bits.
                     if (((crc ^ c) & 0x1) > 0)
-                        crc = (ushort)(((ushort)crc >> 1) ^ 0xA001);
+                        crc = (ushort)((crc >> 1) ^ CRC_POLY_16);
                     else
-                        crc = (ushort)((ushort)crc >> 1);
+                        crc = (ushort)(crc >> 1);
                     c >>= 1;
                 }
                 crc_tab16[i] = crc;
@@ -352,7 +348,7 @@ namespace GTOMP
                     bps = 38400;
                 }
             }
-            CommunicationPort com = new CommunicationPort((string)comboBoxPort.Text,
+            CommunicationPort com = new CommunicationPort(comboBoxPort.Text,
                                                              bps,
                                                              Parity.None);
 
@@ -538,7 +534,7 @@ namespace GTOMP
                     bps = 38400;
                 }
             }
-            CommunicationPort com = new CommunicationPort((string)comboBoxPort.Text,
+            CommunicationPort com = new CommunicationPort(comboBoxPort.Text,
                                                              bps,
                                                              Parity.None);
 
@@ -751,7 +747,7 @@ namespace GTOMP
                 }
             }
 
-            CommunicationPort com = new CommunicationPort((string)comboBoxPort.Text,
+            CommunicationPort com = new CommunicationPort(comboBoxPort.Text,
                                                              bps,
                                                              Parity.None);
 
