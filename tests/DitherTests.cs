@@ -7,7 +7,7 @@ namespace GTOMP.Tests
 {
     public class DitherTests
     {
-        // Job 24: the dither tool converts a grey picture to pure black and white.
+        // The dither tool converts a grey picture to pure black and white.
         [Fact]
         public void ConvertToMonoLeavesOnlyBlackAndWhite()
         {

@@ -10,7 +10,7 @@ namespace GTOMP.Tests
 {
     public class ExportTests
     {
-        // Job 6: every area checked, compiled into temp.bin and temp.txt in the current folder.
+        // Every area checked, compiled into temp.bin and temp.txt in the current folder.
         [Fact]
         public void ExportWritesEachAreaWithItsHeadersAndTheMap()
         {
@@ -52,7 +52,7 @@ namespace GTOMP.Tests
             Assert.Contains("// Hex Data      b.hex", map);
         }
 
-        // Job 6: with no area checked, or a start address that does not parse, nothing is built
+        // With no area checked, or a start address that does not parse, nothing is built
         // and compile tells its callers (Write Display stops on it).
         [Fact]
         public void CompileFailsWhenNothingIsBuilt()
@@ -78,7 +78,7 @@ namespace GTOMP.Tests
             }
         }
 
-        // Job 6: a packed folder holding a subfolder packed in line, one at its own address, then
+        // A packed folder holding a subfolder packed in line, one at its own address, then
         // a picture: the picture's entry counts the 16-byte table and the first subfolder's 6 bytes.
         [Fact]
         public void PackedEntryCountsOnlyTheBytesBeforeIt()
@@ -97,7 +97,7 @@ namespace GTOMP.Tests
             Assert.Equal("00-00-00-16", BitConverter.ToString(File.ReadAllBytes(dir + "/temp.bin"), 11, 4));
         }
 
-        // Job 6: MACRO data as the closing compile reads it (no summary): a missing file is
+        // MACRO data as the closing compile reads it (no summary): a missing file is
         // skipped; in "1fh, zzh 28h" the empty word is dropped and the bad hex token gives 0.
         [Fact]
         public void MacroSkipsMissingFilesAndReadsLooseTokens()

@@ -10,7 +10,7 @@ namespace GTOMP.Tests
 {
     public class MemorySwitchTests
     {
-        // Job 23: Tool > Memory Switches opens the model's 64 switches; package 2 on switch 3Fh
+        // Tool > Memory Switches opens the model's 64 switches; package 2 on switch 3Fh
         // and Send puts setup-in, the switch setting and setup-out in the display's log.
         [Fact]
         public void MemorySwitchesDialogSendsChangedSwitchInsideSetupMode()

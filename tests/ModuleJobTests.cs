@@ -12,7 +12,7 @@ namespace GTOMP.Tests
 {
     public class ModuleJobTests
     {
-        // Job 12: the Port list offers the display; choosing it queries its status into the status
+        // The Port list offers the display; choosing it queries its status into the status
         // bar; a display that doesn't answer gives the failure text.
         [Fact]
         public void ChoosingThePortQueriesTheDisplayStatus()
@@ -30,7 +30,7 @@ namespace GTOMP.Tests
             }
         }
 
-        // Job 13: Write Display compiles the tree to the temp file and sends exactly that file.
+        // Write Display compiles the tree to the temp file and sends exactly that file.
         // The compile's summary box is unavoidable; it is answered OK.
         [Fact]
         public void WriteDisplaySendsTheCompiledImage()
@@ -47,7 +47,7 @@ namespace GTOMP.Tests
             }
         }
 
-        // Job 14: File >> Disp sends the chosen file and shows its map; Save Tree afterwards still
+        // File >> Disp sends the chosen file and shows its map; Save Tree afterwards still
         // writes the tree file, not the sent one. The file dialog and the "Completed." box are
         // unavoidable; they are answered.
         [Fact]
@@ -79,7 +79,7 @@ namespace GTOMP.Tests
             }
         }
 
-        // Job 15: Enter or a double-click on a map line sends its bracketed command and selects it;
+        // Enter or a double-click on a map line sends its bracketed command and selects it;
         // a line without one sends nothing.
         [Fact]
         public void MapLineCommandGoesOutOnEnterAndDoubleClick()
@@ -103,7 +103,7 @@ namespace GTOMP.Tests
             }
         }
 
-        // Job 16: a right-click snippet goes into the commander, Send Command sends it, Clear
+        // A right-click snippet goes into the commander, Send Command sends it, Clear
         // empties the box.
         [Fact]
         public void CommanderSendsASnippetAndClears()
@@ -123,7 +123,7 @@ namespace GTOMP.Tests
             }
         }
 
-        // Job 17: the display's reply shows in the Read-out as hex and text; Clear empties it.
+        // The display's reply shows in the Read-out as hex and text; Clear empties it.
         [Fact]
         public void ReadOutShowsTheReplyAndClears()
         {
@@ -141,7 +141,7 @@ namespace GTOMP.Tests
             }
         }
 
-        // Job 18: CLS sends 0Ch; Move Cursor 10, 20 sends the cursor set.
+        // CLS sends 0Ch; Move Cursor 10, 20 sends the cursor set.
         [Fact]
         public void ClearScreenAndMoveCursor()
         {
@@ -158,7 +158,7 @@ namespace GTOMP.Tests
             }
         }
 
-        // Job 19: each slideshow tick sends the next map command; closing the slideshow window
+        // Each slideshow tick sends the next map command; closing the slideshow window
         // stops the timer. (The window's ShowDialog is left out: the tick is driven directly.)
         [Fact]
         public void SlideshowSendsOneMapCommandPerTick()
@@ -179,7 +179,7 @@ namespace GTOMP.Tests
             }
         }
 
-        // Job 20: with "on GT" checked the previewed picture goes to the display: ClearScreen, then
+        // With "on GT" checked the previewed picture goes to the display: ClearScreen, then
         // for each 8-column strip a cursor set and a real-time bit image, then the cursor home.
         [Fact]
         public void OnGTStreamsThePreviewInStrips()
@@ -204,7 +204,7 @@ namespace GTOMP.Tests
             }
         }
 
-        // Job 20: Abort stops a stream partway; the next picture chosen still streams whole.
+        // Abort stops a stream partway; the next picture chosen still streams whole.
         [Fact]
         public void AfterAbortTheNextPictureStreams()
         {
@@ -233,7 +233,7 @@ namespace GTOMP.Tests
             }
         }
 
-        // Job 21: Rom Erase (its confirmation and result boxes answered OK) sends one store header
+        // Rom Erase (its confirmation and result boxes answered OK) sends one store header
         // and FFh for each FROM2 and GPFROM page of the model.
         [Fact]
         public void RomEraseErasesEveryFrom2AndGpfromPage()
@@ -251,7 +251,7 @@ namespace GTOMP.Tests
             }
         }
 
-        // Job 22: Select A Package 3 sends the selection; Set Package2 sends switch 3Fh = 2 inside
+        // Select A Package 3 sends the selection; Set Package2 sends switch 3Fh = 2 inside
         // user setup mode (the port is opened before writing).
         [Fact]
         public void SelectAndSetTouchPackage()

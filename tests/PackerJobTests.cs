@@ -12,7 +12,7 @@ namespace GTOMP.Tests
 {
     public class PackerJobTests
     {
-        // Job 1: the first start shows the roots, Design_Folder and the models in English; closing
+        // The first start shows the roots, Design_Folder and the models in English; closing
         // writes config.txt and tree.bin (and compiles the changed tree), the next start reads them.
         [Fact]
         public void CloseSavesWhatTheNextStartBringsBack()
@@ -50,7 +50,7 @@ namespace GTOMP.Tests
             }
         }
 
-        // Job 1: a FROM2 start address from tree.bin stays in its box and root when the window
+        // A FROM2 start address from tree.bin stays in its box and root when the window
         // is activated, as every window manager does after the start.
         [Fact]
         public void ActivationKeepsTheLoadedFrom2Address()
@@ -73,7 +73,7 @@ namespace GTOMP.Tests
             }
         }
 
-        // Job 2: Add Folder; files dropped on it (a .txt refused, its name in the box); a node
+        // Add Folder; files dropped on it (a .txt refused, its name in the box); a node
         // dragged onto another root moves, onto Design_Folder is refused; a touch label renamed;
         // Delete asks first and leaves the roots alone; a dropped folder brings its font along.
         [Fact]
@@ -123,7 +123,7 @@ namespace GTOMP.Tests
             }
         }
 
-        // Job 3: the format buttons and Dither set the selected folder's format; its start address
+        // The format buttons and Dither set the selected folder's format; its start address
         // ("12x" refused) and resolution; a memory start-address box; the model's pitch; Call Default.
         [Fact]
         public void FolderSettingsGoIntoTheSelectedFolder()
@@ -156,7 +156,7 @@ namespace GTOMP.Tests
             }
         }
 
-        // Job 3: Design_Folder's start address box can be reached (it and its parents enabled)
+        // Design_Folder's start address box can be reached (it and its parents enabled)
         // and what is typed there lands in Design_Folder.
         [Fact]
         public void DesignFolderAddressCanBeTyped()
@@ -172,7 +172,7 @@ namespace GTOMP.Tests
             }
         }
 
-        // Job 4: a picture in a "6bit package" + Dither folder shows converted in the module's
+        // A picture in a "6bit package" + Dither folder shows converted in the module's
         // frame; a missing picture shows the placeholder; .txt shows its text, .bin a hex dump; an
         // empty pitch box is reported in the info box.
         [Fact]
@@ -212,7 +212,7 @@ namespace GTOMP.Tests
             }
         }
 
-        // Job 5: Save Tree writes the open .nor; loading it back gives the same tree, formats,
+        // Save Tree writes the open .nor; loading it back gives the same tree, formats,
         // addresses and sizes, and names with a comma.
         [Fact]
         public void SavedTreeLoadsBackTheSame()
@@ -248,7 +248,7 @@ namespace GTOMP.Tests
             }
         }
 
-        // Job 7: Collect Files copies the tree's files into the chosen folder, mirroring the tree,
+        // Collect Files copies the tree's files into the chosen folder, mirroring the tree,
         // and saves the tree there with names relative to it; those names preview and collect again.
         // A file that can't be copied is reported and keeps its name; a picture already in its place
         // in the chosen folder stays.
@@ -291,7 +291,7 @@ namespace GTOMP.Tests
             }
         }
 
-        // Job 8: Create Test Images writes four 256 x 256 BMPs on the desktop and says so.
+        // Create Test Images writes four 256 x 256 BMPs on the desktop and says so.
         [Fact]
         public void TestImagesLandOnTheDesktop()
         {
@@ -315,7 +315,7 @@ namespace GTOMP.Tests
             }
         }
 
-        // Job 9: 日本語 switches the texts and they stay when the window is activated again;
+        // 日本語 switches the texts and they stay when the window is activated again;
         // English switches back.
         [Fact]
         public void LanguageChoiceSwitchesTheTextsAndStays()
@@ -332,7 +332,7 @@ namespace GTOMP.Tests
             }
         }
 
-        // Job 10: About shows the file version.
+        // About shows the file version.
         [Fact]
         public void AboutShowsTheVersion()
         {
@@ -344,7 +344,7 @@ namespace GTOMP.Tests
             }
         }
 
-        // Job 11: Reset VCOM USB Mapping, with no driver tool installed, says so.
+        // Reset VCOM USB Mapping, with no driver tool installed, says so.
         [Fact]
         public void ResetVcomSaysToolNotFound()
         {
