@@ -136,7 +136,7 @@ namespace GTOMP
                             tn.Name = path;
                             tn.Text = System.IO.Path.GetFileName(dragpath);
                             tn.Tag = new Folder();
-                            tn.ImageIndex = 3;
+                            tn.ImageIndex = (int)FolderImage.Document;
                             tree.Nodes.Add(tn);
                         }
                     }
@@ -146,7 +146,7 @@ namespace GTOMP
                         tn.Name = path;
                         tn.Text = System.IO.Path.GetFileName(dragpath);
                         tn.Tag = new Folder();
-                        tn.ImageIndex = 3;
+                        tn.ImageIndex = (int)FolderImage.Document;
                         tree.Nodes.Add(tn);
                     }
                     else if(extension == "txt")
@@ -158,7 +158,7 @@ namespace GTOMP
                             tn.Name = path;
                             tn.Text = System.IO.Path.GetFileName(dragpath);
                             tn.Tag = new Folder();
-                            tn.ImageIndex = 3;
+                            tn.ImageIndex = (int)FolderImage.Document;
                             tree.Nodes.Add(tn);
                         }
                         else
@@ -177,7 +177,7 @@ namespace GTOMP
                             tn.Name = path;
                             tn.Text = System.IO.Path.GetFileName(dragpath);
                             tn.Tag = new Folder();
-                            tn.ImageIndex = 3;
+                            tn.ImageIndex = (int)FolderImage.Document;
                             tree.Nodes.Add(tn);
                         }
                         else
@@ -203,7 +203,7 @@ namespace GTOMP
                             tn.Name = path;
                             tn.Text = System.IO.Path.GetFileName(dragpath);
                             tn.Tag = new Folder();
-                            tn.ImageIndex = 4;
+                            tn.ImageIndex = (int)FolderImage.Font;
                             tree.Nodes.Add(tn);
                         }
                         else
@@ -214,7 +214,7 @@ namespace GTOMP
                         }
                     }
                     // RAM,GPROMのみ
-                    else if(tree.ImageIndex==5 || tree.ImageIndex==1)
+                    else if(tree.ImageIndex==5 || tree.ImageIndex==(int)FolderImage.Folder)
                     { 
                         // 画像として読み込めなければ画像ファイルではないと判定する
                         try
@@ -231,7 +231,7 @@ namespace GTOMP
                             tn.Name = path;
                             tn.Text = System.IO.Path.GetFileName(dragpath);
                             tn.Tag = new Folder();
-                            tn.ImageIndex = 2;
+                            tn.ImageIndex = (int)FolderImage.Image;
                             tree.Nodes.Add(tn);
                         }
                         catch
@@ -250,7 +250,7 @@ namespace GTOMP
                     tn.Tag = new Folder();
                     ((Folder)tn.Tag).imageFormat = ((Folder)tree.Tag).imageFormat;
                     ((Folder)tn.Tag).startAddress = -1;
-                    tn.ImageIndex = 1;
+                    tn.ImageIndex = (int)FolderImage.Folder;
                     // The folder node is attached before it is filled, so the font check in the
                     // recursive calls climbs through it to the memory root.
                     tree.Nodes.Add(tn);

@@ -431,7 +431,7 @@ namespace GTOMP
 				TreeNode node = treeView1.SelectedNode;
 				// Image indexes 1, 5 and 6 are treated as containers. Any other node adds to its
 				// parent instead. Index 6 is then refused as a parent.
-				if (!(node.ImageIndex == 1 | node.ImageIndex == 5 | node.ImageIndex == 6)) {
+				if (!(node.ImageIndex == (int)FolderImage.Folder | node.ImageIndex == 5 | node.ImageIndex == 6)) {
 					node = node.Parent;
 				}
 				if (node.ImageIndex == 6) {
@@ -442,7 +442,7 @@ namespace GTOMP
 				n.Text = "Folder";
 				// A new folder takes its image format from the folder it is added to.
 				n.Tag = new Folder(((Folder)node.Tag).imageFormat);
-				n.ImageIndex = 1;
+				n.ImageIndex = (int)FolderImage.Folder;
 				node.Nodes.Add(n);
 				treeChanged = true;
 			}

@@ -749,7 +749,7 @@ namespace GTOMP
 
             // Image indexes 1, 5 and 6 are treated as folders: a directory mirroring the node's
             // full path is created and their children are copied in.
-            if (tn.ImageIndex == 1 || tn.ImageIndex == 5 || 
+            if (tn.ImageIndex == (int)FolderImage.Folder || tn.ImageIndex == 5 || 
                 tn.ImageIndex == 6)
             {
                 if (!System.IO.Directory.Exists(targetFolder + "\\" + fpath))

@@ -211,7 +211,7 @@ namespace GTOMP
                 if (openFileDialog1.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     //find parent folder
-                    while ((tn.ImageIndex != 1) && (tn.ImageIndex != 5) && (tn.ImageIndex != 6) && (tn.Level != 0))
+                    while ((tn.ImageIndex != (int)FolderImage.Folder) && (tn.ImageIndex != 5) && (tn.ImageIndex != 6) && (tn.Level != 0))
                         tn = tn.Parent;
                     addNode(tn, openFileDialog1.FileNames);
                 }
@@ -686,7 +686,7 @@ namespace GTOMP
         private void FormPack_Deactivate(object sender, EventArgs e)
         {
             closeCommandCom();
-            if (treeView1.SelectedNode != null && treeView1.SelectedNode.ImageIndex == 1 && treeView1.SelectedNode.Text == "Design_Folder")
+            if (treeView1.SelectedNode != null && treeView1.SelectedNode.ImageIndex == (int)FolderImage.Folder && treeView1.SelectedNode.Text == "Design_Folder")
                 checkStartAddress();
 
             // The address text is stored when focus is lost and restored on activation, because
@@ -811,7 +811,7 @@ namespace GTOMP
                         treeView1.LabelEdit = false;
                     else
                         treeView1.LabelEdit = true;
-                    if (tn.ImageIndex == 1 || tn.ImageIndex == 5)
+                    if (tn.ImageIndex == (int)FolderImage.Folder || tn.ImageIndex == 5)
                         groupBoxColorDepth.Enabled = true;
                     else
                         groupBoxColorDepth.Enabled = false;
@@ -845,7 +845,7 @@ namespace GTOMP
             TreeNode tn = treeView1.SelectedNode;
             if (tn != null)
             {
-                if (tn.ImageIndex == 1 || tn.ImageIndex == 5)
+                if (tn.ImageIndex == (int)FolderImage.Folder || tn.ImageIndex == 5)
                 {
                     string resolutionText = textBoxResolution.Text.ToLower();
                     int x;
@@ -977,7 +977,7 @@ namespace GTOMP
                 treeChanged = true;
                 if (treeView1.SelectedNode != null)
                 {
-                    if (treeView1.SelectedNode.ImageIndex == 1 || treeView1.SelectedNode.ImageIndex == 5)
+                    if (treeView1.SelectedNode.ImageIndex == (int)FolderImage.Folder || treeView1.SelectedNode.ImageIndex == 5)
                     {
                         if (radioButton1b.Checked)
                         {

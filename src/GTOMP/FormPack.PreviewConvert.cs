@@ -87,7 +87,7 @@ namespace GTOMP
 				// files; anything else clears the preview.
 				switch (imageIndex)
 				{
-					case 1:
+					case (int)FolderImage.Folder:
 					case 5:
 						if ((this.treeView1.SelectedNode.Text == "Design_Folder"))
 						{
@@ -124,7 +124,7 @@ namespace GTOMP
 						this.textBoxResolution.Text = ((Folder)this.treeView1.SelectedNode.Tag).width.ToString() + " x " + ((Folder)this.treeView1.SelectedNode.Tag).height.ToString();
 						FormPack.isPicBoxPreviewUpToDate = true;
 						break;
-					case 2:
+					case (int)FolderImage.Image:
 						// The memory image grows to the module capacity before previewing, and is
 						// never shrunk here.
 						if (this.memoryImage.Length < this.GT.Capacity_FROM2)
@@ -136,7 +136,7 @@ namespace GTOMP
 						this.setResolution();
 						this.previewPictureAsync();
 						break;
-					case 3:
+					case (int)FolderImage.Document:
 						this.textBoxImageInfo.Text = "";
 						this.imageFormatEnable(false);
 						// Checking and then unchecking leaves no format radio button selected for

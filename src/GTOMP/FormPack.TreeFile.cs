@@ -291,7 +291,7 @@ namespace GTOMP
 			{
 				// For folders with image index 1 the text is written into the name field as well,
 				// so on reload their key equals their displayed text.
-				if(treeNode.ImageIndex == 1)
+				if(treeNode.ImageIndex == (int)FolderImage.Folder)
 				{
 					sw.WriteLine(string.Concat(new object[]
 					{
@@ -469,7 +469,7 @@ namespace GTOMP
 				}
 				TreeNode designFolder = new TreeNode();
 				designFolder.Text = "Design_Folder";
-				designFolder.ImageIndex = 1;
+				designFolder.ImageIndex = (int)FolderImage.Folder;
 				Folder folder = new Folder();
 				folder.height = 0;
 				folder.width = 0;
@@ -495,7 +495,7 @@ namespace GTOMP
 						imageFolder.width = imagePackageTableItem.X;
 						imageFolder.height = imagePackageTableItem.Y;
 						imageNode.Tag = imageFolder;
-						imageNode.ImageIndex = 2;
+						imageNode.ImageIndex = (int)FolderImage.Image;
 						designFolder.Nodes.Add(imageNode);
 					}
 				}

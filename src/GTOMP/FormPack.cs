@@ -411,7 +411,7 @@ namespace GTOMP
                 TreeNode cloneNode = (TreeNode)(srcNode.Clone());
                 // Image indices 1, 5 and 6 count as folders. newTree gives 5 to the memory area
                 // roots and 6 to MACRO. A folder target takes the node as its last child.
-                if (destNode.ImageIndex == 1|| destNode.ImageIndex == 5 || destNode.ImageIndex == 6)//folder, add as child node
+                if (destNode.ImageIndex == (int)FolderImage.Folder|| destNode.ImageIndex == 5 || destNode.ImageIndex == 6)//folder, add as child node
                 {
                     destNode.Nodes.Add(cloneNode);
                 }
@@ -448,7 +448,7 @@ namespace GTOMP
                 TreeNode tn = tv.SelectedNode;
                 // This walks up from the selection to the nearest folder. Level 0 also stops the
                 // walk, so a memory area root is always a valid target.
-                while (tn != null && tn.ImageIndex != 1 && tn.ImageIndex != 5 && tn.ImageIndex != 6 && tn.Level != 0)
+                while (tn != null && tn.ImageIndex != (int)FolderImage.Folder && tn.ImageIndex != 5 && tn.ImageIndex != 6 && tn.Level != 0)
                 {
                     tn = tn.Parent;
                 }
