@@ -206,7 +206,7 @@ namespace GTOMP
                                 {
                                     Map.Append("//  from " + ((int) usedMemList[i]).ToString("X") + "h to " +
                                                ((int) usedMemList[i + 1]).ToString("X") +
-                                               "h    " + toString((int) usedMemList[i + 1] - (int) usedMemList[i] + 1, "D10") + "bytes\r\n");
+                                               "h    " + toGroupedDigits((int) usedMemList[i + 1] - (int) usedMemList[i] + 1, "D10") + "bytes\r\n");
                                     openInfo += "  from " + ((int)usedMemList[i]).ToString("X") + "h to " +
                                                 ((int)usedMemList[i + 1]).ToString("X") +
                                                 "h    " + (((int)usedMemList[i + 1]) - ((int)usedMemList[i]) + 1).ToString() +
@@ -285,7 +285,7 @@ namespace GTOMP
                             {
                                 openInfo += "  from " + ((int)usedMemList[i]).ToString("X") + "h to " +
                                             ((int)usedMemList[i + 1]).ToString("X") +
-                                            "h    " + toString((((int)usedMemList[i + 1]) - ((int)usedMemList[i]) + 1), "D10") +
+                                            "h    " + toGroupedDigits((((int)usedMemList[i + 1]) - ((int)usedMemList[i]) + 1), "D10") +
                                             "bytes\r\n";
                             }
                         }
@@ -305,11 +305,11 @@ namespace GTOMP
                                     subtotal += (((int) usedMemList[i + 1]) - ((int) usedMemList[i]) + 1);
                                     Map.Append("//  from " + ((int) usedMemList[i]).ToString("X") + "h to " +
                                                ((int) usedMemList[i + 1]).ToString("X") +
-                                               "h " + toString((((int)usedMemList[i + 1]) - ((int)usedMemList[i]) + 1), "D10") + "bytes\r\n");
+                                               "h " + toGroupedDigits((((int)usedMemList[i + 1]) - ((int)usedMemList[i]) + 1), "D10") + "bytes\r\n");
                                 }
                                 // The percentage uses integer division, so it is rounded down; for
                                 // example, 1500 bytes used out of 100000 shows as 1%.
-                                Map.Append("//  subtotal                  " + (toString(subtotal, "D10")) + "bytes  ( " + (100 * subtotal / GT.FROM2Capacity).ToString() +
+                                Map.Append("//  subtotal                  " + (toGroupedDigits(subtotal, "D10")) + "bytes  ( " + (100 * subtotal / GT.FROM2Capacity).ToString() +
                                            "% used)\r\n");
                             }
 
@@ -396,7 +396,7 @@ namespace GTOMP
                             {
                                 Map.Append("//  from " + ((int) usedMemList[i]).ToString("X") + "h to " +
                                            ((int) usedMemList[i + 1]).ToString("X") +
-                                           "h " + toString((int) usedMemList[i + 1] - (int) usedMemList[i] + 1, "D10") + "bytes\r\n");
+                                           "h " + toGroupedDigits((int) usedMemList[i + 1] - (int) usedMemList[i] + 1, "D10") + "bytes\r\n");
 
                                 openInfo += "  from " + ((int)usedMemList[i]).ToString("X") + "h to " +
                                             ((int)usedMemList[i + 1]).ToString("X") +
@@ -474,7 +474,7 @@ namespace GTOMP
                             {
                                 Map.Append("//  from " + ((int)usedMemList[i]).ToString("X") + "h to " +
                                            ((int)usedMemList[i + 1]).ToString("X") +
-                                           "h " + toString((int) usedMemList[i + 1] - (int) usedMemList[i] + 1, "D10") + "bytes\r\n");
+                                           "h " + toGroupedDigits((int) usedMemList[i + 1] - (int) usedMemList[i] + 1, "D10") + "bytes\r\n");
                                 openInfo += "  from " + ((int)usedMemList[i]).ToString("X") + "h to " +
                                             ((int)usedMemList[i + 1]).ToString("X") +
                                             "h    " + (((int)usedMemList[i + 1]) - ((int)usedMemList[i]) + 1).ToString() +

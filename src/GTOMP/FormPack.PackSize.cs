@@ -634,7 +634,7 @@ namespace GTOMP {
         /// Blanks leading zeros (keeping at least the last digit) and adds a space before each
         /// group of three from the right, e.g. 1234 with "D6" gives "    1 234".
         /// </summary>
-        private string toString(int i, string digits) {
+        private string toGroupedDigits(int i, string digits) {
             string s = i.ToString(digits);
             char[] chars = s.ToCharArray();
             int j;
@@ -656,10 +656,8 @@ namespace GTOMP {
 
         private void buttonMap_Click(System.Object sender, System.EventArgs e) {
             this.enableFileButtons(false);
-            bool retVal = false;
             Form1.treeChanged = this.treeChanged;
-            // retVal is passed by value and never read back after compile.
-            this.compile(retVal, true, false);
+            this.compile(false, true, false);
             this.enableFileButtons(true);
         }
 
